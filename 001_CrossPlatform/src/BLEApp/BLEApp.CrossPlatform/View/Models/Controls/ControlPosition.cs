@@ -1,0 +1,8 @@
+namespace BLEApp.CrossPlatform.View.Models.Controls
+{
+    public enum ControlPosition
+    {
+        LeftColumn,
+        RightColumn
+    }
+}

@@ -1,0 +1,7 @@
+namespace BLEApp.CrossPlatform.View.Models.DrawerMenu
+{
+    public enum DrawerMenuItem
+    {
+        Settings
+    }
+}

@@ -1,0 +1,11 @@
+namespace BLEApp.CrossPlatform.View.Models
+{
+    public enum NetworkSignalStrength
+    {
+        NoNetwork,
+        Signal1Bar,
+        Signal2Bars,
+        Signal3Bars,
+        Signal4Bars
+    }
+}

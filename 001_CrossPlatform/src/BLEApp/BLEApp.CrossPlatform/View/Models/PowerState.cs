@@ -1,0 +1,9 @@
+namespace BLEApp.CrossPlatform.View.Models
+{
+    public enum PowerState
+    {
+        Ok,
+        Warning,
+        Fail
+    }
+}

@@ -1,0 +1,9 @@
+namespace BLEApp.CrossPlatform.View.Models
+{
+    public enum SensorState
+    {
+        Ok,
+        Warning,
+        SensorUnavailable
+    }
+}

@@ -1,0 +1,10 @@
+namespace BLEApp.CrossPlatform.View.Models
+{
+    public enum SettingsTab
+    {
+        Brirelia,
+        Cellular,
+        Ethernet,
+        Wifi
+    }
+}

@@ -1,0 +1,8 @@
+namespace BLEApp.CrossPlatform.View.Models
+{
+    public enum TamperState
+    {
+        Active,
+        Secure
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Threading.Tasks;
+using BLEApp.CrossPlatform.Model.Session;
+using Mobile.Common.Core;
+using Mobile.Common.Helpers;
+
+namespace BLEApp.CrossPlatform.Controller.Auth
+{
+    public class AuthController 
+    {
+        public event EventHandler OnUnauthorized;
+        
+        public AuthController()
+        {
+            AppCore.Instance.OnAppEnteredForeground += AppCoreOnAppEnteredForeground;
+            AppCore.Instance.OnUserInactivityDetected += AppCoreOnUserInactivityDetected;
+        }
+
+        private async void AppCoreOnAppEnteredForeground(object sender, EventArgs e)
+        {
+            await AuthorizeUser();
+        }
+
+        private async void AppCoreOnUserInactivityDetected(object sender, EventArgs e)
+        {
+            await AuthorizeUser();
+        }
+
+        private async Task AuthorizeUser()
+        {
+            if (DeviceSessionInfo.IsDeviceUserLoggedIn)
+            {
+                var response = await AppCore.Instance?.Services?.TouchAuth?.Authentication();
+                switch (response)
+                {
+                    case AuthorizedStatus.NotAuthorized:
+                    case AuthorizedStatus.BiometricsNotEnabled:
+                    case AuthorizedStatus.UnknownBiometricType:
+                        OnUnauthorized?.Invoke(this, EventArgs.Empty);
+                        break;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace BLEApp.CrossPlatform.Model.Device
+{
+    public enum OutputNodeStatus
+    {
+        On = 0,
+        Off
+    }
+}

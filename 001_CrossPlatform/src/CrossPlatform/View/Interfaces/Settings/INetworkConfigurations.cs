@@ -1,0 +1,14 @@
+using LORVEVIK.Embedded.Messaging.S1000;
+using LORVEVIK.Embedded.Messaging.S1000.Content;
+
+namespace BLEApp.CrossPlatform.View.Interfaces.Settings
+{
+    public interface INetworkConfigurations
+    {
+        IEthernetConfiguration EthernetConfiguration { get; }
+        IEthernetConfiguration DualEthernetConfiguration { get; }
+        ICellularConfiguration CellularConfiguration { get; }
+        IWiFiConfiguration WiFiConfiguration { get; }
+        IBrireliaConfiguration BrireliaConfiguration { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BLEApp.CrossPlatform.View.Models
+{
+    public enum CardState
+    {
+        Empty = 0
+    }
+}

@@ -1,0 +1,9 @@
+namespace BLEApp.CrossPlatform.View.Models
+{
+    public enum DeviceSignalLevel
+    {
+        Strong = 0,
+        Medium,
+        Weak
+    }
+}

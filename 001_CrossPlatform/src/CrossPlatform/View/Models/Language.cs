@@ -1,0 +1,11 @@
+namespace BLEApp.CrossPlatform.View.Models
+{
+    public enum Language
+    {
+        None = 0,
+        English,
+        French,
+        Spanish,
+        Chinese
+    }
+}

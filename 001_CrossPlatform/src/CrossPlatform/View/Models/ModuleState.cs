@@ -1,0 +1,8 @@
+namespace BLEApp.CrossPlatform.View.Models
+{
+    public enum ModuleState
+    {
+        Connected = 0,
+        Disconnected
+    }
+}

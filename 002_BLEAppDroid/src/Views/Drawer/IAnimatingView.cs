@@ -1,0 +1,7 @@
+namespace BLEApp.Droid.AppAdapter.Views.Drawer
+{
+    public interface IAnimatingView
+    {
+        bool IsAnimating { get; set; }
+    }
+}

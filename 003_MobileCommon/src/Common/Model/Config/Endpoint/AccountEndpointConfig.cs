@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace Mobile.Common.Model.Config.Endpoint
+{
+    public class AccountEndpointConfig
+    {
+        [JsonProperty(PropertyName = "client_api")]
+        public readonly string ClientAPI = string.Empty;
+    }
+}

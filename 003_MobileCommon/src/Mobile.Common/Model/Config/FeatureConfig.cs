@@ -1,0 +1,6 @@
+namespace Mobile.Common.Model.Config
+{
+    public class FeatureConfig : ModelNotifier<FeatureConfig>
+    {
+    }
+}

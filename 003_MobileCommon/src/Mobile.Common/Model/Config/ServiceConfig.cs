@@ -1,0 +1,7 @@
+namespace Mobile.Common.Model.Config
+{
+    public class ServiceConfig
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Mobile.Common.Application.Interfaces
+{
+    public interface IFloatingView : IView
+    {
+        event EventHandler OnViewClicked;
+        event EventHandler OnCloseClicked;
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Mobile.Common.Application.Interfaces
+{
+    public interface IView
+    {
+        bool KeepScreenOn { get; set; }
+
+        event EventHandler OnDidLoad;
+        event EventHandler OnBackButtonClicked;
+        event EventHandler OnDestroyed;
+    }
+}

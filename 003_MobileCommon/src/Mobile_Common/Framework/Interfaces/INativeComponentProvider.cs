@@ -1,0 +1,18 @@
+using Mobile.Common.Helpers;
+using Mobile.Common.Services;
+using Mobile.Common.Services.Bluetooth;
+using Mobile.Common.Services.Sockets;
+using Mobile.Common.UI;
+
+namespace Mobile.Common.Framework.Interfaces
+{
+    public interface INativeComponentProvider
+    {
+        TouchAuthHelper TouchAuth { get; }
+        IBTManager BluetoothManager { get; }
+        Services.Database.Database DatabaseHelper { get; }
+        INetLogger NetLogger { get; }
+        IInternetChecker InetChecker { get; }
+        IEMailSender EMailSender { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Mobile.Common.Helpers
+{
+    public enum AuthorizedStatus
+    {
+        Authorized,
+        UnhandledError,
+        AuthenticationFailed,
+        AuthenticationCanceled,
+        Unavailable
+    }
+}

@@ -1,0 +1,9 @@
+namespace Mobile.Common.Model.Settings
+{
+	public enum SettingState
+	{
+        None,
+        On,
+        Off
+    }
+}

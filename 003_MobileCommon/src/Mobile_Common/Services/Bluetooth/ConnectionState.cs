@@ -1,0 +1,10 @@
+namespace Mobile.Common.Services.Bluetooth
+{
+    public enum ConnectionState
+    {
+        Disconnected,
+        Connecting,
+        Connected,
+        Disconnecting
+    }
+}

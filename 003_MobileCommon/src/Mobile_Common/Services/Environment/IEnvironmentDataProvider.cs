@@ -1,0 +1,9 @@
+using System;
+
+namespace Mobile.Common.Services.Environment
+{
+    public interface IEnvironmentDataProvider
+    {
+        void UpdateConfiguration();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mobile.Common.Services
+{
+    public interface IInternetChecker
+    {
+        bool IsInternetReachable();
+
+        bool IsHostReachable(string host);
+    }
+
+}

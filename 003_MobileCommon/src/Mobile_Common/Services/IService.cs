@@ -1,0 +1,9 @@
+namespace Mobile.Common.Services
+{
+    public interface IService
+    {
+        void Start();
+        void Stop();
+        void Resume();
+    }
+}

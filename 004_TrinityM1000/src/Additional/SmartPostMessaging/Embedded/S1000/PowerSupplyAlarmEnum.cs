@@ -1,0 +1,10 @@
+namespace LORVEVIK.Embedded.Messaging.S1000
+{
+    public enum PowerSupplyAlarmEnum : byte
+    {
+        Reset,
+        Fail,
+        High, 
+        Low
+    }
+}

@@ -1,0 +1,8 @@
+namespace LORVEVIK.Embedded.Messaging.S1000
+{
+    public enum UserRoleNodeType : byte
+    {
+        Door,
+        Area
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+
+namespace LORVEVIK.Embedded.Messaging.S1000.Configuration.Macro
+{
+    /// <summary>
+    /// 0x02 0x20 0x0D 0xHH 0xLL 0x00 XX CAT 
+    /// 
+    /// XX = state
+    /// CAT = Input Category
+    /// </summary>
+    public class ConditionAreaHasAnyDigitalInputWithCategorySuspectStateEqualTo : MacroConditionBase
+    {
+        /// <summary>
+        /// constructor
+        /// </summary>
+        public ConditionAreaHasAnyDigitalInputWithCategorySuspectStateEqualTo()
+        {
+            Reset(MacroConditionType.AreaHasAnyDigitalInputWithCategorySuspectStateEqualTo);
+            Areas = 0x00;
+            Category = InputCategoryType.None;
+            Suspect = false;
+        }
+       
+        /// <summary>
+        /// Areas
+        /// </summary>
+        public UInt16 Areas
+        {
+            get
+            {
+                return NodeId;
+            }
+            set
+            {
+                NodeId = value;
+            }
+        }
+
+
+        /// <summary>
+        /// Category
+        /// </summary>
+        public InputCategoryType Category
+        {
+            get
+            {
+                return (InputCategoryType)ConditionParameter;
+            }
+            set
+            {
+                ConditionParameter = (UInt32)value;
+            }
+        }
+
+        /// <summary>
+        /// When ON, Input is Suspect
+        /// 
+        /// true = Suspect
+        /// false = Not Suspect
+        /// </summary>
+        public Boolean Suspect
+        {
+            get
+            {
+                return (SubCondition != 0);
+            }
+
+            set
+            {
+                SubCondition = value == true ? (byte)0x01 : (byte)0x00;
+            }
+        }
+
+        /// <summary>
+        /// returns a string that represents the current object.
+        /// </summary>
+        /// <returns>
+        /// A string that represents the current object.
+        /// </returns>
+        public override string ToString()
+        {
+            return String.Format("{0} Areas={1} InputCategory={2} Suspect={3}", base.ToString(), MacroConditionUtils.AreasAsString(Areas), Category.AsString(), Suspect.ToString());
+        }
+    }
+}
