@@ -5,7 +5,7 @@ using MessagePackObjectDictionary = MsgPack.MessagePackObjectDictionary;
 using MessagePackObject = MsgPack.MessagePackObject;
 
 using LORVEVIK.Embedded.Common.S1000;
-using LORVEVIK.Embedded.Messaging.S1000.ConfigurationPairLists;
+using static LORVEVIK.Embedded.Messaging.S1000.Configuration.ConfigurationPairLists;
 using LORVEVIK.Embedded.Messaging.S1000.Utils;
 
 namespace LORVEVIK.Embedded.Messaging.S1000.Configuration

@@ -4,7 +4,6 @@ using MsgPack.Serialization;
 using LORVEVIK.Embedded.Common.S1000;
 using System;
 using System.Text;
-using LORVEVIK.Embedded.Messaging.S1000.Constants;
 
 namespace LORVEVIK.Embedded.Messaging.S1000.Events
 {

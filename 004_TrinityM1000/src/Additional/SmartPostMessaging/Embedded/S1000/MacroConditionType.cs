@@ -120,6 +120,12 @@ namespace LORVEVIK.Embedded.Messaging.S1000
         ControllerHasNoGprsAlarms = 0x0014,
 
         /// <summary>
+        /// Range of the controller conditions (ConditionControllerCondition)
+        /// </summary>
+        ControllerHasException = ControllerHasNoAlarms,
+        ControllerIsPilsRechargingBattery = ControllerHasNoGprsAlarms,
+
+        /// <summary>
         /// Don't use, end of 'General' types
         /// </summary>
         LastGeneralList = 0x0FFF,
@@ -505,6 +511,14 @@ namespace LORVEVIK.Embedded.Messaging.S1000
         /// macro condition parameter and all inputs isolated.
         /// </summary>
         AreaHasAllDigitalInputsIsolated = 0x3022,
+
+        /// <summary>
+        /// Ranges of the area active input conditions (ConditionAreaHasAnyActiveInput) and area alarm conditions (ConditionAreaHasAnyAlarms)
+        /// </summary>
+        AreaHasAnyActiveInput_ActiveHigh = AreaHasAnyActiveInput,
+        AreaHasAnyActiveInput_Gla = AreaHasAnyActiveFireTestKeyInput,
+        AreaHasAnyAlarm_All = AreaHasAnyTamperAlarms,
+        AreaHasAnyAlarm_Intruder = AreaHasAnyFaultAlarms,
         #endregion       
 
         /// <summary>
@@ -540,6 +554,12 @@ namespace LORVEVIK.Embedded.Messaging.S1000
         /// Returns as valid when any temperature is in alarm.
         /// </summary>
         AnyDeviceTemperatureAlarms = 0x4004,
+
+        /// <summary>
+        /// Range of the any device conditions (ConditionAnyDeviceCondition)
+        /// </summary>
+        AnyDeviceIs_Device_Locked = AnyDeviceTamperAlarms,
+        AnyDeviceIs_Device_Soaking = AnyDeviceTemperatureAlarms,
         #endregion
 
 
@@ -564,6 +584,12 @@ namespace LORVEVIK.Embedded.Messaging.S1000
         /// Returns as valid when device has one of more temperature in alarm.
         /// </summary>
         DeviceHasAnyTemperatureAlarms = 0x4008,
+
+        /// <summary>
+        /// Range of the one device conditions (ConditionDeviceCondition)
+        /// </summary>
+        Device_Is_Locked = DeviceHasAnyTamperAlarms,
+        Device_Is_Soaking = DeviceHasAnyTemperatureAlarms,
         #endregion
 
         /// <summary>

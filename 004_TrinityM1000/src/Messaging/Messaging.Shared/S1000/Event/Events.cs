@@ -3,7 +3,6 @@ using MsgPack;
 using MsgPack.Serialization;
 using LORVEVIK.Embedded.Common.S1000;
 using LORVEVIK.Embedded.Messaging.S1000.Configuration;
-using LORVEVIK.Embedded.Messaging.S1000.Communication;
 
 namespace LORVEVIK.Embedded.Messaging.S1000.Events
 {

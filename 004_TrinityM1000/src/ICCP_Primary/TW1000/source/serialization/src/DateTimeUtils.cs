@@ -11,7 +11,7 @@ namespace LORVEVIK.Embedded.Messaging
 
         public const string DateTimeFormat = "dd/MM/yyyy hh:mm:ss";
 
-        public static DateTime FromLorvevikTime(uint lorvevikTime)
+        public static DateTime FromLorvevikTime(this uint lorvevikTime)
         {
             DateTime dateTime = lorvevikEpoch;
             dateTime = dateTime.AddSeconds(lorvevikTime);
@@ -23,7 +23,7 @@ namespace LORVEVIK.Embedded.Messaging
             return lorvevikEpoch.AddSeconds(lorvevikTime);
         }
 
-        public static uint ToLorvevikTimeFromLocal(DateTime dateTime)
+        public static uint ToLorvevikTimeFromLocal(this DateTime dateTime)
         {
             return (uint)(dateTime.ToUniversalTime() - lorvevikEpoch).TotalSeconds;
         }

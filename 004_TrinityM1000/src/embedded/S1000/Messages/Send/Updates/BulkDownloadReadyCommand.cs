@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using MsgPack;
 using MsgPack.Serialization;
 using LORVEVIK.Embedded.Common.S1000;
-using LORVEVIK.Embedded.Messaging.S1000.Configuration.ConfigurationPairLists;
+using static LORVEVIK.Embedded.Messaging.S1000.Configuration.ConfigurationPairLists;
 
 namespace LORVEVIK.Embedded.Messaging.S1000.Commands
 {

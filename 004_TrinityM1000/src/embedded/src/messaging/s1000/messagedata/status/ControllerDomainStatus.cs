@@ -42,19 +42,19 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Status
             // Updated code should perform a full list rather than override an exisiting one provided by the C'Tor.
 
             // Add Battery reading.
-            Temperature.Add(new StatusPairLists.TemperaturePair() { Location = Embedded.Messaging.S1000.Status.TemperatureLocationType.OnBoard, TemperatureValue = 230 * 100 });
-            Temperature.Add(new StatusPairLists.TemperaturePair() { Location = Embedded.Messaging.S1000.Status.TemperatureLocationType.Cpu, TemperatureValue = 250 * 100 });
-            Temperature.Add(new StatusPairLists.TemperaturePair() { Location = Embedded.Messaging.S1000.Status.TemperatureLocationType.External, TemperatureValue = 240 * 100 });
+            Temperature.Add(new StatusPairLists.TemperaturePair() { Location = Embedded.Messaging.S1000.TemperatureLocationType.OnBoard, TemperatureValue = 230 * 100 });
+            Temperature.Add(new StatusPairLists.TemperaturePair() { Location = Embedded.Messaging.S1000.TemperatureLocationType.Cpu, TemperatureValue = 250 * 100 });
+            Temperature.Add(new StatusPairLists.TemperaturePair() { Location = Embedded.Messaging.S1000.TemperatureLocationType.External, TemperatureValue = 240 * 100 });
             PowerSupplyReadings.Add(new StatusPairLists.PowerSupplyReadingPair() { ReadingType = PowerSupplyReadingType.BatteryVoltage, Value = 12331 });
             PowerSupplyReadings.Add(new StatusPairLists.PowerSupplyReadingPair() { ReadingType = PowerSupplyReadingType.BatteryCurrent, Value = -500 });
             PowerSupplyReadings.Add(new StatusPairLists.PowerSupplyReadingPair() { ReadingType = PowerSupplyReadingType.InputVoltage, Value = 14567 });
             PowerSupplyReadings.Add(new StatusPairLists.PowerSupplyReadingPair() { ReadingType = PowerSupplyReadingType.MainVoltage, Value = 24267 });
-            Expansions.Add(new StatusPairLists.ExpansionPair() { SlotNumber = 1, Type = Embedded.Messaging.S1000.Status.ExpansionType.Unassigned });
-            Expansions.Add(new StatusPairLists.ExpansionPair() { SlotNumber = 3, Type = Embedded.Messaging.S1000.Status.ExpansionType.PstnCard });
-            Expansions.Add(new StatusPairLists.ExpansionPair() { SlotNumber = 2, Type = Embedded.Messaging.S1000.Status.ExpansionType.InputOutputCard });
-            ArcConnections.Add(new StatusPairLists.ArcConnectionPair() { Location = 0, Online = true, LatchStatus = Embedded.Messaging.S1000.Status.AlarmLatchStatus.NotLatched, ConnectedOnPrimary = false, ConfiguredToConnectToBRIRELIA = false });
-            ArcConnections.Add(new StatusPairLists.ArcConnectionPair() { Location = 1, Online = true, LatchStatus = Embedded.Messaging.S1000.Status.AlarmLatchStatus.NotLatched, ConnectedOnPrimary = false, ConfiguredToConnectToBRIRELIA = false });
-            ArcConnections.Add(new StatusPairLists.ArcConnectionPair() { Location = 2, Online = true, LatchStatus = Embedded.Messaging.S1000.Status.AlarmLatchStatus.NotLatched, ConnectedOnPrimary = false, ConfiguredToConnectToBRIRELIA = false });
+            Expansions.Add(new StatusPairLists.ExpansionPair() { SlotNumber = 1, Type = Embedded.Messaging.S1000.ExpansionType.Unassigned });
+            Expansions.Add(new StatusPairLists.ExpansionPair() { SlotNumber = 3, Type = Embedded.Messaging.S1000.ExpansionType.PstnCard });
+            Expansions.Add(new StatusPairLists.ExpansionPair() { SlotNumber = 2, Type = Embedded.Messaging.S1000.ExpansionType.InputOutputCard });
+            ArcConnections.Add(new StatusPairLists.ArcConnectionPair() { Location = 0, Online = true, LatchStatus = Embedded.Messaging.S1000.AlarmLatchStatus.NotLatched, ConnectedOnPrimary = false, ConfiguredToConnectToBRIRELIA = false });
+            ArcConnections.Add(new StatusPairLists.ArcConnectionPair() { Location = 1, Online = true, LatchStatus = Embedded.Messaging.S1000.AlarmLatchStatus.NotLatched, ConnectedOnPrimary = false, ConfiguredToConnectToBRIRELIA = false });
+            ArcConnections.Add(new StatusPairLists.ArcConnectionPair() { Location = 2, Online = true, LatchStatus = Embedded.Messaging.S1000.AlarmLatchStatus.NotLatched, ConnectedOnPrimary = false, ConfiguredToConnectToBRIRELIA = false });
         }
         #endregion Public Constructors
 

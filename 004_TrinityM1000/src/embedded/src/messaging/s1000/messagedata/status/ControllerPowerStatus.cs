@@ -15,9 +15,9 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Status
             // Updated code should perform a full list rather than override an exisiting one provided by the C'Tor.
 
             // Add Battery reading.
-            Temperature.Add(new StatusPairLists.TemperaturePair() { Location = Embedded.Messaging.S1000.Status.TemperatureLocationType.OnBoard, TemperatureValue = 230 * 100 });
-            Temperature.Add(new StatusPairLists.TemperaturePair() { Location = Embedded.Messaging.S1000.Status.TemperatureLocationType.Cpu, TemperatureValue = 250 * 100 });
-            Temperature.Add(new StatusPairLists.TemperaturePair() { Location = Embedded.Messaging.S1000.Status.TemperatureLocationType.External, TemperatureValue = 240 * 100 });
+            Temperature.Add(new StatusPairLists.TemperaturePair() { Location = Embedded.Messaging.S1000.TemperatureLocationType.OnBoard, TemperatureValue = 230 * 100 });
+            Temperature.Add(new StatusPairLists.TemperaturePair() { Location = Embedded.Messaging.S1000.TemperatureLocationType.Cpu, TemperatureValue = 250 * 100 });
+            Temperature.Add(new StatusPairLists.TemperaturePair() { Location = Embedded.Messaging.S1000.TemperatureLocationType.External, TemperatureValue = 240 * 100 });
             PowerSupplyReadings.Add(new StatusPairLists.PowerSupplyReadingPair() { ReadingType = PowerSupplyReadingType.BatteryVoltage, Value = 12331 });
             PowerSupplyReadings.Add(new StatusPairLists.PowerSupplyReadingPair() { ReadingType = PowerSupplyReadingType.BatteryCurrent, Value = -500 });
             PowerSupplyReadings.Add(new StatusPairLists.PowerSupplyReadingPair() { ReadingType = PowerSupplyReadingType.InputVoltage, Value = 14567 });
