@@ -13,7 +13,7 @@ namespace Mobile.Common.Services.Environment.Data
         {
             byte[] fileResourceContents = null;
             Assembly assembly = typeof(ResourceLoader).GetTypeInfo().Assembly;
-            string resourceName = CPUType == S1000CPUTypeIdentifier.H7 ? EnvironmentConfig.Instance.FirmwareBinaryCPUH7_Url : EnvironmentConfig.Instance.FirmwareBinaryCPUF4_Url;
+            string resourceName = CPUType == S1000CPUTypeIdentifier.CPU_TYPE_H7 ? EnvironmentConfig.Instance.FirmwareBinaryCPUH7_Url : EnvironmentConfig.Instance.FirmwareBinaryCPUF4_Url;
 
             try
             {
@@ -46,7 +46,7 @@ namespace Mobile.Common.Services.Environment.Data
         }
 
         public static string GetCurrentBinaryName(S1000CPUTypeIdentifier CPUType) =>
-            CPUType == S1000CPUTypeIdentifier.H7 ? EnvironmentConfig.Instance.FirmwareBinaryUrlH7 : EnvironmentConfig.Instance.FirmwareBinaryUrlF4;
+            CPUType == S1000CPUTypeIdentifier.CPU_TYPE_H7 ? EnvironmentConfig.Instance.FirmwareBinaryUrlH7 : EnvironmentConfig.Instance.FirmwareBinaryUrlF4;
 
     }
 }

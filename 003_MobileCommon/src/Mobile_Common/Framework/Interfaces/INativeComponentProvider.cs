@@ -2,7 +2,6 @@ using Mobile.Common.Helpers;
 using Mobile.Common.Services;
 using Mobile.Common.Services.Bluetooth;
 using Mobile.Common.Services.Sockets;
-using Mobile.Common.UI;
 
 namespace Mobile.Common.Framework.Interfaces
 {
