@@ -351,7 +351,7 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 Title = title,
                 Message = message,
-                PositiveButton = DialogResult.Ok,
+                PositiveButton = DialogResult.OK,
                 NegativeButton = DialogResult.Cancel
             };
 
@@ -383,8 +383,8 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 Title = title,
                 Message = message,
-                PositiveButton = DialogResult.Ok,
-                NegativeButton = DialogResult.DontAllowUpload
+                PositiveButton = DialogResult.OK,
+                NegativeButton = DialogResult.DontAllow
             };
 
             return await dialog.Show(parameters);
@@ -399,7 +399,7 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 Title = title,
                 Message = message,
-                PositiveButton = DialogResult.Ok
+                PositiveButton = DialogResult.OK
             };
 
             return await dialog.Show(parameters);

@@ -7,7 +7,6 @@ using Mobile.Common.Core.Interfaces;
 using Mobile.Common.Core.EventHandlers;
 using Mobile.Common.Model;
 using Mobile.Common.Application.Interfaces;
-using LORVEVIK.Messaging;
 using BLEApp.CrossPlatform.Controller;
 using BLEApp.CrossPlatform.Controller.Floating;
 using BLEApp.CrossPlatform.Controller.Auth;
@@ -16,7 +15,6 @@ using BLEApp.CrossPlatform.View.Models;
 using BLEApp.CrossPlatform.Model.Session;
 using BLEApp.CrossPlatform.View.Interfaces;
 using BLEApp.CrossPlatform.View.Interfaces.Firmware;
-using BLEApp.CrossPlatform.View.Interfaces.Floating;
 using BLEApp.CrossPlatform.View.Interfaces.Controls;
 
 namespace BLEApp.CrossPlatform
@@ -93,7 +91,7 @@ namespace BLEApp.CrossPlatform
             var controller = new SplashController();
             PushController(controller);
 
-            var view = await AppCore.Instance.Scene.PushAsync<ISplashView>();
+            var view = await AppCore.Instance.Scene.PushAsync<ISplashView>(false);
             controller.OnViewAttached(view);
         }
 
@@ -105,7 +103,7 @@ namespace BLEApp.CrossPlatform
             var controller = new HomeController();
             PushController(controller);
 
-            var view = await AppCore.Instance.Scene.PushAsync<IHomeView>();
+            var view = await AppCore.Instance.Scene.PushAsync<IHomeView>(false);
             controller.OnViewAttached(view);
 
             if (!_deviceSessionState.IsDeviceLoggedIn)
@@ -198,7 +196,7 @@ namespace BLEApp.CrossPlatform
                 controller.ClosingView = true;
                 controller.OnPause();
 
-                await AppCore.Instance.Scene.Pop();
+                await AppCore.Instance.Scene.Pop(false);
                 controller.OnStop();
 
                 _controllers.Pop();
@@ -215,7 +213,7 @@ namespace BLEApp.CrossPlatform
             var profileController = new ProfileSelectionController();
             PushController(profileController);
 
-            var view = await AppCore.Instance.Scene.PushAsync<IProfileSelectionView>();
+            var view = await AppCore.Instance.Scene.PushAsync<IProfileSelectionView>(false);
             profileController.OnViewAttached(view);
 
             profileController.OnBrireliaProfileSelected += async (sender, e) =>
@@ -242,7 +240,7 @@ namespace BLEApp.CrossPlatform
             var deviceController = new DeviceSelectionController();
             PushController(deviceController);
 
-            var view = await AppCore.Instance.Scene.PushAsync<IDeviceSelectionView>();
+            var view = await AppCore.Instance.Scene.PushAsync<IDeviceSelectionView>(false);
             deviceController.OnViewAttached(view);
 
             deviceController.OnCloseButtonClicked += async (sender, e) =>

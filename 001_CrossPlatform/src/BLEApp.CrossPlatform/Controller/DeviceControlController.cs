@@ -130,9 +130,9 @@ namespace BLEApp.CrossPlatform.Controller
                 {
                     var node = _control.DeviceNode.Node;
 
-                    if (node.DoorLocked || node.DoorState == DoorOperationState.DoorLockLocked)
+                    if (node.DoorLocked || node.DoorState == DoorOperationState.LockedPermanently)
                         _control.State = NodeControlViewItemState.Locked;
-                    else if (node.DoorUnlocked || node.DoorState == DoorOperationState.DoorLockUnlocked)
+                    else if (node.DoorUnlocked || node.DoorState == DoorOperationState.UnlockedPermanently)
                         _control.State = NodeControlViewItemState.Unlocked;
                     else
                         _control.State = NodeControlViewItemState.Restored;
@@ -177,7 +177,7 @@ namespace BLEApp.CrossPlatform.Controller
 
             if (result == DialogResult.Yes)
             {
-                var operationResult = await device.ActivateOutput(deviceViewItem.Node.LogicalId, itemParams.Activated, time: 0);
+                var operationResult = await device.ActivateOutput(deviceViewItem.Node.LogicalId, itemParams.Activated, duration: 0);
 
                 if (operationResult)
                     NetLogger.LogMessage($"DeviceControlController::OnOutputControlStateChangeRequested() -> operation result: {operationResult} Output status: {deviceViewItem.Node.OutputStatus}");
@@ -237,7 +237,7 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 var armingApproved = true;
 
-                if (deviceViewItem.Node.inputState == InputState.InputStateActive)
+                if (deviceViewItem.Node.inputState == InputState.Alarm)
                 {
                     var dialogResult = await ShowCancelOkDialog(string.Empty, _utils.GetLocalizedString(LocalizedStringKey.ArmFailedPromptText));
                     if (dialogResult == DialogResult.Cancel)
@@ -268,7 +268,7 @@ namespace BLEApp.CrossPlatform.Controller
 
                     if (operationResult)
                     {
-                        deviceViewItem.Node.areaState = itemParams.Armed ? AreaState.ControlArmed : AreaState.ControlDisarmed;
+                        deviceViewItem.Node.areaState = itemParams.Armed ? AreaState.Armed : AreaState.Disarmed;
                         NetLogger.LogMessage($"DeviceControlController::OnAreaControlStateChangeRequested() -> operation result: {operationResult} Area state: {deviceViewItem.Node.areaState} - EXIT");
                     }
                     else if (itemParams.Armed)
@@ -307,7 +307,7 @@ namespace BLEApp.CrossPlatform.Controller
 
             if (result == DialogResult.Yes)
             {
-                var operationResult = await device.IsolateInput((ushort)node.LogicalId, isolated, time: 0);
+                var operationResult = await device.IsolateInput((ushort)node.LogicalId, isolated, duration: 0);
 
                 if (operationResult)
                     NetLogger.LogMessage($"DeviceControlController::UpdateInputControlIsolateState() -> operation result: {operationResult} Input node isolated {node.inputIsolated}");
@@ -366,18 +366,18 @@ namespace BLEApp.CrossPlatform.Controller
                     {
                         _arming = false;
 
-                        if (node.areaState == AreaState.ControlArmed)
+                        if (node.areaState == AreaState.Armed)
                         {
                             NetLogger.LogMessage($"DeviceControlController::UpdateControl() -> update on ArmEvent - Armed");
                         }
-                        else if (node.areaState == AreaState.ControlDisarmed)
+                        else if (node.areaState == AreaState.Disarmed)
                         {
                             NetLogger.LogMessage($"DeviceControlController::UpdateControl() -> update on ArmEvent - Disarmed");
                         }
                     }
                     else if (node.EventSubtype == DeviceEventSubtype.ArmPendingEvent)
                     {
-                        if (node.armAreaPendingType == ArmAreaPendingType.ArmAreaStart)
+                        if (node.armAreaPendingType == ArmAreaPendingType.Start)
                         {
                             _arming = true;
                             NetLogger.LogMessage($"DeviceControlController::UpdateControl() -> update on ArmPendingEvent - START");

@@ -8,7 +8,6 @@ using Mobile.Common.Core.EventHandlers;
 using Mobile.Common.Services.Bluetooth;
 using LORVEVIK.Embedded.Common.S1000;
 using LORVEVIK.Embedded.Messaging.S1000.Events;
-using LORVEVIK.Embedded.Messaging.S1000.Enums;
 
 namespace BLEApp.CrossPlatform.Controller
 {
@@ -230,7 +229,7 @@ namespace BLEApp.CrossPlatform.Controller
             IBTDevice device = null;
 
             IBTDevice connectedDevice = AppCore.Instance.NativeComponents.BluetoothManager.ConnectedDevice;
-            if (connectedDevice != null && connectedDevice.ConnectionState == ConnectionState.Opened)
+            if (connectedDevice != null && connectedDevice.ConnectionState == ConnectionState.Connected)
             {
                 device = connectedDevice;
             }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using BLEApp.CrossPlatform.Model.Device;
 using BLEApp.CrossPlatform.View.Interfaces;
 using BLEApp.CrossPlatform.View.Models.Log;
-using LORVEVIK.Embedded.Messaging.S1000.Enums;
 using LORVEVIK.Embedded.Messaging.S1000.Events;
 using System.Threading.Tasks;
 using Mobile.Common.Application.Interfaces;

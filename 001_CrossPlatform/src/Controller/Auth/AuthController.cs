@@ -33,9 +33,9 @@ namespace BLEApp.CrossPlatform.Controller.Auth
                 var response = await AppCore.Instance?.Services?.TouchAuth?.Authentication();
                 switch (response)
                 {
-                    case AuthorizedStatus.NotAuthorized:
-                    case AuthorizedStatus.BiometricsNotEnabled:
-                    case AuthorizedStatus.UnknownBiometricType:
+                    case AuthorizedStatus.AuthenticationFailed:
+                    case AuthorizedStatus.Unavailable:
+                    case AuthorizedStatus.UnhandledError:
                         OnUnauthorized?.Invoke(this, EventArgs.Empty);
                         break;
                 }

@@ -133,7 +133,7 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
             string subtitle = _utils.GetLocalizedString(LocalizedStringKey.ObservationClearInstallFirmwareConfirmDesc);
 
             var result = await ShowDontAllowUploadDialog(title, subtitle);
-            if (result == DialogResult.Yes)
+            if (result == DialogResult.OK)
             {
                 _view.ConfirmInstallationStarted(nIndex);
                 await UpdateFirmware(nIndex);
@@ -254,7 +254,7 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
             if (binBytes != null)
             {
                 FirmwareInfo firmwareInfo = null;
-                FirmwareDownloadError fwError = FirmwareDownloadError._NoError;
+                FirmwareDownloadError fwError = FirmwareDownloadError.NoError;
                 try
                 {
                     firmwareInfo = new FirmwareInfo(sBinFilename, binBytes);
@@ -279,12 +279,12 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
                     fwError = await s1000Controller.UpdateFirmware(firmwareInfo);
                 }
                 
-                if (fwError != FirmwareDownloadError._NoError)
+                if (fwError != FirmwareDownloadError.NoError)
                 {
                     string errMsg = string.Empty;
                     switch (fwError)
                     {
-                        case FirmwareDownloadError.NotConnected:
+                        case FirmwareDownloadError.ConnectionError:
                             errMsg = _utils.GetLocalizedString(LocalizedStringKey.FirmwareUploadNotConnected);
                             break;
                         case FirmwareDownloadError.BatteryLow:
@@ -296,7 +296,7 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
                         case FirmwareDownloadError.NotEnoughSpace:
                             errMsg = _utils.GetLocalizedString(LocalizedStringKey.FirmwareNotEnoughSpace);
                             break;
-                        case FirmwareDownloadError.FailedToWriteToFile:
+                        case FirmwareDownloadError.WriteFileError:
                             errMsg = _utils.GetLocalizedString(LocalizedStringKey.FirmwareFailedWritingFile);
                             break;
                         case FirmwareDownloadError.BadBinFile:
@@ -305,7 +305,7 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
                         case FirmwareDownloadError.UpdateFailed:
                             errMsg = _utils.GetLocalizedString(LocalizedStringKey.FirmwareUploadFailed);
                             break;
-                        case FirmwareDownloadError.DownloadFailed:
+                        case FirmwareDownloadError.DownloadBinaryFailed:
                             errMsg = _utils.GetLocalizedString(LocalizedStringKey.FirmwareDownloadFailed);
                             break;
                     }
@@ -481,9 +481,9 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
         {
             switch (hardwareType)
             {
-                case FirmwareInfo.ApplicationHardware.STM32H7:
+                case FirmwareInfo.ApplicationHardware.S1000Controller_H7:
                     return "H7";
-                case FirmwareInfo.ApplicationHardware.STM32F4:
+                case FirmwareInfo.ApplicationHardware.S1000Controller_F4:
                     return "F4";
                 default:
                     return "Invalid";
@@ -494,11 +494,11 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
         {
             switch (cpuType)
             {
-                case S1000CPUTypeIdentifier.STM32F4:
-                    return FirmwareInfo.ApplicationHardware.STM32F4;
-                case S1000CPUTypeIdentifier.STM32H7:
-                    return FirmwareInfo.ApplicationHardware.STM32H7;
-                case S1000CPUTypeIdentifier.Unknown:
+                case S1000CPUTypeIdentifier.CPU_TYPE_F4:
+                    return FirmwareInfo.ApplicationHardware.S1000Controller_F4;
+                case S1000CPUTypeIdentifier.CPU_TYPE_H7:
+                    return FirmwareInfo.ApplicationHardware.S1000Controller_H7;
+                case S1000CPUTypeIdentifier.CPU_TYPE_INVALID:
                 default:
                     return FirmwareInfo.ApplicationHardware.Invalid;
             }
@@ -516,7 +516,7 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
             string subtitle = String.Format(_utils.GetLocalizedString(LocalizedStringKey.FirmwareCpuTypeMismatchInfo), fileName, HardwareTypeString(checkedHardwareType), HardwareTypeString(LORVEVIKMessagingHardwareTypeToOur(S1000Controller.Instance.GetDeviceInfoCPUType())));
 
             var result = await ShowDontAllowUploadDialog(title, subtitle);
-            if (result == DialogResult.Yes)
+            if (result == DialogResult.OK)
             {
                 return true;
             }

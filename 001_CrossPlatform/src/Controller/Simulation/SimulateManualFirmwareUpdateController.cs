@@ -2,7 +2,7 @@ using System;
 using System.Threading.Tasks;
 using BLEApp.CrossPlatform.Controller.Firmware;
 using BLEApp.CrossPlatform.Model.Device;
-using Mobile.Common.Core.AppCore;
+using static Mobile.Common.Core.AppCore;
 using Mobile.Common.Services.Bluetooth;
 using Mobile.Common.Services.Sockets;
 using LORVEVIK.Embedded.Messaging.S1000;
@@ -34,21 +34,21 @@ namespace BLEApp.CrossPlatform.Controller.Simulation
 			if (rgBytes != null)
 			{
 				FirmwareInfo fwInfo = null;
-				FirmwareDownloadError firmwareFileError = FirmwareDownloadError.Success;
+				FirmwareDownloadError firmwareFileError = FirmwareDownloadError.NoError;
 				try
 				{
 					fwInfo = new FirmwareInfo(strBinName, rgBytes);
 				}
 				catch (Exception)
 				{
-					firmwareFileError = FirmwareDownloadError.corrupted;
+					firmwareFileError = FirmwareDownloadError.BadBinFile;
 				}
 				if (fwInfo != null)
 				{
 					firmwareFileError = await s1000Controller.SimulateUpdateFirmware(fwInfo);
 				}
 
-				if (firmwareFileError != FirmwareDownloadError.Success)
+				if (firmwareFileError != FirmwareDownloadError.NoError)
 				{
 					NetLogger.LogMessage($"SimulateFirmwareUpdateController::OnManualFirmwareUpdateRequested() -> update result: {firmwareFileError}");
 				}

@@ -170,17 +170,17 @@ namespace BLEApp.CrossPlatform.Model.Device
         {
             if (status != null)
             {
-                if (status.ModemFailureCode == S1000Interface.GprsPortKnownFailureCode.Unknown)
+                if (status.ModemFailureCode == S1000Interface.GprsPortKnownFailureCode.Success)
                 {
                     ModemInitialisedOk = TestStatus.Passed;
-                    ModemInitialisationErrorCode = (byte)S1000Interface.GprsPortKnownFailureCode.Unknown;
+                    ModemInitialisationErrorCode = (byte)S1000Interface.GprsPortKnownFailureCode.Success;
                     SIMCardValid = TestStatus.Passed;
                 }
                 else
                 {
                     ModemInitialisedOk = TestStatus.Failed;
                     ModemInitialisationErrorCode = (byte)status.ModemFailureCode;
-                    if (status.ModemFailureCode == S1000Interface.GprsPortKnownFailureCode.SimCardInvalid_Error)
+                    if (status.ModemFailureCode == S1000Interface.GprsPortKnownFailureCode.ModemInvalidSIM)
                     {
                         SIMCardValid = TestStatus.Failed;
                     }
@@ -199,15 +199,15 @@ namespace BLEApp.CrossPlatform.Model.Device
                 }
 
                 GPRSEnabled = status.GprsPortEnabled ? TestStatus.Passed : TestStatus.Failed;
-                SignalStrengthOk = (status.SignalStrength == S1000Interface.GprsNetworkSignalStrength.Measured_Or_Estimated_And_Acceptable ||
-                                    status.SignalStrength == S1000Interface.GprsNetworkSignalStrength.Measured_Or_Estimated_And_Strong)
+                SignalStrengthOk = (status.SignalStrength == S1000Interface.GprsNetworkSignalStrength.OK ||
+                                    status.SignalStrength == S1000Interface.GprsNetworkSignalStrength.Good)
                                     ? TestStatus.Passed : TestStatus.Failed;
 
-                if (status.NetworkRegistration == S1000Interface.GprsNetworkRegistration.Yes)
+                if (status.NetworkRegistration == S1000Interface.GprsNetworkRegistration.Registered)
                 {
                     NetworkCarrierOk = TestStatus.Passed;
                 }
-                else if (status.NetworkRegistration == S1000Interface.GprsNetworkRegistration.No)
+                else if (status.NetworkRegistration == S1000Interface.GprsNetworkRegistration.NotRegistered)
                 {
                     NetworkCarrierOk = TestStatus.Failed;
                 }
@@ -218,7 +218,7 @@ namespace BLEApp.CrossPlatform.Model.Device
 
                 S1000IPAddressValid = !status.LocalIPAddress.IsEmpty() ? TestStatus.Passed : TestStatus.Failed;
 
-                GPRSDataNetworkAvailable = (status.ModemSocketStatus != S1000Interface.GprsSocketStatus.NotConnected) ? TestStatus.Passed : TestStatus.Failed;
+                GPRSDataNetworkAvailable = (status.ModemSocketStatus != S1000Interface.GprsSocketStatus.Closed) ? TestStatus.Passed : TestStatus.Failed;
             }
             else
             {

@@ -2,7 +2,6 @@ using Mobile.Common;
 using Mobile.Common.Settings;
 using Mobile.Common.Core.EventHandlers;
 using Mobile.Common.Application;
-using Mobile.Common.Application.Controllers;
 using Mobile.Common.Application.Interfaces;
 
 using BLEApp.CrossPlatform.Model;

@@ -3,7 +3,6 @@ using System;
 using Mobile.Common.Application;
 using Mobile.Common.Core;
 using Mobile.Common.Application.Models;
-using Mobile.Common.Application.Controllers;
 using Mobile.Common.Core.EventHandlers;
 
 using BLEApp.CrossPlatform.Model;
@@ -11,7 +10,6 @@ using BLEApp.CrossPlatform.View.Models;
 using BLEApp.CrossPlatform.View.Interfaces;
 using Mobile.Common.Application.Interfaces;
 using BLEApp.CrossPlatform.Model.Device;
-using Mobile.Common.Core.Utils;
 
 namespace BLEApp.CrossPlatform.Controller
 {

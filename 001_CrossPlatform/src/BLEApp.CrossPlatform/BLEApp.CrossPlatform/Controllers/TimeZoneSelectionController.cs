@@ -3,7 +3,6 @@ using System;
 using Mobile.Common.Application;
 using Mobile.Common.Core;
 using Mobile.Common.Application.Models;
-using Mobile.Common.Application.Controllers;
 using Mobile.Common.Core.EventHandlers;
 
 using BLEApp.CrossPlatform.Model;

@@ -9,7 +9,7 @@ using LORVEVIK.Embedded.Messaging.S1000;
 using LORVEVIK.Embedded.Messaging.S1000.Configuration;
 using LORVEVIK.Embedded.Messaging.S1000.Events;
 using LORVEVIK.Embedded.Messaging.S1000.Status;
-using LORVEVIK.Embedded.Messaging.S1000.Status.StatusPairLists;
+using static LORVEVIK.Embedded.Messaging.S1000.Status.StatusPairLists;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -264,22 +264,22 @@ namespace BLEApp.CrossPlatform.Model.Device
             string deviceName = "";
             switch (expType)
             {
-                case ExpansionType.Extension3G4G:
+                case ExpansionType.Cellular4GCard:
                     deviceName = "3G/4G Expansion Card";
                     break;
-                case ExpansionType.ExtensionIO82:
+                case ExpansionType.InputOutputCard:
                     deviceName = "IO82 Expansion Card";
                     break;
-                case ExpansionType.ExtensionPSTN:
+                case ExpansionType.PstnCard:
                     deviceName = "PSTN Expansion Card";
                     break;
-                case ExpansionType.Output6:
+                case ExpansionType.SixOutputCard:
                     deviceName = "6 Out Expansion Card";
                     break;
-                case ExpansionType.DualEthernet:
+                case ExpansionType.DualEthernetCard:
                     deviceName = "Dual Ethernet Card";
                     break;
-                case ExpansionType.None:
+                case ExpansionType.Unassigned:
                 default:
                     deviceName = "Unknown device";
                     break;
@@ -354,7 +354,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                 var tmpLowerBound = _controllerConfig.TemperatureLowerBound;
                 if (tmpLowerBound != null)
                 {
-                    if (temperatureLocation == TemperatureLocationType.Controller)
+                    if (temperatureLocation == TemperatureLocationType.OnBoard)
                     {
                         if (tmpLowerBound.Length > 0)
                         {
@@ -389,7 +389,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                 var tmpUpperBound = _controllerConfig.TemperatureUpperBound;
                 if (tmpUpperBound != null)
                 {
-                    if (temperatureLocation == TemperatureLocationType.Controller)
+                    if (temperatureLocation == TemperatureLocationType.OnBoard)
                     {
                         if (tmpUpperBound.Length > 0)
                         {
@@ -622,7 +622,7 @@ namespace BLEApp.CrossPlatform.Model.Device
 
             CleanObjects();
 
-            await GetConfigurationWithRetry(RequestConfigurationNodeType.Controller, 1);
+            await GetConfigurationWithRetry(RequestConfigurationNodeType.ControllerConfiguration, 1);
 
             UpdateCachedDeviceConfig();
 
@@ -631,19 +631,19 @@ namespace BLEApp.CrossPlatform.Model.Device
                 NetLogger.LogMessage("S1000Controller::FetchConfiguration -> Can not fetch controller configuration");
             }
 
-            await GetConfigurationWithRetry(RequestConfigurationNodeType.Areas);
-            await GetConfigurationWithRetry(RequestConfigurationNodeType.Inputs);
-            await GetConfigurationWithRetry(RequestConfigurationNodeType.Outputs);
-            await GetConfigurationWithRetry(RequestConfigurationNodeType.Devices);
-            await GetConfigurationWithRetry(RequestConfigurationNodeType.Readers);
+            await GetConfigurationWithRetry(RequestConfigurationNodeType.AreaConfiguration);
+            await GetConfigurationWithRetry(RequestConfigurationNodeType.InputConfiguration);
+            await GetConfigurationWithRetry(RequestConfigurationNodeType.OutputConfiguration);
+            await GetConfigurationWithRetry(RequestConfigurationNodeType.DeviceConfiguration);
+            await GetConfigurationWithRetry(RequestConfigurationNodeType.ReaderConfiguration);
 
-            await GetConfigurationWithRetry(RequestConfigurationNodeType.Doors);
+            await GetConfigurationWithRetry(RequestConfigurationNodeType.DoorConfiguration);
 
 
             if (!_cancelCurrentOperation)
             {
                 _userConfig.Clear();
-                await _device?.GetConfiguration((ushort)0, RequestConfigurationNodeType.Users, false);
+                await _device?.GetConfiguration((ushort)0, RequestConfigurationNodeType.UserConfiguration, false);
             }
 
             if (!_cancelCurrentOperation)
@@ -678,7 +678,7 @@ namespace BLEApp.CrossPlatform.Model.Device
             var requestResult = false;
             switch (requestedConfig)
             {
-                case RequestConfigurationNodeType.Controller:
+                case RequestConfigurationNodeType.ControllerConfiguration:
                     _ctrlConfigReceived = false;
                     while (!_ctrlConfigReceived &&
                            retryCount-- > 0 &&
@@ -692,7 +692,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         throw new Exception("Can not fetch controller configuration");
                     }
                     break;
-                case RequestConfigurationNodeType.ControllerArcs:
+                case RequestConfigurationNodeType.ControllerArcConfiguration:
                     _ctrlArcConfigReceived = false;
                     while (!_ctrlArcConfigReceived &&
                         retryCount-- > 0 &&
@@ -702,7 +702,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         requestResult = await _device?.GetConfiguration(nodeId, requestedConfig, retryCount > 0);
                     }
                     break;
-                case RequestConfigurationNodeType.ControllerSerial:
+                case RequestConfigurationNodeType.ControllerSerialPortConfiguration:
                     _serialPortConfigReceived = false;
                     while (!_serialPortConfigReceived &&
                         retryCount-- > 0 &&
@@ -712,7 +712,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         requestResult = await _device?.GetConfiguration(nodeId, requestedConfig, retryCount > 0);
                     }
                     break;
-                case RequestConfigurationNodeType.CtrlGprs:
+                case RequestConfigurationNodeType.ControllerGprsPortConfiguration:
                     _gprsPortConfigReceived = false; // for waiting response below
                     while (!_gprsPortConfigReceived &&
                         retryCount-- > 0 &&
@@ -722,7 +722,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         requestResult = await _device?.GetConfiguration(nodeId, requestedConfig, retryCount > 0);
                     }
                     break;
-                case RequestConfigurationNodeType.CtrlEthernet:
+                case RequestConfigurationNodeType.ControllerEthernetPortConfiguration:
                     _ethernetConfigReceived = false;
                     while (!_ethernetConfigReceived &&
                         retryCount-- > 0 &&
@@ -736,7 +736,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         throw new Exception("Can not fetch Ethernet port configuration");
                     }
                     break;
-                case RequestConfigurationNodeType.CtrlEhernet2:
+                case RequestConfigurationNodeType.ControllerEthernetPort2Configuration:
                     _ethernet2ConfigReceived = false;
                     while (!_ethernet2ConfigReceived &&
                            retryCount-- > 0 &&
@@ -750,7 +750,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         throw new Exception("Can not fetch Ethernet port configuration");
                     }
                     break;
-                case RequestConfigurationNodeType.CtrlWifi:
+                case RequestConfigurationNodeType.ControllerWiFiPortConfiguration:
                     _wifiPortReceived = false;
                     while (!_wifiPortReceived &&
                            retryCount-- > 0 &&
@@ -760,11 +760,11 @@ namespace BLEApp.CrossPlatform.Model.Device
                         requestResult = await _device?.GetConfiguration(nodeId, requestedConfig, retryCount > 0);
                     }
                     break;
-                case RequestConfigurationNodeType.Doors:
+                case RequestConfigurationNodeType.DoorConfiguration:
                     _doorConfig.Clear();
                     requestResult = await _device?.GetConfiguration(nodeId, requestedConfig, true);
                     break;
-                case RequestConfigurationNodeType.Inputs:
+                case RequestConfigurationNodeType.InputConfiguration:
                     while (!requestResult &&
                         retryCount-- > 0 &&
                         _device != null &&
@@ -773,7 +773,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         requestResult = await _device?.GetConfiguration(nodeId, requestedConfig, retryCount > 0);
                     }
                     break;
-                case RequestConfigurationNodeType.Outputs:
+                case RequestConfigurationNodeType.OutputConfiguration:
                     while (!requestResult &&
                         retryCount-- > 0 &&
                         _device != null &&
@@ -782,7 +782,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         requestResult = await _device?.GetConfiguration(nodeId, requestedConfig, retryCount > 0);
                     }
                     break;
-                case RequestConfigurationNodeType.Readers:
+                case RequestConfigurationNodeType.ReaderConfiguration:
                     while (!requestResult &&
                         retryCount-- > 0 &&
                         _device != null &&
@@ -791,7 +791,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         requestResult = await _device?.GetConfiguration(nodeId, requestedConfig, retryCount > 0);
                     }
                     break;
-                case RequestConfigurationNodeType.Users:
+                case RequestConfigurationNodeType.UserConfiguration:
                     while (!requestResult &&
                         retryCount-- > 0 &&
                         _device != null &&
@@ -800,7 +800,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         requestResult = await _device?.GetConfiguration(nodeId, requestedConfig, retryCount > 0);
                     }
                     break;
-                case RequestConfigurationNodeType.Areas:
+                case RequestConfigurationNodeType.AreaConfiguration:
                     while (!requestResult &&
                         retryCount-- > 0 &&
                         _device != null &&
@@ -809,7 +809,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         requestResult = await _device?.GetConfiguration(nodeId, requestedConfig, retryCount > 0);
                     }
                     break;
-                case RequestConfigurationNodeType.Arcs:
+                case RequestConfigurationNodeType.ArcConfiguration:
                     while (!requestResult &&
                         retryCount-- > 0 &&
                         _device != null &&
@@ -818,7 +818,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         requestResult = await _device?.GetConfiguration(nodeId, requestedConfig, retryCount > 0);
                     }
                     break;
-                case RequestConfigurationNodeType.Devices:
+                case RequestConfigurationNodeType.DeviceConfiguration:
                     while (!requestResult &&
                         retryCount-- > 0 &&
                         _device != null &&
@@ -909,7 +909,7 @@ namespace BLEApp.CrossPlatform.Model.Device
             foreach (var card in _deviceConfig)
             {
                 var deviceCfg = card.Value;
-                if (deviceCfg.ExpansionCardType == ExpansionType.Extension3G4G)
+                if (deviceCfg.ExpansionCardType == ExpansionType.Cellular4GCard)
                 {
                     var ownerType = S1000Helper.FindNodeOwner(DeviceNodeType.GPRSCard, null, _deviceConfig);
                     _cards.AddNode(cardsCount++, DeviceNodeType.GPRSCard, 65535, ownerType, deviceCfg.ExpansionCardOnParentId);
@@ -919,7 +919,7 @@ namespace BLEApp.CrossPlatform.Model.Device
             foreach (var card in _deviceConfig)
             {
                 var deviceCfg = card.Value;
-                if (deviceCfg.ExpansionCardType == ExpansionType.DualEthernet)
+                if (deviceCfg.ExpansionCardType == ExpansionType.DualEthernetCard)
                 {
                     var ownerType = S1000Helper.FindNodeOwner(DeviceNodeType.DualCard, null, _deviceConfig);
                     _cards.AddNode(cardsCount++, DeviceNodeType.DualCard, 65535, ownerType, deviceCfg.ExpansionCardOnParentId);
@@ -961,11 +961,11 @@ namespace BLEApp.CrossPlatform.Model.Device
                         S1000ExptensionCard card = GetExtensionCardByType(node.Owner);
                         if (card != null)
                         {
-                            if (card.ExpansionCardType == ExpansionType.ExtensionIO82)
+                            if (card.ExpansionCardType == ExpansionType.InputOutputCard)
                             {
                                 node.PinId = S1000Helper.AssignIO82ExtensionCardPin(node.NodeType, node.OnParentId);
                             }
-                            else if (card.ExpansionCardType == ExpansionType.Output6)
+                            else if (card.ExpansionCardType == ExpansionType.SixOutputCard)
                             {
                                 node.PinId = S1000Helper.AssignOutput6ExtensionCardPin(node.NodeType, node.OnParentId);
                             }
@@ -1002,7 +1002,7 @@ namespace BLEApp.CrossPlatform.Model.Device
 
             foreach (var extensionCard in _extensions)
             {
-                if ((extensionCard.DeviceType == LORVEVIK.Embedded.Messaging.S1000.DeviceType.Extension) && (type == extensionCard.s1000DeviceType))
+                if ((extensionCard.DeviceType == LORVEVIK.Embedded.Messaging.S1000.DeviceType.S1000ExpansionCard) && (type == extensionCard.s1000DeviceType))
                 {
                     return extensionCard;
                 }
@@ -1019,7 +1019,7 @@ namespace BLEApp.CrossPlatform.Model.Device
 
             foreach (var extensionCardImpl in _extensions)
             {
-                if ((extensionCardImpl.DeviceType == LORVEVIK.Embedded.Messaging.S1000.DeviceType.Extension) && DoesExtensionCorrespondsExpansion(extensionCard, extensionCardImpl.s1000DeviceType))
+                if ((extensionCardImpl.DeviceType == LORVEVIK.Embedded.Messaging.S1000.DeviceType.S1000ExpansionCard) && DoesExtensionCorrespondsExpansion(extensionCard, extensionCardImpl.s1000DeviceType))
                 {
                     return extensionCardImpl;
                 }
@@ -1048,7 +1048,7 @@ namespace BLEApp.CrossPlatform.Model.Device
 
             var result = true;
 
-            result = await _device?.GetStatus(RequestStatusNodeType.AllStatuses, 0);
+            result = await _device?.GetStatus(RequestStatusNodeType.All, 0);
 
             var numRetries = 1;
             var retryCount = numRetries;
@@ -1058,7 +1058,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                    _device != null &&
                    !_cancelCurrentOperation) // while no response and haven't exhausted retries
             {
-                await _device?.GetStatus(RequestStatusNodeType.DomainStatus, DeviceNode.DeviceLogicalID);
+                await _device?.GetStatus(RequestStatusNodeType.ControllerDomainStatus, DeviceNode.DeviceLogicalID);
             }
 
             if (DomainStatus == null ||
@@ -1073,7 +1073,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                    _device != null &&
                    !_cancelCurrentOperation) // while no response and haven't exhausted retries
             {
-                await _device?.GetStatus(RequestStatusNodeType.PowerStatus, DeviceNode.DeviceLogicalID);
+                await _device?.GetStatus(RequestStatusNodeType.ControllerPowerStatus, DeviceNode.DeviceLogicalID);
             }
             if (PowerStatus == null ||
                 _device == null)
@@ -1102,7 +1102,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                    _device != null &&
                    !_cancelCurrentOperation) // while no response and haven't exhausted retries
             {
-                await _device?.GetStatus(RequestStatusNodeType.CtrlEthernetStatus, DeviceNode.DeviceLogicalID);
+                await _device?.GetStatus(RequestStatusNodeType.EthernetPortStatus, DeviceNode.DeviceLogicalID);
             }
             if (EthernetPortStatus == null ||
                 _device == null)
@@ -1116,7 +1116,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                    _device != null &&
                    !_cancelCurrentOperation) // while no response and haven't exhausted retries
             {
-                await _device?.GetStatus(RequestStatusNodeType.CtrlEthernet2Status, DeviceNode.DeviceLogicalID);
+                await _device?.GetStatus(RequestStatusNodeType.EthernetPort2Status, DeviceNode.DeviceLogicalID);
             }
             if (EthernetPort2Status == null ||
                 _device == null)
@@ -1170,7 +1170,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                    _device != null &&
                    !_cancelCurrentOperation) // while no response and haven't exhausted retries
             {
-                await _device?.GetStatus(RequestStatusNodeType.DomainStatus, DeviceNode.DeviceLogicalID);
+                await _device?.GetStatus(RequestStatusNodeType.ControllerDomainStatus, DeviceNode.DeviceLogicalID);
             }
 
             if (DomainStatus == null ||
@@ -1198,11 +1198,11 @@ namespace BLEApp.CrossPlatform.Model.Device
             switch (nodeType)
             {
                 case DeviceNodeType.Input:
-                    requestType = RequestStatusNodeType.Inputs;
+                    requestType = RequestStatusNodeType.InputStatus;
                     logID = LogicalId;
                     break;
                 case DeviceNodeType.Output:
-                    requestType = RequestStatusNodeType.Outputs;
+                    requestType = RequestStatusNodeType.OutputStatus;
                     logID = LogicalId;
                     break;
                 case DeviceNodeType.SensorOnBoard:
@@ -1213,7 +1213,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     break;
                 case DeviceNodeType.PowerInputVoltage:
                 case DeviceNodeType.PowerBatterySupply:
-                    requestType = RequestStatusNodeType.PowerStatus;
+                    requestType = RequestStatusNodeType.ControllerPowerStatus;
                     logID = DeviceNode.DeviceLogicalID;
                     break;
                 case DeviceNodeType.PortSerial1:
@@ -1221,11 +1221,11 @@ namespace BLEApp.CrossPlatform.Model.Device
                     NetLogger.LogMessage(String.Format("S1000Controller:: FetchStatus() -> nodetype: {0} - HOW TO GET SERIAL PORT STATUS?", nodeType));
                     break;
                 case DeviceNodeType.PortEthernet:
-                    requestType = RequestStatusNodeType.CtrlEthernetStatus;
+                    requestType = RequestStatusNodeType.EthernetPortStatus;
                     logID = DeviceNode.DeviceLogicalID;
                     break;
                 case DeviceNodeType.Module:
-                    requestType = RequestStatusNodeType.CtrlBluetoothStatus;
+                    requestType = RequestStatusNodeType.BleStatus;
                     logID = DeviceNode.DeviceLogicalID;
                     break;
                 case DeviceNodeType.Card:
@@ -1238,17 +1238,17 @@ namespace BLEApp.CrossPlatform.Model.Device
                 case DeviceNodeType.Expansion1:
                 case DeviceNodeType.Expansion2:
                 case DeviceNodeType.Expansion3:
-                    requestType = RequestStatusNodeType.DomainStatus;
+                    requestType = RequestStatusNodeType.ControllerDomainStatus;
                     logID = DeviceNode.DeviceLogicalID;
                     break;
                 case DeviceNodeType.Area:
-                    requestType = RequestStatusNodeType.Areas;
+                    requestType = RequestStatusNodeType.AreaStatus;
                     break;
                 case DeviceNodeType.GPRSCard:
-                    requestType = RequestStatusNodeType.CtrlGprsStatus;
+                    requestType = RequestStatusNodeType.GprsPortStatus;
                     break;
                 case DeviceNodeType.Door:
-                    requestType = RequestStatusNodeType.Doors;
+                    requestType = RequestStatusNodeType.DoorStatus;
                     break;
                 default:
                     NetLogger.LogMessage(String.Format("S1000Controller:: FetchStatus() -> nodetype: {0} - not supported in cards!", nodeType));
@@ -1268,7 +1268,7 @@ namespace BLEApp.CrossPlatform.Model.Device
         }
         public List<int> UpdateFromStatus(MessageDataStatusBase statusBase)
         {
-            if (statusBase.DataType == SerializedDataType.StatuswithPM)
+            if (statusBase.DataType == SerializedDataType.TemperatureStatus)
             {
                 TemperatureStatus = statusBase as TemperatureStatus;
             }
@@ -1359,7 +1359,7 @@ namespace BLEApp.CrossPlatform.Model.Device
 
             if (_controllerConfig == null)
             {
-                await GetConfigurationWithRetry(RequestConfigurationNodeType.Controller);
+                await GetConfigurationWithRetry(RequestConfigurationNodeType.ControllerConfiguration);
                 UpdateCachedDeviceConfig();
                 if (_controllerConfig == null || _device == null)
                 {
@@ -1383,7 +1383,7 @@ namespace BLEApp.CrossPlatform.Model.Device
 
             switch (statusMsg.DataType)
             {
-                case SerializedDataType.StatusMainGpio:
+                case SerializedDataType.ControllerDomainStatus:
                     DomainStatus = statusMsg as ControllerDomainStatus;
                     // log info about status
                     string connections = "";
@@ -1405,16 +1405,16 @@ namespace BLEApp.CrossPlatform.Model.Device
                         _eventNetworkTesting.Complete(true);
                     }
                     break;
-                case SerializedDataType.StatusMainPower:
+                case SerializedDataType.ControllerPowerStatus:
                     PowerStatus = statusMsg as ControllerPowerStatus;
                     break;
-                case SerializedDataType.StatusMainTamper:
+                case SerializedDataType.TamperStatus:
                     TamperStatus = statusMsg as TamperStatus;
                     break;
-                case SerializedDataType.StatuswithPM:
+                case SerializedDataType.TemperatureStatus:
                     TemperatureStatus = statusMsg as TemperatureStatus;
                     break;
-                case SerializedDataType.StatusPortEthernet:
+                case SerializedDataType.EthernetPortStatus:
                     EthernetPortStatus = statusMsg as EthernetPortStatus;
                     UpdateEthernetConfigFromStatus();
                     if (_eventNetworkTesting != null && _eventNetworkTesting.IsAwaiting())
@@ -1423,15 +1423,15 @@ namespace BLEApp.CrossPlatform.Model.Device
                         _eventNetworkTesting.Complete(true);
                     }
                     break;
-                case SerializedDataType.StatusPortEthernet2:
+                case SerializedDataType.EthernetPort2Status:
                     EthernetPort2Status = statusMsg as EthernetPort2Status;
                     UpdateEthernet2ConfigFromStatus();
                     break;
-                case SerializedDataType.StatusPortBle:
+                case SerializedDataType.BleStatus:
                     BleModuleStatus = statusMsg as BleStatus;
                     OnBLEFirmwareVersionUpdated?.Invoke(this, BleModuleStatus.BleFirmwareVersion);
                     break;
-                case SerializedDataType.StatusPortGPRS:
+                case SerializedDataType.GprsPortStatus:
                     CellularPortStatus = statusMsg as GprsPortStatus;
                     if (_eventNetworkTesting != null && _eventNetworkTesting.IsAwaiting())
                     {
@@ -1448,7 +1448,7 @@ namespace BLEApp.CrossPlatform.Model.Device
         {
             switch (eventMsg.DataType)
             {
-                case SerializedDataType.EventPortEthernetCableStatusChanged:
+                case SerializedDataType.EthernetPortChangedEvent:
                     EthernetPortChangedEvent ethEvent = eventMsg as EthernetPortChangedEvent;
                     if (ethEvent.InterfaceIndex == 0)
                     {
@@ -1471,17 +1471,17 @@ namespace BLEApp.CrossPlatform.Model.Device
                     }
                     break;
 
-                case SerializedDataType.EventConfigurationChanged:
+                case SerializedDataType.ConfigurationChangeEvent:
                     var configChange = eventMsg as ConfigurationChangeEvent;
                     NetLogger.LogMessage($"ConfigurationChangeEvent: Cfg Id={configChange.ConfigurationId}, NodeType={configChange.Audit.NodeIdType} Node={configChange.Audit.NodeId} : {configChange.ToString()}");
-                    if (configChange.Audit.NodeIdType == SerializedDataType.ConfigTimeSchedule)
+                    if (configChange.Audit.NodeIdType == SerializedDataType.TimeScheduleConfiguration)
                     {
                         if (!_profileUpdatingCrutchActive)
                         {
                             _profileUpdatingCrutchActive = true;
                         }
                     }
-                    else if (configChange.Audit.NodeIdType == SerializedDataType.ConfigLaborProfile)
+                    else if (configChange.Audit.NodeIdType == SerializedDataType.AccessProfileConfiguration)
                     {
                         if (_profileUpdatingCrutchActive)
                         {
@@ -1492,13 +1492,13 @@ namespace BLEApp.CrossPlatform.Model.Device
                     }
                     break;
 
-                case SerializedDataType.EventConfigurationDelete:
+                case SerializedDataType.ConfigurationDeleteEvent:
                     var cfgDelEvent = eventMsg as ConfigurationDeleteEvent;
                     NetLogger.LogMessage($"ConfigurationDeleteEvent: NodeId: {cfgDelEvent.ConfigurationNode}, of type: {cfgDelEvent.ConfigurationNodeType}, Cfg Id: {cfgDelEvent.ConfigurationId}");
                     DeleteConfiguration(cfgDelEvent.ConfigurationNodeType, cfgDelEvent.ConfigurationNode);
                     break;
 
-                case SerializedDataType.EventBulkDataRequest:
+                case SerializedDataType.BulkDataRequestEvent:
                     NetLogger.LogMessage("S1000Controller::OnDeviceEventReceived() -> BulkDataRequestEvent");
                     var bulkBulkDataRequest = eventMsg as BulkDataRequestEvent;
                     // check if waiting, and signal awaiting loop to continue.
@@ -1509,7 +1509,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     }
                     break;
 
-                case SerializedDataType.EventBulkDataRequestFail:
+                case SerializedDataType.BulkDataRequestFailedEvent:
                     NetLogger.LogMessage("S1000Controller::OnDeviceEventReceived() -> BulkDataRequestFailedEvent");
                     var bulkBulkDataRequestFail = eventMsg as BulkDataRequestFailedEvent;
                     // check if waiting, and signal awaiting loop to continue.
@@ -1520,7 +1520,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     }
                     break;
 
-                case SerializedDataType.EventBulkDataRequestProcessing:
+                case SerializedDataType.BulkDataRequestProccessingEvent:
                     var bulkDataRequestProcessing = eventMsg as BulkDataRequestProccessingEvent;
                     if (bulkDataRequestProcessing.DownloadId == CurrentDownloadId)
                     {
@@ -1528,7 +1528,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     }
                     break;
 
-                case SerializedDataType.EventBulkDataRequestSuccess:
+                case SerializedDataType.BulkDataRequestSuccessEvent:
                     NetLogger.LogMessage("S1000Controller::OnDeviceEventReceived() -> BulkDataRequestSuccessEvent");
                     var bulkDataRequestSuccess = eventMsg as BulkDataRequestSuccessEvent;
                     // check if waiting, and signal awaiting loop to continue.
@@ -1539,7 +1539,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     }
                     break;
 
-                case SerializedDataType.EventPuttyLogTrace:
+                case SerializedDataType.PuttyLogTraceEvent:
                     PuttyLogTraceEvent putEvent = eventMsg as PuttyLogTraceEvent;
                     NetLogger.LogMessage("S1000Controller::OnDeviceEventReceived() -> PuttyLogTraceEvent: " + putEvent.ToString());
                     if (!_puttyLogRecords.ContainsKey(putEvent.EventId))
@@ -1565,18 +1565,18 @@ namespace BLEApp.CrossPlatform.Model.Device
         {
             if (_ethernetPortConfig != null)
             {
-                if (_ethernetPortConfig.Flags.State == EthernetPortFlags.CfgEnabled) // DHCP off
+                if (_ethernetPortConfig.Flags.State == EthernetPortFlags.None) // DHCP off
                 {
                     switch (EthernetPortStatus.InterfaceStatus)
                     {
-                        case IPInterfaceStatusType.Up:
+                        case IPInterfaceStatusType.Static:
                             _ethernetPortConfig.IPAddress = EthernetPortStatus.IPAddress;
                             _ethernetPortConfig.Mask = EthernetPortStatus.Mask;
                             _ethernetPortConfig.GatewayIPAddress = EthernetPortStatus.DefaultGateway;
                             _ethernetPortConfig.DnsServerIPAddress = GetActiveDNS(EthernetPortStatus);
 
                             break;
-                        case IPInterfaceStatusType.GetInterfaceUp:
+                        case IPInterfaceStatusType.DhcpPending:
                             // wait for interface to become Up, in between we assume configuration did not change
                             _ethernetPortConfig.GatewayIPAddress = EthernetPortStatus.DefaultGateway;
                             _ethernetPortConfig.DnsServerIPAddress = GetActiveDNS(EthernetPortStatus);
@@ -1594,18 +1594,18 @@ namespace BLEApp.CrossPlatform.Model.Device
         {
             if (_ethernetPort2Config != null)
             {
-                if (_ethernetPort2Config.Flags.State == EthernetPortFlags.CfgEnabled) // DHCP off
+                if (_ethernetPort2Config.Flags.State == EthernetPortFlags.None) // DHCP off
                 {
                     switch (EthernetPort2Status.InterfaceStatus)
                     {
-                        case IPInterfaceStatusType.Up:
+                        case IPInterfaceStatusType.Static:
                             _ethernetPort2Config.IPAddress = EthernetPort2Status.IPAddress;
                             _ethernetPort2Config.Mask = EthernetPort2Status.Mask;
                             _ethernetPort2Config.GatewayIPAddress = EthernetPort2Status.DefaultGateway;
                             _ethernetPort2Config.DnsServerIPAddress = GetActiveDNS(EthernetPort2Status);
 
                             break;
-                        case IPInterfaceStatusType.GetInterfaceUp:
+                        case IPInterfaceStatusType.DhcpPending:
                             // wait for interface to become Up, in between we assume configuration did not change
                             _ethernetPort2Config.GatewayIPAddress = EthernetPort2Status.DefaultGateway;
                             _ethernetPort2Config.DnsServerIPAddress = GetActiveDNS(EthernetPort2Status);
@@ -1639,7 +1639,7 @@ namespace BLEApp.CrossPlatform.Model.Device
         {
             switch (configMsg.DataType)
             {
-                case SerializedDataType.ConfigController:
+                case SerializedDataType.ControllerConfiguration:
                     var ctrlCfg = configMsg as ControllerConfiguration;
                     
                     bool wifiBitChanged = false;
@@ -1660,85 +1660,85 @@ namespace BLEApp.CrossPlatform.Model.Device
                     }
                     break;
 
-                case SerializedDataType.ConfigArc:
+                case SerializedDataType.ArcConfiguration:
                     var arcCfg = configMsg as ArcConfiguration;
                     _arcConfig [(int)arcCfg.LogicalId] = arcCfg;
                     break;
 
-                case SerializedDataType.ConfigArea:
+                case SerializedDataType.AreaConfiguration:
                     var areaCfg = configMsg as AreaConfiguration;
                     _areaConfig [(int)areaCfg.LogicalId] = areaCfg;
                     break;
 
-                case SerializedDataType.ConfigCalendar:
+                case SerializedDataType.CalendarConfiguration:
                     _calendarConfig = configMsg as CalendarConfiguration;
                     break;
-                case SerializedDataType.ConfigControllerArc:
+                case SerializedDataType.ControllerArcConfiguration:
                      _ctrlArcConfig = configMsg as ControllerArcConfiguration;
                     _ctrlArcConfigReceived = true;
                     break;
-                case SerializedDataType.ConfigControllerEthernet:
+                case SerializedDataType.ControllerEthernetPortConfiguration:
                     _ethernetPortConfig = configMsg as ControllerEthernetPortConfiguration;
                     _ethernetConfigReceived = true;
                     break;
-                case SerializedDataType.ConfigControllerEthernet2:
+                case SerializedDataType.ControllerEthernetPort2Configuration:
                     _ethernetPort2Config = configMsg as ControllerEthernetPort2Configuration;
                     _ethernet2ConfigReceived = true;
                     break;
-                case SerializedDataType.ConfigControllerGprs:
+                case SerializedDataType.ControllerGprsPortConfiguration:
                     _gprsPortConfig = configMsg as ControllerGprsPortConfiguration;
                     _gprsPortConfigReceived = true;
                     break;
-                case SerializedDataType.ConfigControllerSerial:
+                case SerializedDataType.ControllerSerialPortConfiguration:
                     _serialPortConfig = configMsg as ControllerSerialPortConfiguration;
                     _serialPortConfigReceived = true;
                     break;
-                case SerializedDataType.ConfigControllerWifi:
+                case SerializedDataType.ControllerWiFiPortConfiguration:
                     NetLogger.LogMessage("S1000Controller::OnDeviceConfigurationReceived( ControllerWiFiPortConfiguration)");
                     _wifiPortConfig = configMsg as ControllerWiFiPortConfiguration;
                     _wifiPortReceived = true;
                     OnWifiCfgUpdated?.Invoke(this, _wifiPortConfig);
                     break;
-                case SerializedDataType.ConfigDevice:
+                case SerializedDataType.DeviceConfiguration:
                     var devCfg = configMsg as DeviceConfiguration;
                     _deviceConfig [(int)devCfg.LogicalId ] = devCfg;
 
                     DeviceConfigService.Instance.OnConfigReceived(devCfg);
                     break;
 
-                case SerializedDataType.ConfigDoor:
+                case SerializedDataType.DoorConfiguration:
                     var doorCfg = configMsg as DoorConfiguration;
                     _doorConfig [(int)doorCfg.LogicalId] = doorCfg;
                     break;
 
-                case SerializedDataType.ConfigInput:
+                case SerializedDataType.InputConfiguration:
                     var inputCfg = configMsg as InputConfiguration;
                     _inputConfig [(int)inputCfg.LogicalId] = inputCfg;
 
                     DeviceConfigService.Instance.OnConfigReceived(inputCfg);
                     break;
 
-                case SerializedDataType.ConfigMacro:
+                case SerializedDataType.MacroConfiguration:
                     _macroConfig = configMsg as MacroConfiguration;
                     break;
 
-                case SerializedDataType.ConfigOutput:
+                case SerializedDataType.OutputConfiguration:
                     var outputCfg = configMsg as OutputConfiguration;
                     _outputConfig [(int)outputCfg.LogicalId] = outputCfg;
 
                     DeviceConfigService.Instance.OnConfigReceived(outputCfg);
                     break;
 
-                case SerializedDataType.ConfigReader:
+                case SerializedDataType.ReaderConfiguration:
                     var readerCfg = configMsg as ReaderConfiguration;
                     _readerConfig [(int)readerCfg.LogicalId] = readerCfg;
                     break;
 
-                case SerializedDataType.ConfigTimeSchedule:
+                case SerializedDataType.TimeScheduleConfiguration:
                     _timeScheduleConfig = configMsg as TimeScheduleConfiguration;
                     break;
 
-                case SerializedDataType.ConfigUser:
+                case SerializedDataType.UserConfiguration:
                     _userConfig.Add(configMsg as UserConfiguration);
                     break;
 
@@ -1759,8 +1759,8 @@ namespace BLEApp.CrossPlatform.Model.Device
                 {
                     switch (temp.Location)
                     {
-                        case TemperatureLocationType.Controller:
-                            if (temp.TemperatureValue > (GetTemperatureUpperBound(TemperatureLocationType.Controller) + S1000Controller.TemperatureMaxRange))
+                        case TemperatureLocationType.OnBoard:
+                            if (temp.TemperatureValue > (GetTemperatureUpperBound(TemperatureLocationType.OnBoard) + S1000Controller.TemperatureMaxRange))
                             {
                                 temp.TemperatureFailed = true;
                             }
@@ -1953,7 +1953,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     }
                     // Set enable/Disable flag back to controller
                     var ctrlCfg = new ControllerConfiguration();
-                    ctrlCfg.EnableWiFi = (wiFiFunctionType == WiFiFunctionType.AccessPoint) ? false : true;
+                    ctrlCfg.EnableWiFi = (wiFiFunctionType == WiFiFunctionType.Hotspot) ? false : true;
                     result = await _device.SetControllerConfiguration(ctrlCfg);
                     if (result && _controllerConfig != null)
                     {
@@ -2109,7 +2109,7 @@ namespace BLEApp.CrossPlatform.Model.Device
         {
             if (FirmwareUpdateInProgress != null)
             {
-                return FirmwareDownloadError.Busy;
+                return FirmwareDownloadError.HardwareBusyError;
             }
 
             FirmwareUpdateInProgress = firmwareInfo;
@@ -2137,7 +2137,7 @@ namespace BLEApp.CrossPlatform.Model.Device
 
                             switch (eventBase.DataType)
                             {
-                                case SerializedDataType.EventBulkDataRequest:
+                                case SerializedDataType.BulkDataRequestEvent:
                                     var bulkDataRequest = eventBase as BulkDataRequestEvent;
                                     if (await _device.FirmwareUpdateSendNextChunk(CurrentDownloadId, firmwareInfo.BinaryFile, bulkDataRequest.Offset, bulkDataRequest.RequestedPacketSize))
                                     {
@@ -2149,13 +2149,13 @@ namespace BLEApp.CrossPlatform.Model.Device
                                         }
                                     }
                                     break;
-                                case SerializedDataType.EventBulkDataRequestFail:
+                                case SerializedDataType.BulkDataRequestFailedEvent:
                                     var bulkDataRequestFailed = eventBase as BulkDataRequestFailedEvent;
                                     fwError = bulkDataRequestFailed.Error;
                                     NetLogger.LogMessage(String.Format("S1000Controller::UpdateFirmware() -> ERROR: {0}", fwError));
                                     bCompleted = true;
                                     break;
-                                case SerializedDataType.EventBulkDataRequestSuccess:
+                                case SerializedDataType.BulkDataRequestSuccessEvent:
                                     NetLogger.LogMessage("S1000Controller::UpdateFirmware() -> FIRMWARE UPDATED!");
                                     bCompleted = true;
                                     break;
@@ -2168,11 +2168,11 @@ namespace BLEApp.CrossPlatform.Model.Device
                             NetLogger.LogMessage("S1000Controller::UpdateFirmware() -> BulkDataRequestEvent - no event got!");
                             if (!_cancelCurrentOperation)
                             {
-                                fwError = FirmwareDownloadError.FileTransferTimedOut;
+                                fwError = FirmwareDownloadError.TimeoutError;
                             }
                             else
                             {
-                                fwError = FirmwareDownloadError.UserCancelled;
+                                fwError = FirmwareDownloadError.Cancelled;
                             }
                             bCompleted = true;
                         }
@@ -2180,7 +2180,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                 }
                 else
                 {
-                    fwError = FirmwareDownloadError.Busy;
+                    fwError = FirmwareDownloadError.HardwareBusyError;
                     if (_eventBulkData != null && _eventBulkData.ConfigurationResponseEvent is BulkDataRequestFailedEvent)
                     {
                         var msgReq = _eventBulkData.ConfigurationResponseEvent as BulkDataRequestFailedEvent;
@@ -2293,7 +2293,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                 DeviceNodeImpl previousInputEvent;
                 if (_previousEvents.ContainsKey(node.LogicalId))
                 {
-                    if (node.inputState == InputState.Undefined)
+                    if (node.inputState == InputState.Unknown)
                     {
                         previousInputEvent = _previousEvents[node.LogicalId];
                         if (previousInputEvent != null)
@@ -2309,7 +2309,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     if (status != null)
                     {
                         var state = status.inputState;
-                        if (state != InputState.Undefined)
+                        if (state != InputState.Unknown)
                         {
                             node.inputState = state;
                         }
@@ -2384,17 +2384,17 @@ namespace BLEApp.CrossPlatform.Model.Device
 
             var cardExpTypeReal = getActualCardInExpansionSlot(boardSlot);
 
-            if ((cardExpTypeModel != ExpansionType.None) && (cardExpTypeReal == ExpansionType.None))
+            if ((cardExpTypeModel != ExpansionType.Unassigned) && (cardExpTypeReal == ExpansionType.Unassigned))
             {
 
                 return (BoardStatus.DeviceOffline);
 
             }
-            else if (cardExpTypeReal != ExpansionType.None)
+            else if (cardExpTypeReal != ExpansionType.Unassigned)
             {
                 if (cardExpTypeModel != cardExpTypeReal)
                 {
-                    if (cardExpTypeModel == ExpansionType.None)
+                    if (cardExpTypeModel == ExpansionType.Unassigned)
                     {
                         return (BoardStatus.DeviceNotConfigured);
                     }
@@ -2414,7 +2414,7 @@ namespace BLEApp.CrossPlatform.Model.Device
 
                             if (node.expansionSlot == cardExpTypeReal)
                             {
-                                return ((node.Online) ? BoardStatus.Online : BoardStatus.DeviceOffline);
+                                return ((node.Online) ? BoardStatus.Ok : BoardStatus.DeviceOffline);
                             }
                             else
                             {
@@ -2429,7 +2429,7 @@ namespace BLEApp.CrossPlatform.Model.Device
         }
         public ExpansionType getActualCardInExpansionSlot(int boardSlot)
         {
-            var cardType = ExpansionType.None;
+            var cardType = ExpansionType.Unassigned;
 
             if (DomainStatus != null && DomainStatus.Expansions != null && boardSlot >= 1 && boardSlot <= 3)
             {
@@ -2451,10 +2451,10 @@ namespace BLEApp.CrossPlatform.Model.Device
             {
                 var foundExtensionCard = FindExtensionCard(_slotNumberToExpansionTypeDictionary[boardSlot]);
                 if (foundExtensionCard == null)
-                    return (ExpansionType.None);
+                    return (ExpansionType.Unassigned);
                 return ((ExpansionType)foundExtensionCard.ExpansionCardType);
             }
-            return ExpansionType.None;
+            return ExpansionType.Unassigned;
         }
         private void UpdateCachedDeviceConfig()
         {
@@ -2683,7 +2683,7 @@ namespace BLEApp.CrossPlatform.Model.Device
             bool bStatusTaskResult;
             do
             {
-                waitingStatusTask = _device?.GetStatus(RequestStatusNodeType.CtrlEthernetStatus, DeviceNode.DeviceLogicalID);
+                waitingStatusTask = _device?.GetStatus(RequestStatusNodeType.EthernetPortStatus, DeviceNode.DeviceLogicalID);
                 bStatusTaskResult = await _eventNetworkTesting.WaitWithTimeout(3300);
             } while ((await waitingStatusTask == false) && (retries-- >0) && (bStatusTaskResult == false));
 
@@ -2709,7 +2709,7 @@ namespace BLEApp.CrossPlatform.Model.Device
             bool bStatusTaskResult;
             do
             {
-                waitingStatusTask = _device?.GetStatus(RequestStatusNodeType.CtrlGprsStatus, DeviceNode.DeviceLogicalID);
+                waitingStatusTask = _device?.GetStatus(RequestStatusNodeType.GprsPortStatus, DeviceNode.DeviceLogicalID);
                 bStatusTaskResult = await _eventNetworkTesting.WaitWithTimeout(3300);
             } while ((await waitingStatusTask == false) && (retries-- >0) && (bStatusTaskResult == false));
              
@@ -2737,7 +2737,7 @@ namespace BLEApp.CrossPlatform.Model.Device
             bool bStatusTaskResult;
             do
             {
-                waitingStatusTask = _device?.GetStatus(RequestStatusNodeType.DomainStatus, DeviceNode.DeviceLogicalID);
+                waitingStatusTask = _device?.GetStatus(RequestStatusNodeType.ControllerDomainStatus, DeviceNode.DeviceLogicalID);
                 bStatusTaskResult = await _eventNetworkTesting.WaitWithTimeout(6000);
             } while ((await waitingStatusTask == false) && (retries-- >0) && (bStatusTaskResult == false));
             
@@ -2911,7 +2911,7 @@ namespace BLEApp.CrossPlatform.Model.Device
             {
                 if (_arcConfig.TryGetValue(cfgIdx, out result) 
                     &&
-                    result.Table == ArcTable.Primary)
+                    result.Table == ArcTable.First)
                 {
                     break;
                 }
@@ -2926,7 +2926,7 @@ namespace BLEApp.CrossPlatform.Model.Device
             {
                 if (_arcConfig.TryGetValue(cfgIdx, out result)
                 &&
-                result.Table == ArcTable.Primary)
+                result.Table == ArcTable.First)
                 {
                     if (!primaryFound)
                     {
@@ -2946,7 +2946,7 @@ namespace BLEApp.CrossPlatform.Model.Device
             {
                 ArcConfiguration result = null;
                 if (_arcConfig.TryGetValue(cfgIdx, out result)
-                && result.Table == ArcTable.Primary2)
+                && result.Table == ArcTable.Second)
                 {
                     return result;
                 }
@@ -2959,7 +2959,7 @@ namespace BLEApp.CrossPlatform.Model.Device
             for (UInt16 cfgIdx = 1; cfgIdx <= 10; ++cfgIdx)
             {
                 ArcConfiguration tmp = null;
-                if (_arcConfig.TryGetValue(cfgIdx, out tmp) && tmp.Table == ArcTable.Primary)
+                if (_arcConfig.TryGetValue(cfgIdx, out tmp) && tmp.Table == ArcTable.First)
                 {
                     result = cfgIdx;
                     break;
@@ -2974,7 +2974,7 @@ namespace BLEApp.CrossPlatform.Model.Device
             for (UInt16 cfgIdx = 1; cfgIdx <= 10; ++cfgIdx)
             {
                 ArcConfiguration tmp = null;
-                if (_arcConfig.TryGetValue(cfgIdx, out tmp) && tmp.Table == ArcTable.Primary)
+                if (_arcConfig.TryGetValue(cfgIdx, out tmp) && tmp.Table == ArcTable.First)
                 {
                     if (primaryFound)
                     {
@@ -2995,7 +2995,7 @@ namespace BLEApp.CrossPlatform.Model.Device
             for (UInt16 cfgIdx = 1; cfgIdx <= 10; ++cfgIdx)
             {
                 ArcConfiguration tmp = null;
-                if (_arcConfig.TryGetValue(cfgIdx, out tmp) && tmp.Table == ArcTable.Primary2)
+                if (_arcConfig.TryGetValue(cfgIdx, out tmp) && tmp.Table == ArcTable.Second)
                 {
                     result = cfgIdx;
                     break;

@@ -29,15 +29,15 @@ namespace BLEApp.CrossPlatform.Services.DeviceConfig
 
     public DeviceConfig GetConfig(RequestConfigurationNodeType configType, ushort id)
     {
-      if ((configType == RequestConfigurationNodeType.Unknown) || (configType == RequestConfigurationNodeType.AllConfigurations))
+      if ((configType == RequestConfigurationNodeType.None) || (configType == RequestConfigurationNodeType.All))
       {
         // not supported via S1000 message to get config
         return null;
       }
 
-      if ((configType != RequestConfigurationNodeType.InputConfig) &&
-          (configType != RequestConfigurationNodeType.OutputConfig) &&
-          (configType != RequestConfigurationNodeType.DeviceConfig))
+      if ((configType != RequestConfigurationNodeType.InputConfiguration) &&
+          (configType != RequestConfigurationNodeType.OutputConfiguration) &&
+          (configType != RequestConfigurationNodeType.DeviceConfiguration))
       {
         return null;
       }
@@ -90,22 +90,22 @@ namespace BLEApp.CrossPlatform.Services.DeviceConfig
 
     public DeviceConfig GetConfig(DeviceNodeType configType, ushort id)
     {
-      RequestConfigurationNodeType requestConfigurationNodeType = RequestConfigurationNodeType.Unknown;
+      RequestConfigurationNodeType requestConfigurationNodeType = RequestConfigurationNodeType.None;
       switch (configType)
       {
         case DeviceNodeType.Input:
           {
-            requestConfigurationNodeType = RequestConfigurationNodeType.InputConfig;
+            requestConfigurationNodeType = RequestConfigurationNodeType.InputConfiguration;
             break;
           }
         case DeviceNodeType.Output:
           {
-            requestConfigurationNodeType = RequestConfigurationNodeType.OutputConfig;
+            requestConfigurationNodeType = RequestConfigurationNodeType.OutputConfiguration;
             break;
           }
         case DeviceNodeType.Controller:
           {
-            requestConfigurationNodeType = RequestConfigurationNodeType.DeviceConfig;
+            requestConfigurationNodeType = RequestConfigurationNodeType.DeviceConfiguration;
             break;
           }
       }
@@ -116,7 +116,7 @@ namespace BLEApp.CrossPlatform.Services.DeviceConfig
     public void OnConfigReceived(DeviceConfiguration config)
     {
       ushort configId = config.LogicalId;
-      RequestConfigurationNodeType configType = RequestConfigurationNodeType.DeviceConfig;
+      RequestConfigurationNodeType configType = RequestConfigurationNodeType.DeviceConfiguration;
 
       DeviceConfig deviceConfig = CreateOrGetCacheItem(configType, config.LogicalId);
       UpdateConfig(deviceConfig, configType, configId, config.Name);
@@ -127,7 +127,7 @@ namespace BLEApp.CrossPlatform.Services.DeviceConfig
     public void OnConfigReceived(InputConfiguration config)
     {
       ushort configId = config.LogicalId;
-      RequestConfigurationNodeType configType = RequestConfigurationNodeType.InputConfig;
+      RequestConfigurationNodeType configType = RequestConfigurationNodeType.InputConfiguration;
 
       DeviceConfig deviceConfig = CreateOrGetCacheItem(configType, config.LogicalId);
       UpdateConfig(deviceConfig, configType, configId, config.Name);
@@ -138,7 +138,7 @@ namespace BLEApp.CrossPlatform.Services.DeviceConfig
     public void OnConfigReceived(OutputConfiguration config)
     {
       ushort configId = config.LogicalId;
-      RequestConfigurationNodeType configType = RequestConfigurationNodeType.OutputConfig;
+      RequestConfigurationNodeType configType = RequestConfigurationNodeType.OutputConfiguration;
 
       DeviceConfig deviceConfig = CreateOrGetCacheItem(configType, config.LogicalId);
       UpdateConfig(deviceConfig, configType, configId, config.Name);

@@ -127,7 +127,7 @@ namespace BLEApp.CrossPlatform.Controller
             }
             bool bEthernetResult = await controller.SaveEthernetConfig(ethernetCfg.ControllerIPAddress, ethernetCfg.ControllerSubnetMask,
                                     ethernetCfg.ControllerGatewayIPAddress, ethernetCfg.DNSServerIPAddress,
-                                    ethernetCfg.DHCP ? EthernetPortFlags.DhcpEnable : 0);
+                                    ethernetCfg.DHCP ? EthernetPortFlags.UseDhcpSrver : 0);
 
             ethernetCfg = _view.NetworkConfigurations.DualEthernetConfiguration;
             if (ethernetCfg.DHCP)
@@ -152,7 +152,7 @@ namespace BLEApp.CrossPlatform.Controller
             }
             bool bEthernet2Result = await controller.SaveEthernet2Config(ethernetCfg.ControllerIPAddress, ethernetCfg.ControllerSubnetMask,
                                         ethernetCfg.ControllerGatewayIPAddress, ethernetCfg.DNSServerIPAddress,
-                                        ethernetCfg.DHCP ? EthernetPortFlags.DhcpEnable : 0);
+                                        ethernetCfg.DHCP ? EthernetPortFlags.UseDhcpSrver : 0);
 
 
             if (bEthernetResult & bEthernet2Result)
@@ -276,7 +276,7 @@ namespace BLEApp.CrossPlatform.Controller
             }
             if (await ValidatePort(brireliaPath.PortNumber))
             {
-                ArcTable arcTable = ArcTable.ArcTable1;
+                ArcTable arcTable = ArcTable.First;
                 if (bResult)
                 {
                     bResult = await controller.SaveArcConfig(primaryCfgIdx, Convert.ToUInt16(brireliaPath.PortNumber), brireliaPath.Hostname,
@@ -345,7 +345,7 @@ namespace BLEApp.CrossPlatform.Controller
                 if (bResult)
                 {
                     bResult = await controller.SaveArcConfig(secondaryCfgIdx, Convert.ToUInt16(port), brireliaConfiguration.SecondaryPath.Hostname,
-                                             ArcTable.ArcTable1, brireliaConfiguration.SecondaryPath.Protocol, brireliaConfiguration.SecondaryPath.TransportLayer,
+                                             ArcTable.First, brireliaConfiguration.SecondaryPath.Protocol, brireliaConfiguration.SecondaryPath.TransportLayer,
                                              brireliaConfiguration.SecondaryPath.TypeIdentifier, false);
                 }
 
@@ -394,7 +394,7 @@ namespace BLEApp.CrossPlatform.Controller
             }
             if (await ValidatePort(brireliaPath.PortNumber))
             {
-                ArcTable brireliaTable = ArcTable.ArcTable2;
+                ArcTable brireliaTable = ArcTable.Second;
                 bool bResult = await controller.SaveArcConfig(configIdx, Convert.ToUInt16(brireliaPath.PortNumber), brireliaPath.Hostname,
                                          brireliaTable, brireliaPath.Protocol, brireliaPath.TransportLayer, brireliaPath.TypeIdentifier, true);
                 if (bResult)
@@ -487,7 +487,7 @@ namespace BLEApp.CrossPlatform.Controller
                 ethernetConfiguration.ControllerSubnetMask = ethernetPortConfiguration.Mask.ToString();
                 ethernetConfiguration.ControllerGatewayIPAddress = ethernetPortConfiguration.GatewayIPAddress.ToString();
                 ethernetConfiguration.DNSServerIPAddress = ethernetPortConfiguration.DnsServerIPAddress.ToString();
-                ethernetConfiguration.DHCP = ethernetPortConfiguration.Flags.State == EthernetPortFlags.DhcpEnable;
+                ethernetConfiguration.DHCP = ethernetPortConfiguration.Flags.State == EthernetPortFlags.UseDhcpSrver;
 
             }
             if (ethernetPort2Configuration != null)
@@ -497,7 +497,7 @@ namespace BLEApp.CrossPlatform.Controller
                 ethernet2Configuration.ControllerSubnetMask = ethernetPort2Configuration.Mask.ToString();
                 ethernet2Configuration.ControllerGatewayIPAddress = ethernetPort2Configuration.GatewayIPAddress.ToString();
                 ethernet2Configuration.DNSServerIPAddress = ethernetPort2Configuration.DnsServerIPAddress.ToString();
-                ethernet2Configuration.DHCP = ethernetPort2Configuration.Flags.State == EthernetPortFlags.DhcpEnable;
+                ethernet2Configuration.DHCP = ethernetPort2Configuration.Flags.State == EthernetPortFlags.UseDhcpSrver;
             }
             View.Interfaces.Settings.ICellularConfiguration cellularConfiguration = config.CellularConfiguration;
             View.Interfaces.Settings.IWiFiConfiguration wifiConfiguration = config.WiFiConfiguration;
@@ -543,10 +543,10 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 brireliaConfiguration.PrimaryPath.Hostname = "";
                 brireliaConfiguration.PrimaryPath.PortNumber = 0;
-                brireliaConfiguration.PrimaryPath.Table = ArcTable.ArcTable1;
-                brireliaConfiguration.PrimaryPath.TransportLayer = ArcTransportLayerType.Tcp;
-                brireliaConfiguration.PrimaryPath.Protocol = ArcProtocolType.V2;
-                brireliaConfiguration.PrimaryPath.TypeIdentifier = ArcTypeIdentifier.Plant;
+                brireliaConfiguration.PrimaryPath.Table = ArcTable.First;
+                brireliaConfiguration.PrimaryPath.TransportLayer = ArcTransportLayerType.TCPOverETH;
+                brireliaConfiguration.PrimaryPath.Protocol = ArcProtocolType.Websocket;
+                brireliaConfiguration.PrimaryPath.TypeIdentifier = ArcTypeIdentifier.BRIRELIA;
             }
             if (arcPathSecondaryConfiguration != null)
             {
@@ -561,10 +561,10 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 brireliaConfiguration.SecondaryPath.Hostname = "";
                 brireliaConfiguration.SecondaryPath.PortNumber = 0;
-                brireliaConfiguration.SecondaryPath.Table = ArcTable.ArcTable1;
-                brireliaConfiguration.SecondaryPath.TransportLayer = ArcTransportLayerType.Tcp;
-                brireliaConfiguration.SecondaryPath.Protocol = ArcProtocolType.V2;
-                brireliaConfiguration.SecondaryPath.TypeIdentifier = ArcTypeIdentifier.Plant;
+                brireliaConfiguration.SecondaryPath.Table = ArcTable.First;
+                brireliaConfiguration.SecondaryPath.TransportLayer = ArcTransportLayerType.TCPOverETH;
+                brireliaConfiguration.SecondaryPath.Protocol = ArcProtocolType.Websocket;
+                brireliaConfiguration.SecondaryPath.TypeIdentifier = ArcTypeIdentifier.BRIRELIA;
             }
             if (arcPathDualConfiguration != null)
             {
@@ -579,10 +579,10 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 brireliaConfiguration.Primary2Path.Hostname = "";
                 brireliaConfiguration.Primary2Path.PortNumber = 0;
-                brireliaConfiguration.Primary2Path.Table = ArcTable.ArcTable2;
-                brireliaConfiguration.Primary2Path.TransportLayer = ArcTransportLayerType.Tcp;
-                brireliaConfiguration.Primary2Path.Protocol = ArcProtocolType.V2;
-                brireliaConfiguration.Primary2Path.TypeIdentifier = ArcTypeIdentifier.Plant;
+                brireliaConfiguration.Primary2Path.Table = ArcTable.Second;
+                brireliaConfiguration.Primary2Path.TransportLayer = ArcTransportLayerType.TCPOverETH;
+                brireliaConfiguration.Primary2Path.Protocol = ArcProtocolType.Websocket;
+                brireliaConfiguration.Primary2Path.TypeIdentifier = ArcTypeIdentifier.BRIRELIA;
             }
             _view.NetworkConfigurations = _view.NetworkConfigurations;
         }
@@ -596,29 +596,29 @@ namespace BLEApp.CrossPlatform.Controller
                 case SettingsTab.Brirelia:
                     if (controller.GetArcConfiguration(1) == null || controller.GetArcConfiguration(2) == null || controller.GetArcConfiguration(3) == null)
                     {
-                        bResult = await controller.GetConfigurationWithRetry(RequestConfigurationNodeType.Arc, 3);
+                        bResult = await controller.GetConfigurationWithRetry(RequestConfigurationNodeType.ArcConfiguration, 3);
                     }
                     break;
                 case SettingsTab.Cellular:
                     if (controller.GprsPortConfiguration == null)
                     {
-                        bResult = await controller.GetConfigurationWithRetry(RequestConfigurationNodeType.Gprs, 3);
+                        bResult = await controller.GetConfigurationWithRetry(RequestConfigurationNodeType.ControllerGprsPortConfiguration, 3);
                     }
                     break;
                 case SettingsTab.Ethernet:
                     if (controller.EthernetPortConfiguration == null)
                     {
-                        bResult = await controller.GetConfigurationWithRetry(RequestConfigurationNodeType.EthernetPort, 3);
+                        bResult = await controller.GetConfigurationWithRetry(RequestConfigurationNodeType.ControllerEthernetPortConfiguration, 3);
                     }
                     if (controller.EthernetPort2Configuration == null)
                     {
-                        bResult = await controller.GetConfigurationWithRetry(RequestConfigurationNodeType.EthernetPort2, 3);
+                        bResult = await controller.GetConfigurationWithRetry(RequestConfigurationNodeType.ControllerEthernetPort2Configuration, 3);
                     }
                     break;
                 case SettingsTab.Wifi:
                     if (controller.WiFiPortConfiguration == null)
                     {
-                        bResult = await controller.GetConfigurationWithRetry(RequestConfigurationNodeType.WifiPort, 3);
+                        bResult = await controller.GetConfigurationWithRetry(RequestConfigurationNodeType.ControllerWiFiPortConfiguration, 3);
                     }
                     break;
             }

@@ -16,7 +16,6 @@ using Mobile.Common.Core.EventHandlers;
 using Mobile.Common.Model;
 using Mobile.Common.Model.Config.Environment;
 using Mobile.Common.Services.Bluetooth;
-using Mobile.Common.Services.Core;
 using Mobile.Common.Services.Environment.Data;
 using Mobile.Common.Services.Sockets;
 using Mobile.Common.Settings;
@@ -285,7 +284,7 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
                 var info =
                     string.Format(_utils.GetLocalizedString(LocalizedStringKey.Settings_FirmwareVersionInfo), _latestFirmware.Version);
                 var result = await ShowDontAllowUploadDialog(info, _utils.GetLocalizedString(LocalizedStringKey.Dlg_TabletRestartTip));
-                if (result == DialogResult.Ok)
+                if (result == DialogResult.OK)
                 {
                     _view.ProgressVisible = true;
                     _view.ProgressPercent = 0;
@@ -488,7 +487,7 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
 
             FirmwareDownloadError fwError = await s1000Controller.UpdateFirmware(firmwareInfo);
 
-            if (fwError != FirmwareDownloadError.Success)
+            if (fwError != FirmwareDownloadError.NoError)
             {
                 string strError = string.Empty;
                 switch (fwError)
@@ -505,7 +504,7 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
                         strError = this._utils.GetLocalizedString(LocalizedStringKey.FirmwareInstallError_CalcHashFailed);
                         break;
 
-                    case FirmwareDownloadError.CompareHashFailed:
+                    case FirmwareDownloadError.CrcError:
                         strError = this._utils.GetLocalizedString(LocalizedStringKey.FirmwareInstallError_CompareHashFailed);
                         break;
 

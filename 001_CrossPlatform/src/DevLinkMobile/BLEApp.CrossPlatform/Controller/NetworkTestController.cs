@@ -6,8 +6,6 @@ using BLEApp.CrossPlatform.Model.Device;
 using BLEApp.CrossPlatform.View.Interfaces;
 using LORVEVIK.Embedded.Messaging.S1000;
 using Mobile.Common.Core.EventHandlers;
-using BLEApp.CrossPlatform.ViewModels;
-using Mobile.Common.Application.Extensions;
 
 namespace BLEApp.CrossPlatform.Controller
 {
@@ -519,23 +517,23 @@ namespace BLEApp.CrossPlatform.Controller
                     msg = _utils.GetLocalizedString(LocalizedStringKey.GPRS_NoSignal);
 					break;
 
-				case (byte)GprsPortKnownFailureCode.NoSIM:
+				case (byte)GprsPortKnownFailureCode.ModemInvalidSIM:
                     msg = _utils.GetLocalizedString(LocalizedStringKey.GPRS_NoSIM);
 					break;
 
-				case (byte)GprsPortKnownFailureCode.NotConfigured:
+				case (byte)GprsPortKnownFailureCode.ServiceNotConfigured:
                     msg = _utils.GetLocalizedString(LocalizedStringKey.GPRS_NotConfigured);
 					break;
 
-				case (byte)GprsPortKnownFailureCode.NetworkUnavailable:
+				case (byte)GprsPortKnownFailureCode.ModemNetworkOperatorSelectionFailure:
 					msg = _utils.GetLocalizedString(LocalizedStringKey.GPRS_NetworkUnavailable);
 					break;
 
-				case (byte)GprsPortKnownFailureCode.ModemInitialisationTimeout:
+				case (byte)GprsPortKnownFailureCode.ModemInitializationFailure:
                     msg = _utils.GetLocalizedString(LocalizedStringKey.GPRS_ModemInitialisationTimeout);
 					break;
 
-				case (byte)GprsPortKnownFailureCode.NetworkOpenFailed:
+				case (byte)GprsPortKnownFailureCode.ModemContextActivationFailure:
                     msg = _utils.GetLocalizedString(LocalizedStringKey.GPRS_NetworkOpenFailed);
 					break;
 

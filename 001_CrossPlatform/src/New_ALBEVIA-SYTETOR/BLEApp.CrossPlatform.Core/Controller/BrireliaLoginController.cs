@@ -60,7 +60,7 @@ namespace BLEApp.CrossPlatform.Controller
 
             var properties = new LoginCredentials()
             {
-                Mode = _view.AnonymousUsage ? IdentifierMode.Anonymous : IdentifierMode.User,
+                Mode = _view.AnonymousUsage ? IdentifierMode.Anonymous : IdentifierMode.Username,
                 Identifier = _view.UserName,
                 Password = _view.UserPassword
             };

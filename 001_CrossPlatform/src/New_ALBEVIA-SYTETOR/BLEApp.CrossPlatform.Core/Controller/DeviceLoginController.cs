@@ -104,7 +104,7 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 Title = string.Empty,
                 Message = _utils.GetLocalizedString(LocalizedStringKey.LAB_LOGGING_TO_DEVICE),
-                PositiveButton = Mobile.Common.Application.Interfaces.DialogResult.None,
+                PositiveButton = Mobile.Common.Application.Interfaces.DialogResult.NONE,
                 NegativeButton = Mobile.Common.Application.Interfaces.DialogResult.Cancel,
                 ActiveBackground = false,
                 ShowLoading = true,
@@ -188,7 +188,7 @@ namespace BLEApp.CrossPlatform.Controller
                 }
 
                 dialog.DismissDialog(dialogParams);
-                completion.TrySetResult(Mobile.Common.Application.Interfaces.DialogResult.None);
+                completion.TrySetResult(Mobile.Common.Application.Interfaces.DialogResult.NONE);
 
                 if (!isUserLoggedIn)
                 {
@@ -313,7 +313,7 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 Title = string.Empty,
                 Message = _utils.GetLocalizedString(LocalizedStringKey.LAB_LOGGING_TO_DEVICE),
-                PositiveButton = Mobile.Common.Application.Interfaces.DialogResult.None,
+                PositiveButton = Mobile.Common.Application.Interfaces.DialogResult.NONE,
                 NegativeButton = Mobile.Common.Application.Interfaces.DialogResult.Cancel,
                 ActiveBackground = false,
                 ShowLoading = true,
@@ -333,7 +333,7 @@ namespace BLEApp.CrossPlatform.Controller
 
             await Task.Delay(Model.Simulation.SimulationConfig.LoginDelayMs);
             dialog.DismissDialog(dialogParams);
-            completion.TrySetResult(Mobile.Common.Application.Interfaces.DialogResult.None);
+            completion.TrySetResult(Mobile.Common.Application.Interfaces.DialogResult.NONE);
 
             DeviceSessionInfo.DeviceName = properties.Name;
             DeviceSessionInfo.DeviceId = "S1000 Controller";

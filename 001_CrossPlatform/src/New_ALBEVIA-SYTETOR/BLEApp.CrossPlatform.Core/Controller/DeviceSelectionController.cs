@@ -1,4 +1,3 @@
-using BLEApp.CrossPlatform.Services.Bluetooth;
 using BLEApp.CrossPlatform.View.Interfaces;
 using BLEApp.CrossPlatform.View.Models;
 using Mobile.Common.Application.Interfaces.Utils;

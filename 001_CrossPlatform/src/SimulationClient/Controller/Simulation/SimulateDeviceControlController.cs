@@ -54,7 +54,7 @@ namespace BLEApp.CrossPlatform.Controller.Simulation
                 await Task.Delay(1500);
                 var newState = (node.Node.inputIsolated == true) ? false : true;
                 node.Node.inputIsolated = newState;
-                _control.State = (itemParams.Isolated.Value == true) ? NodeControlViewItemState.Enabled : NodeControlViewItemState.Disabled;
+                _control.State = (itemParams.Isolated.Value == true) ? NodeControlViewItemState.Isolated : NodeControlViewItemState.Restored;
                 this.PendingControlState = false;
             }
         }

@@ -2,12 +2,10 @@ namespace BLEApp.CrossPlatform.Controller
 {
     using Database;
     using Helper;
-    using Model.Rest.Service;
     using Model.Session;
     using Resources;
     using Services;
     using Services.DeviceConfig;
-    using Settings;
     using LORVEVIK.Embedded.Common.S1000;
     using LORVEVIK.Embedded.Messaging.S1000;
     using LORVEVIK.Embedded.Messaging.S1000.Configuration;
@@ -18,13 +16,8 @@ namespace BLEApp.CrossPlatform.Controller
     using View.Models;
     using View.Models.Boards;
     using View.Models.Controls;
-    using VersionDetector.Services;
-    using View.Interfaces.Detector;
-    using VersionDetector.Model;
-    using Model.CommonAuth.Auth;
     using Mobile.Common.Core;
     using Mobile.Common.Core.EventHandlers;
-    using Mobile.Common.Types;
     using System;
     using System.Collections.Generic;
     using System.Linq;
@@ -41,7 +34,6 @@ namespace BLEApp.CrossPlatform.Controller
     using Type = LORVEVIK.Embedded.Messaging.S1000.InputType;
     using AppCore = Mobile.Common.Core.AppCore;
     using Controller = Model.Device.S1000Controller;
-    using FirmwareVersion = Model.Device.FirmwareVersion;
     using Log = Mobile.Common.Services.Sockets.NetLogger;
 
 
@@ -105,7 +97,7 @@ namespace BLEApp.CrossPlatform.Controller
 
         private DeviceNode _diagnosticsNode;
         private Dictionary<long, DeviceNodeEventViewItem> _synchronizedEvents = new Dictionary<long, DeviceNodeEventViewItem>();
-        private BrireliaSiteStatusExt _brireliaDeviceStatus = new BrireliaSiteStatusExt(BrireliaSiteStatus.Offline);
+        private BrireliaSiteStatusExt _brireliaDeviceStatus = new BrireliaSiteStatusExt(BrireliaSiteStatus.Offline, false);
         protected int _brireliaProgress = -1;
 
         private Dictionary<int, DeviceNodeDescriptor> _descriptors;
@@ -189,7 +181,7 @@ namespace BLEApp.CrossPlatform.Controller
                 {
                     if (DeviceSessionInfo.IsDeviceUserLoggedIn)
                     {
-                        MobileSettings.Instance.ResetDeviceLoginSettings(updatePersistence: false);
+                        MobileSettings.Instance.ResetDeviceLoginSettings();
                         await DisconnectDevice();
                     }
                 };
@@ -272,7 +264,7 @@ namespace BLEApp.CrossPlatform.Controller
             _controller.OnControllerDomainStatusUpdated += (object sender, LORVEVIK.Embedded.Messaging.S1000.Status.ControllerDomainStatus domainStatus) =>
                 {
                     if (_homeView != null)
-                        _homeView.BrireliaDeviceStatus = new BrireliaSiteStatusExt(domainStatus.Online ? BrireliaSiteStatus.Online : BrireliaSiteStatus.Offline, primaryPath: domainStatus.ConnectedOnPrimary());
+                        _homeView.BrireliaDeviceStatus = new BrireliaSiteStatusExt(domainStatus.Online ? BrireliaSiteStatus.Connected : BrireliaSiteStatus.Offline, onPrimaryPath: domainStatus.ConnectedOnPrimary());
                     
                     UpdateDeviceIndicatorState();
                 };
@@ -293,7 +285,7 @@ namespace BLEApp.CrossPlatform.Controller
                     if (_homeView != null)
                     {
                         _cellularStatus = _homeView.CellularStatus;
-                        _cellularStatus.ActiveSim = GprsActiveSimType.NoActiveSim;
+                        _cellularStatus.ActiveSim = GprsActiveSimType.Unknown;
                         _homeView.CellularStatus = _cellularStatus;
                     }
                 }
@@ -544,41 +536,41 @@ namespace BLEApp.CrossPlatform.Controller
             DeviceNodeType nodeToUpdate = DeviceNodeType.Undefined;
             RequestConfigurationNodeType cfgToUpdate = default(RequestConfigurationNodeType);
 
-            if (auditInfo.NodeIdType == SerializedDataType.Input)
+            if (auditInfo.NodeIdType == SerializedDataType.InputConfiguration)
             {
                 nodeToUpdate = DeviceNodeType.Input;
-                cfgToUpdate = RequestConfigurationNodeType.InputConfigurationRequest;
+                cfgToUpdate = RequestConfigurationNodeType.InputConfiguration;
             }
-            else if (auditInfo.NodeIdType == SerializedDataType.Output)
+            else if (auditInfo.NodeIdType == SerializedDataType.OutputConfiguration)
             {
                 nodeToUpdate = DeviceNodeType.Output;
-                cfgToUpdate = RequestConfigurationNodeType.OutputConfigurationRequest;
+                cfgToUpdate = RequestConfigurationNodeType.OutputConfiguration;
             }
-            else if (auditInfo.NodeIdType == SerializedDataType.Area)
+            else if (auditInfo.NodeIdType == SerializedDataType.AreaConfiguration)
             {
                 nodeToUpdate = DeviceNodeType.Area;
-                cfgToUpdate = RequestConfigurationNodeType.AreaConfigurationRequest;
+                cfgToUpdate = RequestConfigurationNodeType.AreaConfiguration;
             }
-            else if (auditInfo.NodeIdType == SerializedDataType.GPRSPortConfiguration)
+            else if (auditInfo.NodeIdType == SerializedDataType.ControllerGprsPortConfiguration)
             {
                 nodeToUpdate = DeviceNodeType.GPRSCard;
-                cfgToUpdate = RequestConfigurationNodeType.GPRSPortConfigurationRequest;
+                cfgToUpdate = RequestConfigurationNodeType.ControllerGprsPortConfiguration;
             }
-            else if (auditInfo.NodeIdType == SerializedDataType.Door)
+            else if (auditInfo.NodeIdType == SerializedDataType.DoorConfiguration)
             {
                 nodeToUpdate = DeviceNodeType.Door;
-                cfgToUpdate = RequestConfigurationNodeType.DoorConfigurationRequest;
+                cfgToUpdate = RequestConfigurationNodeType.DoorConfiguration;
 
             }
             else if (auditInfo.NodeIdType == SerializedDataType.ControllerWiFiPortConfiguration)
             {
                 Log.LogMessage(string.Format("HomeController::FetchChangedConfigAndStatus(# {0} (ControllerWiFiPortConfiguration)) auditInfo = {1}",  (int)auditInfo.NodeIdType, auditInfo.ToString()));
-                await _controller.GetConfigurationWithRetry(RequestConfigurationNodeType.ControllerWiFiPortConfigurationRequest, 5);
+                await _controller.GetConfigurationWithRetry(RequestConfigurationNodeType.ControllerWiFiPortConfiguration, 5);
              }
             else if (auditInfo.NodeIdType == SerializedDataType.ControllerConfiguration)
             {
                 Log.LogMessage("HomeController::FetchChangedConfigAndStatus(ControllerConfiguration) auditInfo = " + auditInfo.ToString());
-                await _controller.GetConfigurationWithRetry(RequestConfigurationNodeType.ControllerConfigurationRequest, 2);
+                await _controller.GetConfigurationWithRetry(RequestConfigurationNodeType.ControllerConfiguration, 2);
             }
             else
             {
@@ -613,7 +605,7 @@ namespace BLEApp.CrossPlatform.Controller
         {
             _homeView?.ResetDashboard();
 
-            MobileSettings.Instance.ResetDeviceLoginSettings(updatePersistence: true);
+            MobileSettings.Instance.ResetDeviceLoginSettings();
 
             MobileSettings.Instance.ResetBrireliaLoginSettings();
             _gprsNode = null;
@@ -666,7 +658,7 @@ namespace BLEApp.CrossPlatform.Controller
             Log.LogMessage(string.Format("OnDeviceNodeUpdated() -> Type: {0}, ID: {1}, Status: {2}", node.NodeType, node.LogicalId, node.OutputStatus));
             IBTDevice device = AppCore.Instance.NativeComponents.BluetoothManager.ConnectedDevice;
 
-            if (device != null && device.ConnectionState == ConnectionState.Paired)
+            if (device != null && device.ConnectionState == ConnectionState.Connected)
             {
                 if (node.NodeType == DeviceNodeType.Output)
                 {
@@ -1022,7 +1014,7 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 ushort logicalId = (ushort)item.LogicalId;
 
-                if (logicalId == 0 && item.Node.OperatorAccessSource == OperatorAccessEventSource.Keypad)
+                if (logicalId == 0 && item.Node.OperatorAccessSource == OperatorAccessEventSource.AccessKeypad)
                 {
                     logicalId = item.Node.KeypadLogicalId;
                 }
@@ -1120,8 +1112,8 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 viewItem.SensorStatus = new Sensor
                 {
-                    SensorStatus = GetSensorState(nodeType == DeviceNodeType.SensorOnCPU ? TemperatureLocationType.OnCpu
-                    : (nodeType == DeviceNodeType.SensorOnBoard ? TemperatureLocationType.Local : TemperatureLocationType.External),
+                    SensorStatus = GetSensorState(nodeType == DeviceNodeType.SensorOnCPU ? TemperatureLocationType.Cpu
+                    : (nodeType == DeviceNodeType.SensorOnBoard ? TemperatureLocationType.OnBoard : TemperatureLocationType.External),
                     node.Temperature),
                     Temperature = node.Temperature,
                     TemperatureFailed = node.TemperatureFailed
@@ -1132,13 +1124,13 @@ namespace BLEApp.CrossPlatform.Controller
                 DeviceConfiguration deviceConfig = _controller.GetDeviceConfiguration(node.LogicalId);
                 if (deviceConfig != null)
                 {
-                    PortState status = deviceConfig.ConnectedOn.State == CommunicationInterfaceType.NotConnected ? PortState.Connect : PortState.Disconnect;
+                    PortState status = deviceConfig.ConnectedOn.State == CommunicationInterfaceType.None ? PortState.Connected : PortState.Fail;
                     viewItem.PortStatus = status;
                 }
             }
             else if (nodeType == DeviceNodeType.Module)
             {
-                viewItem.ModuleStatus = node.BleModuleState ? ModuleState.On : ModuleState.Off;
+                viewItem.ModuleStatus = node.BleModuleState ? ModuleState.Connected : ModuleState.Disconnected;
             }
             else if (nodeType == DeviceNodeType.Card)
             {
@@ -1146,7 +1138,7 @@ namespace BLEApp.CrossPlatform.Controller
             }
             else if (nodeType == DeviceNodeType.Tamper)
             {
-                viewItem.TamperStatus = node.tamperActive ? TamperState.On : TamperState.Off;
+                viewItem.TamperStatus = node.tamperActive ? TamperState.Active : TamperState.Secure;
             }
             else if (nodeType == DeviceNodeType.PowerInputVoltage)
             {
@@ -1166,7 +1158,7 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 viewItem.ExpansionStatus = new Expansion
                 {
-                    ExpansionStatus = (node.Online && node.expansionSlot != ExpansionType.None) ? ExpansionState.Connect : ExpansionState.Disconnect,
+                    ExpansionStatus = (node.Online && node.expansionSlot != ExpansionType.Unassigned) ? ExpansionState.Online : ExpansionState.Offline,
                     ConnectedTo = node.expansionSlot
                 };
             }
@@ -1182,7 +1174,7 @@ namespace BLEApp.CrossPlatform.Controller
                 {
                     Subtype = node.EventSubtype,
                     AreaStatus = node.areaState,
-                    AreaArmPendingStatus = new Func<AreaArmPendingState>(() => node.EventSubtype == DeviceEventSubtype.ArmPendingEvent ? (node.armAreaPendingType == ArmAreaPendingType.UserEvent ? AreaArmPendingState.PendingTimeUser : AreaArmPendingState.PendingTimeAreaAlarm) : AreaArmPendingState.None)(),
+                    AreaArmPendingStatus = new Func<AreaArmPendingState>(() => node.EventSubtype == DeviceEventSubtype.ArmPendingEvent ? (node.armAreaPendingType == ArmAreaPendingType.Start ? AreaArmPendingState.ArmingStarted : AreaArmPendingState.ArmingStoped) : AreaArmPendingState.None)(),
                     AreaName = nodeName
                 };
             }
@@ -1190,7 +1182,7 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 viewItem.EthernetPortStatus = new EthernetPort
                 {
-                    Status = node.EthernetPortState ? EthernetPortState.Connect : EthernetPortState.Disconnect,
+                    Status = node.EthernetPortState ? EthernetPortState.Plugged : EthernetPortState.Disconnect,
                     Subtype = DeviceEventSubtype.EthernetPortChanged
                 };
                 if (node.NodeIndex != -1)
@@ -1228,19 +1220,19 @@ namespace BLEApp.CrossPlatform.Controller
                 viewItem.CellularStatus = new CellularNetworkStatus();
                 if (_gprsNode != null)
                 {
-                    viewItem.CellularStatus.NetworkState = _gprsNode.CellularPortEnabled ? CellularState.Connect : CellularState.Disconnect;
+                    viewItem.CellularStatus.NetworkState = _gprsNode.CellularPortEnabled ? CellularState.Connected : CellularState.Offline;
                     viewItem.CellularStatus.NetworkSignalStrength = GetNetworkSignalStrength(_gprsNode.CellularSignalQualityMeasure);
                     viewItem.CellularStatus.NetworkOperator = _gprsNode.NetworkOperatorName.TrimStart('"').TrimEnd('"');
                     viewItem.CellularStatus.ActiveSim = _gprsNode.SimType;
 
-                    if (_gprsNode.ModemFailureCode == GprsPortKnownFailureCode.SimCardNotInserted || _gprsNode.ModemFailureCode == GprsPortKnownFailureCode.PortDisabled)
+                    if (_gprsNode.ModemFailureCode == GprsPortKnownFailureCode.ModemInvalidSIM || _gprsNode.ModemFailureCode == GprsPortKnownFailureCode.ServiceNotConfigured)
                     {
-                        viewItem.CellularStatus.ActiveSim = GprsActiveSimType.NoActiveSim;
+                        viewItem.CellularStatus.ActiveSim = GprsActiveSimType.Unknown;
                     }
 
-                    if (viewItem.CellularStatus.NetworkState == CellularState.Disconnect
-                        || _gprsNode.SimType == GprsActiveSimType.NoActiveSim
-                        || _gprsNode.ModemFailureCode != GprsPortKnownFailureCode.NoError)
+                    if (viewItem.CellularStatus.NetworkState == CellularState.Offline
+                        || _gprsNode.SimType == GprsActiveSimType.Unknown
+                        || _gprsNode.ModemFailureCode != GprsPortKnownFailureCode.Success)
                     {
                         viewItem.CellularStatus.NetworkGeneration = NetworkGeneration.NoGeneration; 
                     }
@@ -1253,20 +1245,20 @@ namespace BLEApp.CrossPlatform.Controller
                     Log.LogMessage(string.Format("HomeController::GetDeviceNodeViewItemStatus() -> Wifi signal strength status ('WFS') is set to:{0}", (int)_gprsNode.WifiStatus));
                         
 
-                    if (_gprsNode.WifiStatus == WifiSignalStrengthStatus.SignalStrengthHigh)
+                    if (_gprsNode.WifiStatus == WifiSignalStrengthStatus.Good)
                     {
                         _wifiStatus = WifiSignalLevelState.SignalHigh;
                     }
-                    else if (_gprsNode.WifiStatus == WifiSignalStrengthStatus.SignalStrengthMedium)
+                    else if (_gprsNode.WifiStatus == WifiSignalStrengthStatus.OK)
                     {
                         _wifiStatus = WifiSignalLevelState.SignalMedium;
                     }
 
-                    else if (_gprsNode.WifiStatus == WifiSignalStrengthStatus.SignalStrengthLow)
+                    else if (_gprsNode.WifiStatus == WifiSignalStrengthStatus.Poor)
                     {
                           _wifiStatus = WifiSignalLevelState.SignalLow;
                     }
-                    else if (_gprsNode.WifiStatus == WifiSignalStrengthStatus.Offline)
+                    else if (_gprsNode.WifiStatus == WifiSignalStrengthStatus.NoNetworkAtAll)
                     {
                         _wifiStatus = WifiSignalLevelState.Offline;
                 }
@@ -1274,7 +1266,7 @@ namespace BLEApp.CrossPlatform.Controller
                     {
                         // Signal strength status is invalid
                         // use connection status as backup
-                        if (((_gprsNode.WirelessStatus == WirelessConnectionStatus.Online || _gprsNode.WirelessStatus == WirelessConnectionStatus.OnlineAwaitingIP)))
+                        if (((_gprsNode.WirelessStatus == WirelessConnectionStatus.WifiClientConnected || _gprsNode.WirelessStatus == WirelessConnectionStatus.OnlineAwaitingIP)))
                         {
                             _wifiStatus = WifiSignalLevelState.SignalLow;
                         }
@@ -1538,7 +1530,7 @@ namespace BLEApp.CrossPlatform.Controller
                 return;
 
             _rebootingBank = true;
-            if (await RebootController(BankNumberType.ContollerBank1))
+            if (await RebootController(BankNumberType.RestartToBank1))
             {
                 Log.LogMessage("HomeController::OnRebootBank1Requested() -> initiate disconnect...");
                 await DisconnectDevice();
@@ -1552,7 +1544,7 @@ namespace BLEApp.CrossPlatform.Controller
                 return;
 
             _rebootingBank = true;
-            if (await RebootController(BankNumberType.ContollerBank2))
+            if (await RebootController(BankNumberType.RestartToBank2))
             {
                 Log.LogMessage("HomeController::OnRebootBank2Requested() -> initiate disconnect...");
                 await DisconnectDevice();
@@ -1564,9 +1556,9 @@ namespace BLEApp.CrossPlatform.Controller
         {
             bool bRes = false;
             Log.LogMessage(string.Format("HomeController::RebootController() -> {0}", bank));
-            string version = bank == BankNumberType.ContollerBank1 ? _controller.Bank1Version : _controller.Bank2Version;
+            string version = bank == BankNumberType.RestartToBank1 ? _controller.Bank1Version : _controller.Bank2Version;
             var res = await ShowCancelRebootDialog(_utils.GetLocalizedString(LocalizedStringKey.LblReboot), string.Format(_utils.GetLocalizedString(LocalizedStringKey.MsgRebootConfirmation), version));
-            if (res == DialogResult.Ok)
+            if (res == DialogResult.Reboot)
             {
                 var device = _controller.Device;
                 if (device != null)
@@ -1661,7 +1653,7 @@ namespace BLEApp.CrossPlatform.Controller
         {
             if (BrireliaSiteService.Instance.LoggedIn)
             {
-                DialogResult res = await ShowDialog(true, _utils.GetLocalizedString(LocalizedStringKey.QuestionDisconnectFromAlarmReceivingCenter) + "?");
+                DialogResult res = await ShowDialog(true, _utils.GetLocalizedString(LocalizedStringKey.QuestionDisconnectFromAlarmReceivingCenter) + "?", string.Empty);
                 if (res == DialogResult.Yes)
                 {
                     BrireliaSiteService.Instance.Disconnect();
@@ -1843,7 +1835,7 @@ namespace BLEApp.CrossPlatform.Controller
             }
         }
 
-        protected BoardParams GetBoardParams(S1000DeviceType deviceType, ExpansionType expansionType = ExpansionType.None)
+        protected BoardParams GetBoardParams(S1000DeviceType deviceType, ExpansionType expansionType = ExpansionType.Unassigned)
         {
             BoardParams boardParams = new BoardParams();
             boardParams.ExpansionSlot = deviceType;
@@ -1854,19 +1846,19 @@ namespace BLEApp.CrossPlatform.Controller
                 case S1000DeviceType.Extension3:
                     switch (expansionType)
                     {
-                        case ExpansionType.IO82:
+                        case ExpansionType.InputOutputCard:
                             boardParams.Board = BoardType.ExpansionSlot;
                             break;
-                        case ExpansionType.Output6:
+                        case ExpansionType.SixOutputCard:
                             boardParams.Board = BoardType.OutputExpansionSlot;
                             break;
-                        case ExpansionType.GSM:
+                        case ExpansionType.Cellular4GCard:
                             boardParams.Board = BoardType.CellularBoard;
                             break;
-                        case ExpansionType.PSTN:
+                        case ExpansionType.PstnCard:
                             boardParams.Board = BoardType.PSTNBoard;
                             break;
-                        case ExpansionType.DualEthernet:
+                        case ExpansionType.DualEthernetCard:
                             boardParams.Board = BoardType.DualEthernetBoard;
                             break;
                         default:
@@ -1998,12 +1990,12 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 foreach (StatusPairLists.ExpansionPair node in _controller.DomainStatus.Expansions)
                 {
-                    if (node.Type != ExpansionType.None)
+                    if (node.Type != ExpansionType.Unassigned)
                     {
                         var blockConfigured = _controller.getConfiguredCardInExpansionSlot((int)node.SlotNumber);
                         ExpansionType type = node.Type;
 
-                        if (blockConfigured == ExpansionType.None)
+                        if (blockConfigured == ExpansionType.Unassigned)
                         {
                             List<S1000DeviceType> types = new List<S1000DeviceType>();
                             types.Add(S1000DeviceType.Extension1);
@@ -2016,7 +2008,7 @@ namespace BLEApp.CrossPlatform.Controller
                                 {
                                 s1000DeviceType = deviceType,
                                     AssignedSlot = (int) node.SlotNumber,
-                                    DeviceType = DeviceType.None,
+                                    DeviceType = DeviceType.Unknown,
                                     ExpansionCardType = type,
                                     Configuration = null
                                 };
@@ -2060,7 +2052,7 @@ namespace BLEApp.CrossPlatform.Controller
                 return;
             }
 
-            if (_currentDeviceSlot != -1 && _controller.getConfiguredCardInExpansionSlot((int)_currentDeviceSlot) == ExpansionType.None)
+            if (_currentDeviceSlot != -1 && _controller.getConfiguredCardInExpansionSlot((int)_currentDeviceSlot) == ExpansionType.Unassigned)
             {
                 var actualExtType = _controller.getActualCardInExpansionSlot(_currentDeviceSlot);
                 _homeView.DeviceId = _controller.GetNameForDevice(actualExtType);
@@ -2100,7 +2092,7 @@ namespace BLEApp.CrossPlatform.Controller
 
             _currentDeviceSlot = position == 0 ? -1 : _extensionCards[position - 1].AssignedSlot;
             var card = this.GetExtensionCard(position);
-            var cardType = card == null ? ExpansionType.None : card.ExpansionCardType;
+            var cardType = card == null ? ExpansionType.Unassigned : card.ExpansionCardType;
 
             var boardParams = GetBoardParams(_currentDisplayedDevice, cardType);
             UpdateDeviceNodeDescriptors(boardParams);

@@ -14,13 +14,13 @@ namespace BLEApp.CrossPlatform.Model.Device
         // because it is used in the 'ExpandableTreeView' to determine whether the user clicked on a node for
         // which a message has to be sent. If there is an overlapping in the logical Ids of the different node
         // types then the reply message may not be sent.
-        public static readonly int DeviceLogicalID = 65535;
+        public static readonly ushort DeviceLogicalID = 65535;
 
         public DeviceNode()
         {
             Date = DateTime.Now;
             NetworkOperatorName = "";
-            inputType = InputType.INPUT_TYPE_NO;
+            inputType = InputType.Digital;
         }
 
         public S1000DeviceType Owner { get; set;}

@@ -1,5 +1,4 @@
 using LORVEVIK.Embedded.Messaging.S1000;
-using LORVEVIK.Embedded.Messaging.S1000.Content;
 
 namespace BLEApp.CrossPlatform.View.Interfaces.Settings
 {

@@ -4,7 +4,7 @@ using LORVEVIK.Embedded.Common.S1000;
 using LORVEVIK.Embedded.Messaging.S1000;
 using LORVEVIK.Embedded.Messaging.S1000.Events;
 using LORVEVIK.Embedded.Messaging.S1000.Status;
-using LORVEVIK.Embedded.Messaging.S1000.Status.StatusPairLists;
+using static LORVEVIK.Embedded.Messaging.S1000.Status.StatusPairLists;
 using Mobile.Common.Services.Sockets;
 using BLEApp.CrossPlatform.Services;
 
@@ -73,7 +73,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                             if (arcConnectionPair.ConnectedOnPrimary)
                                 onPrimary = true;
                         }
-                        BrireliaSiteService.Instance.UpdateDeviceStatus(online ? BrireliaSiteStatus.Online : BrireliaSiteStatus.Offline, onPrimary);
+                        BrireliaSiteService.Instance.UpdateDeviceStatus(online ? BrireliaSiteStatus.Connected : BrireliaSiteStatus.Offline, onPrimary);
                     }
 
                     break;
@@ -150,7 +150,7 @@ namespace BLEApp.CrossPlatform.Model.Device
     
                     break;
                 }
-                case SerializedDataType.ControllerPowerSupplyStatus:
+                case SerializedDataType.ControllerPowerStatus:
                 {
                     if (NodeType == DeviceNodeType.PowerInputVoltage || NodeType == DeviceNodeType.PowerBatterySupply)
                     {
@@ -159,8 +159,8 @@ namespace BLEApp.CrossPlatform.Model.Device
                         batteryCapacity = power.BatteryCapacity;
                         batteryLevel = power.BatteryLevel;
                         batteryChargeFlag = power.BatteryCharging;
-                        batteryOkStatus = power.BatteryFailLatchStatus == AlarmLatchStatus.Cleared;
-                        batteryChargerOkStatus = power.BatteryChargerFailLatchStatus == AlarmLatchStatus.Cleared;
+                        batteryOkStatus = power.BatteryFailLatchStatus == AlarmLatchStatus.NotLatched;
+                        batteryChargerOkStatus = power.BatteryChargerFailLatchStatus == AlarmLatchStatus.NotLatched;
                         UpdatePowerStatus(power.PowerSupplyReadings);
                         returnVal = _nodeIndex;
                     }
@@ -245,8 +245,8 @@ namespace BLEApp.CrossPlatform.Model.Device
                     if (NodeType == DeviceNodeType.Door && LogicalId == status.LogicalId)
                     {
                         DoorState = status.State;
-                        DoorLocked = status.DoorLocked ||  (DoorState == DoorOperationState.Locked);
-                        DoorUnlocked = status.DoorUnlocked || (DoorState == DoorOperationState.Unlocked);
+                        DoorLocked = status.DoorLocked ||  (DoorState == DoorOperationState.LockedPermanently);
+                        DoorUnlocked = status.DoorUnlocked || (DoorState == DoorOperationState.UnlockedPermanently);
                         returnVal = _nodeIndex;
                     }
                     break;
@@ -274,7 +274,7 @@ namespace BLEApp.CrossPlatform.Model.Device
             if (NodeType == DeviceNodeType.SensorOnCPU)
             {
                 foreach (var pair in tempList)
-                    if (pair.Location == TemperatureLocationType.OnCpu)
+                    if (pair.Location == TemperatureLocationType.Cpu)
                     {
                         TemperatureFailed = pair.TemperatureFailed;
                         return pair.TemperatureValue;
@@ -303,7 +303,7 @@ namespace BLEApp.CrossPlatform.Model.Device
 
         private int GetTemperatureFromEvent(TemperatureChangedEvent temperatureChangedEvent)
         {
-            if (NodeType == DeviceNodeType.SensorOnCPU && temperatureChangedEvent.Location == TemperatureLocationType.OnCpu)
+            if (NodeType == DeviceNodeType.SensorOnCPU && temperatureChangedEvent.Location == TemperatureLocationType.Cpu)
             {
                 return temperatureChangedEvent.TemperatureValue;
             }
@@ -446,7 +446,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     if (NodeType == DeviceNodeType.Input && e.LogicalId == LogicalId)
                     {
                         inputIsolated = e.IsolatedAlarms != InputAlarmType.None ? true : false;
-                        EventSubtype = inputIsolated ? DeviceEventSubtype.InputIsolated : DeviceEventSubtype.InputUnIsolated;
+                        EventSubtype = inputIsolated ? DeviceEventSubtype.InputIsolated : DeviceEventSubtype.InputDeisolated;
                         returnVal = _nodeIndex;
                     }
                     break;
@@ -501,7 +501,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     if (NodeType == DeviceNodeType.Input && e.LogicalId == LogicalId)
                     {
                         inputInhibited = e.InhibitedAlarms != InputAlarmType.None ? true : false;
-                        EventSubtype = inputInhibited ? DeviceEventSubtype.InputInhibited : DeviceEventSubtype.InputUnInhibited;
+                        EventSubtype = inputInhibited ? DeviceEventSubtype.InputInhibited : DeviceEventSubtype.InputUninhibited;
                         returnVal = _nodeIndex;
                     }
                     break;
@@ -531,7 +531,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     if (NodeType == DeviceNodeType.Controller)
                     {
                         var configEvt = eventMsg as ConfigurationChangeEvent;
-                        ConfigurationId = configEvt.ConfigurationId;
+                        ConfigurationId = (long)configEvt.ConfigurationId;
                         ConfigurationType = (UInt16)configEvt.Audit.NodeIdType;
                         ConfigurationNodeId = configEvt.Audit.NodeId;
                     }
@@ -543,7 +543,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     {
                         var configEvt = eventMsg as ConfigurationInvalidEvent;
                         ConfigError = configEvt.Error;
-                        ConfigurationId = configEvt.ConfigurationId;
+                        ConfigurationId = (long)configEvt.ConfigurationId;
                     }
                     break;
                 }
@@ -623,7 +623,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     break;
                 }
 
-                case SerializedDataType.EventVersionRollOverNotification:
+                case SerializedDataType.EventVersionRollOverNotificationEvent:
                 {
                     if (NodeType == DeviceNodeType.Controller)
                     {
@@ -662,7 +662,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     var evnt = eventMsg as ArcConnectionOnlineEvent;
                     NetLogger.LogMessage(String.Format("ArcConnectionOnlineEvent: LogicalID={0}, online={1}, on primary path: {2}",
 						evnt.LogicalId, evnt.Online, evnt.OnPrimary));
-                    BrireliaSiteService.Instance.UpdateDeviceStatus(evnt.Online ? BrireliaSiteStatus.Online : BrireliaSiteStatus.Offline, evnt.OnPrimary);
+                    BrireliaSiteService.Instance.UpdateDeviceStatus(evnt.Online ? BrireliaSiteStatus.Connected : BrireliaSiteStatus.Offline, evnt.OnPrimary);
 
                     if (NodeType == DeviceNodeType.Controller)
                     {
@@ -706,8 +706,8 @@ namespace BLEApp.CrossPlatform.Model.Device
                     {
                         RestoredDoorFlag = evnt.Restored;
                         DoorState = evnt.OperationState;
-                        DoorLocked = evnt.OperationState == DoorOperationState.Locked;
-                        DoorUnlocked = evnt.OperationState == DoorOperationState.Unlocked;
+                        DoorLocked = evnt.OperationState == DoorOperationState.LockedPermanently;
+                        DoorUnlocked = evnt.OperationState == DoorOperationState.UnlockedPermanently;
                     }
 
                     break;
@@ -720,7 +720,7 @@ namespace BLEApp.CrossPlatform.Model.Device
 
                     if (evnt != null && LogicalId == evnt.LogicalId)
                     {
-                        batteryChargerOkStatus = evnt.BatteryChargerStatus !=  PowerSupplyAlarmEnum.Active;
+                        batteryChargerOkStatus = evnt.BatteryChargerStatus !=  PowerSupplyAlarmEnum.Fail;
                     }
                     break;
                 }
@@ -730,7 +730,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     if (evnt != null && LogicalId == evnt.LogicalId)
                     {
                         batteryLevel = 0;
-                        batteryOkStatus = evnt.BatteryFailedStatus != PowerSupplyAlarmEnum.Active;
+                        batteryOkStatus = evnt.BatteryFailedStatus != PowerSupplyAlarmEnum.Fail;
                     }
                     break;
                 }
@@ -877,7 +877,7 @@ namespace BLEApp.CrossPlatform.Model.Device
         /// <returns>Returns true - OK, False - event cannot be decoded</returns>
         public bool InitiWithEvent(MessageDataEventBase eventMsg)
         {
-            EventId = eventMsg.EventId;
+            EventId = (long)eventMsg.EventId;
             Date = eventMsg.Timestamp;
             switch (eventMsg.DataType)
             {
@@ -919,7 +919,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                 case SerializedDataType.TemperatureChangedEvent:
                 {
                     var e = eventMsg as TemperatureChangedEvent;
-                    if (e.Location == TemperatureLocationType.OnCpu)
+                    if (e.Location == TemperatureLocationType.Cpu)
                     {
                         NodeType = DeviceNodeType.SensorOnCPU;
                     }
@@ -938,7 +938,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                 case SerializedDataType.TemperatureFailedEvent:
                 {
                     var evnt = eventMsg as TemperatureFailedEvent;
-                    if (evnt.Location == TemperatureLocationType.OnCpu)
+                    if (evnt.Location == TemperatureLocationType.Cpu)
                     {
                         NodeType = DeviceNodeType.SensorOnCPU;
                     }
@@ -975,7 +975,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     var e = eventMsg as InputIsolateEvent;
                     NodeType = DeviceNodeType.Input;
                     inputIsolated = e.IsolatedAlarms != InputAlarmType.None ? true : false;
-                    EventSubtype = inputIsolated ? DeviceEventSubtype.InputIsolated : DeviceEventSubtype.InputUnIsolated;
+                    EventSubtype = inputIsolated ? DeviceEventSubtype.InputIsolated : DeviceEventSubtype.InputDeisolated;
                     LogicalId = e.LogicalId;
                     break;
                 }
@@ -1078,13 +1078,13 @@ namespace BLEApp.CrossPlatform.Model.Device
                     LogicalId = e.LogicalId;
                     break;
                 }
-                case SerializedDataType.LastKnownKeypadCodeAttemptEvent:
+                case SerializedDataType.EstablishSubscriptionEvent:
                 {
                     NodeType = DeviceNodeType.Controller;
                     EventSubtype = DeviceEventSubtype.EstablishSubscription;
                     break;
                 }
-                case SerializedDataType.RequestLastEventVersion:
+                case SerializedDataType.RequestLastEventVersionEvent:
                 {
                     NodeType = DeviceNodeType.Controller;
                     EventSubtype = DeviceEventSubtype.RequestLastEventVersion;
@@ -1096,7 +1096,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     NodeType = DeviceNodeType.Input;
                     LogicalId = e.LogicalId;
                     inputInhibited = e.InhibitedAlarms != InputAlarmType.None ? true : false;
-                    EventSubtype = inputInhibited ? DeviceEventSubtype.InputInhibited : DeviceEventSubtype.InputUnInhibited;
+                    EventSubtype = inputInhibited ? DeviceEventSubtype.InputInhibited : DeviceEventSubtype.InputUninhibited;
                     break;
                 }
                 case SerializedDataType.CommunicationPathFailedEvent:
@@ -1115,7 +1115,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     EventSubtype = DeviceEventSubtype.UserDatabase90PercentsFull;
                     break;
                 }
-                case SerializedDataType.InvalidUserLoginEvent:
+                case SerializedDataType.AccessDeniedInvalidUserLoginEvent:
                 {
                     NodeType = DeviceNodeType.Controller;
                     EventSubtype = DeviceEventSubtype.AccessDeniedInvalidUserLogin;
@@ -1174,7 +1174,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     LogicalId = evnt.LogicalId;
                     break;
                 }
-                case SerializedDataType.EventVersionRollOverNotification:
+                case SerializedDataType.EventVersionRollOverNotificationEvent:
                 {
                     NodeType = DeviceNodeType.Controller;
                     EventSubtype = DeviceEventSubtype.EventVersionRollOverNotification;
@@ -1328,23 +1328,19 @@ namespace BLEApp.CrossPlatform.Model.Device
                     EventSubtype = DeviceEventSubtype.DevicePowerFailEvent;
                     break;
                 }
-                case SerializedDataType.ConfigBulkDataForDownloadEvent:
-                case SerializedDataType.ScheduleEntryBulkDataForDownloadEvent:
-                case SerializedDataType.ControllerFirmwareBulkDataForDownloadEvent:
-                case SerializedDataType.AccessBulkDataBlockForDownloadEvent:
+                case SerializedDataType.BulkDataRequestEvent:
+                case SerializedDataType.BulkDataRequestProccessingEvent:
+                case SerializedDataType.BulkDataRequestSuccessEvent:
+                case SerializedDataType.BulkDataRequestFailedEvent:
                 {
                    NetLogger.LogMessage(String.Format("DeviceNode::InitiWithEvent() -> BulkData event is ignored: {0}", eventMsg));
                    return false;
                 }
-                case SerializedDataType.ControllerSetTimeEvent:
+                case SerializedDataType.TimeChangeEvent:
                 {
                     NodeType = DeviceNodeType.Controller;
                     EventSubtype = DeviceEventSubtype.TimeChangedEvent;
                     break;
-                }
-                case SerializedDataType.ConfigMessageLimitingActive:
-                {
-                    return false;
                 }
                 case SerializedDataType.AreaDuressEvent:
                     {

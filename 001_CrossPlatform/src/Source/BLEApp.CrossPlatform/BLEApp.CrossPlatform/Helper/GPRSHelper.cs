@@ -11,13 +11,13 @@ namespace BLEApp.CrossPlatform.Helper
     {
       switch (technology)
       {
-        case GprsAccessTechnology.GSM4: return NetworkGeneration.GenerationEdge;
-        case GprsAccessTechnology.CDMA3: return NetworkGeneration.Generation2G;
-        case GprsAccessTechnology.GSM2: return NetworkGeneration.Generation3G;
-        case GprsAccessTechnology.GSMEnhancedRLCMode: return NetworkGeneration.Generation3G;
-        case GprsAccessTechnology.GSM2andHSUPA: return NetworkGeneration.Generation3G;
-        case GprsAccessTechnology.LTE: return NetworkGeneration.Generation4G;
-        case GprsAccessTechnology.LTEandHSUPA: return NetworkGeneration.Generation4G;
+        case GprsAccessTechnology.GsmWEGprs: return NetworkGeneration.GenerationEdge;
+        case GprsAccessTechnology.Gsm: return NetworkGeneration.Generation2G;
+        case GprsAccessTechnology.Utran: return NetworkGeneration.Generation3G;
+        case GprsAccessTechnology.UtranWHsdpa: return NetworkGeneration.Generation3G;
+        case GprsAccessTechnology.UtranWHsupa: return NetworkGeneration.Generation3G;
+        case GprsAccessTechnology.EUtran: return NetworkGeneration.Generation4G;
+        case GprsAccessTechnology.UtranWHsdpaAndHsupa: return NetworkGeneration.Generation4G;
         case GprsAccessTechnology.LTEAdv: return NetworkGeneration.GenerationLTE;
         default: return NetworkGeneration.NoGeneration;
       }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
-using Mobile.Common.Application.Interfaces.Events;
 using Mobile.Common.Application.Interfaces.Utils;
 using Mobile.Common.Core;
 using Mobile.Common.Core.EventHandlers;

@@ -5,6 +5,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000
         None                = 0,
         GPRSConnected       = 1,
         WifiClientConnected = 2,
-        WifiHotspotHosted   = 3
+        WifiHotspotHosted   = 3,
+        OnlineAwaitingIP    = 4
     }
 }

@@ -5,10 +5,9 @@ using System.Text.RegularExpressions;
 using System;
 using Mobile.Common;
 using LORVEVIK.Embedded.Messaging.S1000;
-using LORVEVIK.Embedded.Messaging.S1000.Command.Pairs;
 using LORVEVIK.Embedded.Messaging.S1000.Configuration;
 using LORVEVIK.Embedded.Messaging.S1000.Status;
-using LORVEVIK.Embedded.Messaging.S1000.Status.StatusPairLists;
+using static LORVEVIK.Embedded.Messaging.S1000.Status.StatusPairLists;
 using LORVEVIK.Embedded.Common.S1000;
 using Mobile.Common.Services.Sockets;
 
@@ -197,7 +196,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         {
                             KeyValuePair<int, DeviceConfiguration> item = row.Current;
                             DeviceConfiguration config = item.Value;
-                            if (config.Device.IsExpansionCard() && config.ExpansionCardType == ExpansionType.IO8_2E)
+                            if (config.Device.IsExpansionCard() && config.ExpansionCardType == ExpansionType.InputOutputCard)
                             {
                                 if (inputConfig.ParentDeviceId == config.LogicalId)
                                 {
@@ -221,7 +220,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         {
                             KeyValuePair<int, DeviceConfiguration> item = row.Current;
                             DeviceConfiguration config = item.Value;
-                            if (config.Device.IsExpansionCard() && (config.ExpansionCardType == ExpansionType.IO8_2E || config.ExpansionCardType == ExpansionType.IO10_6E))
+                            if (config.Device.IsExpansionCard() && (config.ExpansionCardType == ExpansionType.InputOutputCard || config.ExpansionCardType == ExpansionType.SixOutputCard))
                             {
                                 if (outputConfig.ParentDeviceId == config.LogicalId)
                                 {
@@ -243,7 +242,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         {
                             KeyValuePair<int, DeviceConfiguration> item = row.Current;
                             DeviceConfiguration config = item.Value;
-                            if (config.Device.IsExpansionCard() && config.ExpansionCardType == ExpansionType.GSM_GPRS)
+                            if (config.Device.IsExpansionCard() && config.ExpansionCardType == ExpansionType.Cellular4GCard)
                             {
                                 switch (config.ExpansionCardOnParentId)
                                 {
@@ -262,7 +261,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                         {
                             KeyValuePair<int, DeviceConfiguration> item = row.Current;
                             DeviceConfiguration config = item.Value;
-                            if (config.Device.IsExpansionCard() && config.ExpansionCardType == ExpansionType.Dual)
+                            if (config.Device.IsExpansionCard() && config.ExpansionCardType == ExpansionType.DualEthernetCard)
                             {
                                 switch (config.ExpansionCardOnParentId)
                                 {
@@ -313,8 +312,8 @@ namespace BLEApp.CrossPlatform.Model.Device
                 {
                     if (config.Device.IsExpansionCard())
                     {
-                        if (config.ExpansionCardType == ExpansionType.IO8_2E || config.ExpansionCardType == ExpansionType.IO10_6E ||
-                            config.ExpansionCardType == ExpansionType.GSM_GPRS || config.ExpansionCardType == ExpansionType.Dual ||
+                        if (config.ExpansionCardType == ExpansionType.InputOutputCard || config.ExpansionCardType == ExpansionType.SixOutputCard ||
+                            config.ExpansionCardType == ExpansionType.Cellular4GCard || config.ExpansionCardType == ExpansionType.DualEthernetCard ||
                             config.ExpansionCardType == ExpansionType.Sounder)
                         {
                             return config;

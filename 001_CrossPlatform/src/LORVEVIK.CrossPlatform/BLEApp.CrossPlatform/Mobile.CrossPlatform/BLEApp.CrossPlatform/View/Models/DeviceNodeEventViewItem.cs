@@ -58,7 +58,7 @@ namespace BLEApp.CrossPlatform.View.Models
             NetworkSignalStrength = NetworkSignalStrength.NoNetwork;
             NetworkGeneration = NetworkGeneration.NoGeneration;
             NetworkOperator = "";
-            ActiveSim = LORVEVIK.Embedded.Messaging.S1000.GprsActiveSimType.NoSim;
+            ActiveSim = LORVEVIK.Embedded.Messaging.S1000.GprsActiveSimType.Unknown;
         }
 
         public CellularState NetworkState { get; set; }
@@ -130,9 +130,9 @@ namespace BLEApp.CrossPlatform.View.Models
 			// default constructor
 			public LatchingStatus()
 			{
-				inputAlarmLatched = LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.Unlatched;
-				inputTamperLatched = LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.Unlatched;
-				inputFaultLatched = LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.Unlatched;
+				inputAlarmLatched = LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.NotLatched;
+				inputTamperLatched = LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.NotLatched;
+				inputFaultLatched = LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.NotLatched;
 			}
 
 			// latching status
@@ -143,17 +143,17 @@ namespace BLEApp.CrossPlatform.View.Models
 			// suspect alarm check
 			public bool SuspectAlarm()
 			{
-				return (inputAlarmLatched == LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.SuspectLatch) ||
-					(inputTamperLatched == LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.SuspectLatch) ||
-					(inputFaultLatched == LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.SuspectLatch);
+				return (inputAlarmLatched == LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.SuspectAlarmActivation) ||
+					(inputTamperLatched == LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.SuspectAlarmActivation) ||
+					(inputFaultLatched == LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.SuspectAlarmActivation);
 			}
 
 			// latched check
 			public bool Latched()
 			{
-				return (inputAlarmLatched == LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.Latched) ||
-					(inputTamperLatched == LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.Latched) ||
-					(inputFaultLatched == LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.Latched);
+				return (inputAlarmLatched == LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.ConfiguredToBeLatched) ||
+					(inputTamperLatched == LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.ConfiguredToBeLatched) ||
+					(inputFaultLatched == LORVEVIK.Embedded.Messaging.S1000.AlarmLatchStatus.ConfiguredToBeLatched);
 			}
 		}        
 

@@ -13,7 +13,7 @@ namespace BLEApp.CrossPlatform.View.Models
 		private GPRSSettignsType _GPRSSettingsType;
 		private DualSettignsType _dualSettingsType;
 
-		public DeviceNodeViewItem(DeviceNode node, IList<DeviceNodeEventViewItem> events)
+		public DeviceNodeViewItem(DeviceNode node, IList<DeviceNodeEventViewItem> events = null)
 		{
 			_node = node;
 			_events = events;

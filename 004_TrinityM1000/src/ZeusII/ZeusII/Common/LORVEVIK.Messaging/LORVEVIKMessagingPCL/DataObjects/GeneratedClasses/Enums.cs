@@ -726,6 +726,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000
 		Cellular4GCard = 2,
 		PstnCard = 3,
 		SixOutputCard = 4,
+		Sounder = 5,
 		DualEthernetCard = 6
 	};
 
@@ -740,6 +741,18 @@ namespace LORVEVIK.Embedded.Messaging.S1000
 		CrcError = 6,
 		UnknownDeviceError = 7,
 		UpdatePending = 8,
+		BadBinFile = 9,
+		BatteryLow = 10,
+		NotEnoughSpace = 11,
+		FailedToCreateEmptyFile = 12,
+		UpdateFailed = 13,
+		StartInstallationFailed = 14,
+		DownloadBinaryFailed = 15,
+		CalcHashFailed = 16,
+		ActivationFailed = 17,
+		ActivateRebootFailed = 18,
+		RebootTimeout = 19,
+		Cancelled = 20,
 	}
 
 	[Flags]
@@ -762,6 +775,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000
 		UtranWHsupa = 5,
 		UtranWHsdpaAndHsupa = 6,
 		EUtran = 7,
+		LTEAdv = 8,
 
 		Invalid = 255,
 		}
@@ -822,6 +836,17 @@ namespace LORVEVIK.Embedded.Messaging.S1000
         UnknownFailure_17 = 17,
         UnknownFailure_18 = 18,
         UnknownFailure_19 = 19,
+        SimCardLocked_Report = 20,
+        NoSignal = 21,
+        ModemFileIOError = 22,
+        ModemInterfaceAcquisitionFailed = 23,
+        ModemInterfaceConfigurationFailed = 24,
+        ModemStatusMonitorAcquisitionFailed = 25,
+        TcpConnectionFailure = 26,
+        DnsResolutionFailure = 27,
+        TcpSendFailure = 28,
+        TcpReceiveFailure = 29,
+        UnknownNeworkInterfaceError = 30,
 
 		ServiceNotConfigured = 255
 	}
@@ -966,6 +991,7 @@ public enum InputType : int
 	Digital = 0,
 	Analog = 1,
 	PulseCount = 2,
+	DynamicUserInput = 3,
 }
 
 	/// <summary>

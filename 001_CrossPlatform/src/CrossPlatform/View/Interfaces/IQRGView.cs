@@ -1,0 +1,8 @@
+namespace BLEApp.CrossPlatform.View.Interfaces
+{
+    using Mobile.Common.Application.Interfaces;
+
+    public interface IQRGView : IView
+    {
+    }
+}

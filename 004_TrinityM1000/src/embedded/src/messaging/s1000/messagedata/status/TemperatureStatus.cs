@@ -1,0 +1,99 @@
+namespace LORVEVIK.Embedded.Messaging.S1000.Status
+{
+    #region Using Directives
+
+    using global::LORVEVIK.Embedded.Common.S1000;
+    using System.Collections.Generic;
+
+    #endregion Using Directives
+
+    /// <summary>
+    /// Temperature readings of the controller.
+    /// </summary>
+    public class TemperatureStatus : MessageDataStatusBase
+    {
+        #region Public Constructors
+
+        public TemperatureStatus()
+        {
+        }
+        #endregion Public Constructors
+
+
+        #region Public Properties
+
+        /// <summary>
+        /// The serialized data type of this instance.
+        /// </summary>
+        [global::MsgPack.Serialization.MessagePackIgnore]
+        public override SerializedDataType DataType
+        {
+            get { return SerializedDataType.TemperatureStatus; }
+        }
+
+
+        #region TemperatureStatus specific member fields
+
+        /// <summary>
+        /// Temperature values.
+        /// </summary>
+        public StatusPairLists.TemperatureList Temperature = new StatusPairLists.TemperatureList();
+
+        #endregion
+
+        #endregion Public Properties
+
+        #region Methods
+
+
+        /// <summary>
+        /// Convert the object to a dictionary object which can be used for
+        /// json serialization and deserialization.
+        /// As Json is string based and has no notion of constants, we convert
+        /// each of the known data members into a shortened dictionary key.
+        /// </summary>
+        ///
+        /// <param name="data">Output dictionary containing all the data that needs to be serialized.</param>
+        /// <returns>The dictionary.</returns>
+        public override void GetObjectData(ref Dictionary<string, object> data)
+        {
+            base.GetObjectData(ref data);
+
+            data.Add("SAT", this.Temperature);
+        }
+
+        /// <summary>
+        /// Deserialise a TemperatureStatus object. This constructor is called from the SmartSerializer and should
+        /// never be invoked manually by user code.
+        /// Use SmartSerializer.Deserialize to recover an object instance.
+        /// <remarks>The SmartSerializer can re-constitute a TemperatureStatus object from a dictionary object.
+        /// To do so, the serializer will need this constructor which accepts the dictionary.</remarks>
+        ///
+        /// <param name="map">The Deserialisation map.</param>
+        /// </summary>
+        public TemperatureStatus(global::MsgPack.MessagePackObjectDictionary map)
+            : base(map)
+        {
+            foreach (var mapItem in map.Keys)
+            {
+                string key = (string)mapItem;
+
+                switch (key)
+                {
+                    case "SAT":
+                        this.Temperature.Deserialize(map["SAT"]);
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Convert the object to a human readable string.
+        /// </summary>
+        public override string ToString()
+        {
+            return string.Format("{0} Temperature={1}", base.ToString(), this.Temperature);
+        }
+        #endregion
+    }
+}
