@@ -1,9 +1,11 @@
 // Stands in for the Android application (BLEApplication and its activities) as IApplication: one UI thread that
 // runs the posted actions in order, the application's life-cycle events, and its Scene, Dialog, Utils and System.
+// An exception that escapes an action is logged and kept in Errors (where Android would end the app).
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
 using Mobile.Common.Application.Interfaces;
+using Mobile.Common.Services.Sockets;
 
 namespace BLEApp.Platform
 {
@@ -28,6 +30,9 @@ namespace BLEApp.Platform
 
         public bool IsForeground { get; private set; } = true;
         public bool IsClosed { get; private set; }
+        public ConcurrentQueue<Exception> Errors { get; } = new ConcurrentQueue<Exception>();
+
+        public event EventHandler<Exception> OnError;
 
         public event EventHandler OnLaunched;
         public event EventHandler OnEnteredForeground;
@@ -69,14 +74,28 @@ namespace BLEApp.Platform
 
         public void RaiseOnUserActivityAppeared() => OnUserActivityAppeared?.Invoke(this, EventArgs.Empty);
 
-        // Returns once every action posted before has run on the UI thread
+        // Returns once every action posted before, and those they posted in turn, have run on the UI thread
         public void WaitForUIThread()
         {
-            using (var done = new ManualResetEventSlim())
+            bool idle = false;
+
+            do
             {
-                RunOnUIThread(done.Set);
-                done.Wait(TimeSpan.FromSeconds(10));
+                using (var done = new ManualResetEventSlim())
+                {
+                    RunOnUIThread(() =>
+                    {
+                        idle = _uiActions.Count == 0;
+                        done.Set();
+                    });
+
+                    if (!done.Wait(TimeSpan.FromSeconds(10)))
+                    {
+                        return;
+                    }
+                }
             }
+            while (!idle);
         }
 
         private void RunUIThread()
@@ -86,7 +105,16 @@ namespace BLEApp.Platform
 
             foreach (var action in _uiActions.GetConsumingEnumerable())
             {
-                action();
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    NetLogger.LogMessage("PlatformApplication::RunUIThread() -> EXCEPTION: " + ex);
+                    Errors.Enqueue(ex);
+                    OnError?.Invoke(this, ex);
+                }
             }
         }
 

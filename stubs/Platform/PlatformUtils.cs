@@ -14,7 +14,9 @@ namespace BLEApp.Platform
 {
     public class PlatformUtils : IUtils
     {
-        private readonly List<PlatformTimer> _timers = new List<PlatformTimer>();
+        // Time passes alike for every timer of the process: the services (singletons) keep the timers they made at the
+        // first start when the app is started again
+        private static readonly List<PlatformTimer> _timers = new List<PlatformTimer>();
 
         public PlatformUtils(string rootFolder)
         {
@@ -42,7 +44,7 @@ namespace BLEApp.Platform
             return timer;
         }
 
-        // Lets the given time pass for every timer made here, so that a caller need not wait for it
+        // Lets the given time pass for every timer, so that a caller need not wait for it
         public void AdvanceTime(TimeSpan time)
         {
             PlatformTimer[] timers;

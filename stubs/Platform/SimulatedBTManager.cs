@@ -1,7 +1,8 @@
-// Stands in for the Android Bluetooth LE manager (IBTManager of 005_TerminalIOAndroid): the manager of the simulated
-// S1000 controller. So far only what AppCore.Create and profile selection call; the rest comes with the controller.
+// Stands in for the Android Bluetooth LE manager (IBTManager of 005_TerminalIOAndroid, the TIO SDK): it scans for the
+// simulated S1000 controllers in range (SimulatedS1000Device), connects to one and logs in with a user id and PIN.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Mobile.Common.Services.Bluetooth;
 
@@ -10,13 +11,18 @@ namespace BLEApp.Platform
     public class SimulatedBTManager : IBTManager
     {
         private bool _traceEnabled;
+        private bool _scanning;
+        private bool _cancel;
 
         public event EventHandler<IBTDevice> OnDeviceFound;
         public event EventHandler<IBTDevice> OnDeviceUpdate;
 
+        // The phone's Bluetooth is on unless a caller turns it off
+        public bool BluetoothEnabled { get; set; } = true;
+
         public bool IsBluetoothEnabled()
         {
-            return true;
+            return BluetoothEnabled;
         }
 
         public void EnableDebugTrace(bool bEnable)
@@ -29,22 +35,92 @@ namespace BLEApp.Platform
             return _traceEnabled;
         }
 
-        public List<IBTDevice> DevicesList => throw new NotImplementedException();
+        // The controllers in range of the phone
+        public List<SimulatedS1000Device> Controllers { get; } = new List<SimulatedS1000Device>
+        {
+            new SimulatedS1000Device("S1000 Office", "00:1E:C0:4A:10:01", "S1000-0001"),
+            new SimulatedS1000Device("S1000 Warehouse", "00:1E:C0:4A:10:02", "S1000-0002")
+        };
 
-        public IBTDevice ConnectedDevice => throw new NotImplementedException();
+        public List<IBTDevice> DevicesList { get; } = new List<IBTDevice>();
 
-        public void ReInitialize() => throw new NotImplementedException();
+        public IBTDevice ConnectedDevice { get; private set; }
 
-        public void StartScan() => throw new NotImplementedException();
+        public void ReInitialize()
+        {
+            StopScan();
+            ClearDeviceList();
+        }
 
-        public void StopScan() => throw new NotImplementedException();
+        public void StartScan()
+        {
+            _scanning = true;
+            Task.Run(async () =>
+            {
+                foreach (var controller in Controllers)
+                {
+                    await Task.Delay(20);
+                    lock (DevicesList)
+                    {
+                        if (!_scanning || DevicesList.Contains(controller))
+                        {
+                            continue;
+                        }
+                        DevicesList.Add(controller);
+                    }
+                    Mobile.Common.Core.AppCore.Instance.Application.RunOnUIThread(() => OnDeviceFound?.Invoke(this, controller));
+                }
+            });
+        }
 
-        public void ClearDeviceList() => throw new NotImplementedException();
+        public void StopScan()
+        {
+            _scanning = false;
+        }
 
-        public Task<IBTDevice> Connect(String macAddr, string pin, string pwd) => throw new NotImplementedException();
+        public void ClearDeviceList()
+        {
+            lock (DevicesList)
+            {
+                DevicesList.Clear();
+            }
+        }
 
-        public void CancelCurrentOperation() => throw new NotImplementedException();
+        public async Task<IBTDevice> Connect(String macAddr, string pin, string pwd)
+        {
+            _cancel = false;
+            var device = Controllers.FirstOrDefault(c => c.Address == macAddr);
+            if (device == null || !await device.Connect())
+            {
+                return null;
+            }
+            if (_cancel || !await device.Login(pin, pwd))
+            {
+                await device.Disconnect();
+                return null;
+            }
+            ConnectedDevice = device;
+            device.OnDeviceDisconnected += OnConnectedDeviceDisconnected;
+            return device;
+        }
 
-        public Task DiconnectConnectedDevice() => throw new NotImplementedException();
+        public void CancelCurrentOperation()
+        {
+            _cancel = true;
+        }
+
+        public async Task DiconnectConnectedDevice()
+        {
+            if (ConnectedDevice != null)
+            {
+                await ConnectedDevice.Disconnect();
+            }
+        }
+
+        private void OnConnectedDeviceDisconnected(object sender, string reason)
+        {
+            ((IBTDevice)sender).OnDeviceDisconnected -= OnConnectedDeviceDisconnected;
+            ConnectedDevice = null;
+        }
     }
 }

@@ -61,12 +61,13 @@ namespace BLEApp.CrossPlatform
                 (handler) => AppCore.Instance.Scene.OnViewRestored += handler,
                 OnViewRestored);
 
-            var restoringExisting = _controllers.Count > 0;
-            if (restoringExisting)
+            var restoringExisting = _controllers.Count > 0 && !IsControllerInitialized(typeof(SplashController));
+            if (_controllers.Count > 0)
             {
                 // This is if the OS released the app while in the background - so we restore its previous state.
-                PopAllControllers();
-                CloseCurrentView(_controllers.Peek(), false);
+                // At launch home replaces the splash.
+                await PopAllControllers();
+                await CloseCurrentView(_controllers.Peek(), false);
             }
 
             await PushHomeView();
@@ -605,11 +606,11 @@ namespace BLEApp.CrossPlatform
 
             _controllers.Pop();
 
-            controller = _controllers.Peek();
+            controller = _controllers.Count > 0 ? _controllers.Peek() : null;
             if (controller != null)
                 controller.OnResume();
 
-            NetLogger.LogMessage($"ControllerMediator::CloseCurrentView -> Request to close controller {controller.ToString()} {sender.ToString()} -> EXIT");
+            NetLogger.LogMessage($"ControllerMediator::CloseCurrentView -> Request to close controller {controller?.ToString()} {sender.ToString()} -> EXIT");
         }
 
         private void CloseFloatingView(object sender)

@@ -31,7 +31,9 @@ namespace BLEApp.CrossPlatform.Database
 
     protected override Expression<Func<T, object>> GetOrderFunc<T>()
     {
-      return v => (v as DeviceNodeImpl).EventId;
+      Expression<Func<DeviceNodeImpl, object>> order = v => v.EventId;
+
+      return order as Expression<Func<T, object>>;
     }
 
     protected override Expression<Func<T, bool>> GetSelectFunc<T>()

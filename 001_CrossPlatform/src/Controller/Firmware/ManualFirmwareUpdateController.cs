@@ -367,7 +367,7 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
                 .ToList();
 
                 _firmwareList.RemoveAll(x => {
-                    return !FirmwareHelper.ValidateBinaryFilename(x.BinaryFileName);
+                    return !FirmwareHelper.ValidateBinaryFilename(x.BinaryFileName ?? ExtractNameFromURI(x.BinaryURI));
                 });
 
                 foreach (var fw in _firmwareList)
@@ -375,6 +375,7 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
                     if (fw.BinaryFileName == null || fw.BinaryFileName.Length == 0)
                     {
                         fw.BinaryFileName = ExtractNameFromURI(fw.BinaryURI);
+                        fw.UpdateType = FirmwareUpdateType.LocalFile;
                     }
                     else
                     {

@@ -12,9 +12,6 @@ namespace Mobile.Common.Settings
     {
         private static readonly IMobileSettings _instance = new MobileSettings();
 
-        // Same address as BLEApp.CrossPlatform.Model.Constants.LORVEVIK_MAIN_DOMAIN (001), which this library cannot reference
-        private const string DefaultFirmwareUrl = "http://alpha.controls.example/";
-
         // Minutes in background before the device is disconnected (the app settings offer 1..100)
         private const int DefaultInactivityDisconnectTimeout = 5;
 
@@ -230,7 +227,7 @@ namespace Mobile.Common.Settings
 
         public String FirmwareUrl
         {
-            get { return _settings.GetValue(FirmwareUrlKey, DefaultFirmwareUrl); }
+            get { return _settings.GetValue(FirmwareUrlKey, string.Empty); }
             set { _settings.AddValue(FirmwareUrlKey, value); }
         }
 
