@@ -78,6 +78,7 @@ namespace Mobile.Common.Core
         private void StartServices()
         {
             StartEnvironmentService();
+            StartInactivityService();
         }
         private void ResumeServices()
         {

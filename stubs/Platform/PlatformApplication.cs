@@ -41,9 +41,13 @@ namespace BLEApp.Platform
 
         public void RunOnUIThread(Action action)
         {
-            if (!_uiActions.IsAddingCompleted)
+            // A post after Close is dropped: the check and the add go together, apart from CompleteAdding
+            lock (_uiActions)
             {
-                _uiActions.Add(action);
+                if (!_uiActions.IsAddingCompleted)
+                {
+                    _uiActions.Add(action);
+                }
             }
         }
 
@@ -55,7 +59,10 @@ namespace BLEApp.Platform
         public void Close()
         {
             IsClosed = true;
-            _uiActions.CompleteAdding();
+            lock (_uiActions)
+            {
+                _uiActions.CompleteAdding();
+            }
         }
 
         public void RaiseOnLaunched() => OnLaunched?.Invoke(this, EventArgs.Empty);

@@ -57,7 +57,7 @@ namespace BLEApp.Platform
             _scanning = true;
             Task.Run(async () =>
             {
-                foreach (var controller in Controllers)
+                foreach (var controller in Controllers.ToArray())
                 {
                     await Task.Delay(20);
                     lock (DevicesList)

@@ -21,7 +21,7 @@ namespace BLEApp.Platform
     public class SimulatedS1000Device : IBTDevice
     {
         private const ushort ControllerLogicalId = 0xFFFF;
-        private const uint ChunkSize = 1024;
+        private const uint ChunkSize = 256;
 
         private readonly SortedDictionary<ulong, MessageDataEventBase> _eventLog = new SortedDictionary<ulong, MessageDataEventBase>();
         private ulong _lastEventId;
@@ -84,6 +84,11 @@ namespace BLEApp.Platform
             Gprs = new ControllerGprsPortConfiguration { LogicalId = ControllerLogicalId, Apn = "internet" };
             WiFi = new ControllerWiFiPortConfiguration { LogicalId = ControllerLogicalId, SSIDName = "Site", Password = "password" };
             ArcPaths.Add(new ArcConfiguration { LogicalId = 1, Address = "arc.example.org", PortNumber = 5000, Table = ArcTable.First, IsPrimary = true });
+            // the controller keeps a table of ten alarm receiver paths, the unused ones unassigned
+            for (ushort arcId = 2; arcId <= 10; arcId++)
+            {
+                ArcPaths.Add(new ArcConfiguration { LogicalId = arcId });
+            }
 
             EthernetStatus = new EthernetPortStatus { LogicalId = ControllerLogicalId, EthernetEnabled = true, EthernetCableStatus = true, MACAddress = address,
                 InterfaceStatus = IPInterfaceStatusType.Static };
@@ -436,14 +441,14 @@ namespace BLEApp.Platform
         public async Task<bool> SetArcConfiguration(ushort logicalId, ushort portNumber, string address, ArcTable table, ArcProtocolType arcProtocol,
             ArcTransportLayerType layerType, ArcTypeIdentifier typeIdentifier, bool primary)
         {
-            if (!await Accept())
+            var index = ArcPaths.FindIndex(a => a.LogicalId == logicalId);
+            if (!await Accept() || index < 0)
             {
                 return false;
             }
-            ArcPaths.RemoveAll(a => a.LogicalId == logicalId);
-            ArcPaths.Add(new ArcConfiguration { LogicalId = logicalId, PortNumber = portNumber, Address = address, Table = table, Protocol = arcProtocol,
-                TransportLayer = layerType, TypeIdentifier = typeIdentifier, IsPrimary = primary });
-            Raise(ChangeEvent(ArcPaths.Last()));
+            ArcPaths[index] = new ArcConfiguration { LogicalId = logicalId, PortNumber = portNumber, Address = address, Table = table, Protocol = arcProtocol,
+                TransportLayer = layerType, TypeIdentifier = typeIdentifier, IsPrimary = primary };
+            Raise(ChangeEvent(ArcPaths[index]));
             return true;
         }
 
@@ -745,7 +750,7 @@ namespace BLEApp.Platform
                 var card = Devices.FirstOrDefault(d => d.ExpansionCardOnParentId == slot);
                 status.Expansions.Add(new StatusPairLists.ExpansionPair { SlotNumber = slot, Type = card != null ? card.ExpansionCardType : ExpansionType.Unassigned });
             }
-            foreach (var arc in ArcPaths)
+            foreach (var arc in ArcPaths.Where(a => a.Table != ArcTable.Unassigned))
             {
                 status.ArcConnections.Add(new StatusPairLists.ArcConnectionPair { Location = (byte)arc.LogicalId, Online = EthernetStatus.EthernetCableStatus,
                     ConnectedOnPrimary = arc.IsPrimary && EthernetStatus.EthernetCableStatus, ConfiguredToConnectToBRIRELIA = arc.Table == ArcTable.First });

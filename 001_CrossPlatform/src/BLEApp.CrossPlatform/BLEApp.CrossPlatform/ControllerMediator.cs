@@ -663,7 +663,7 @@ namespace BLEApp.CrossPlatform
 
         private void OnViewRestored(IView view)
         {
-            foreach (var controller in _controllers)
+            foreach (var controller in _controllers.ToArray())
             {
                 controller.OnViewRestored(view);
             }

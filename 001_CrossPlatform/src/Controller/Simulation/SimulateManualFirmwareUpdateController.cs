@@ -9,7 +9,7 @@ using LORVEVIK.Embedded.Messaging.S1000;
 
 namespace BLEApp.CrossPlatform.Controller.Simulation
 {
-	class SimulateManualFirmwareUpdateController : ManualFirmwareUpdateController
+	public class SimulateManualFirmwareUpdateController : ManualFirmwareUpdateController
 	{
 		public SimulateManualFirmwareUpdateController() : base()
 		{

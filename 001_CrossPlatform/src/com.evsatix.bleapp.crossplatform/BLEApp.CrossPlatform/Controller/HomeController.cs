@@ -662,7 +662,7 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 if (node.NodeType == DeviceNodeType.Output)
                 {
-                    bool buttonPressed = selection.OutputStatus == OutputNodeStatus.Off ? true : false;
+                    bool buttonPressed = selection.OutputStatus == OutputNodeStatus.On ? true : false;
 
                     DialogResult dialogResult = await AppCore.Instance.Dialog.Show(new DialogParams
                         {

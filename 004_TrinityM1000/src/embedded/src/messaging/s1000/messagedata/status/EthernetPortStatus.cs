@@ -88,8 +88,10 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Status
             data.Add("IPM", this.Mask.ToString());
             data.Add("IPG", this.DefaultGateway.ToString());
             data.Add("CBL", this.EthernetCableStatus);
+            data.Add("DNS", new[] { this.DomainNameServer1.ToString(), this.DomainNameServer2.ToString(), this.DomainNameServer3.ToString() });
             data.Add("ST", (byte)InterfaceStatus);
             data.Add("MAC", this.MACAddress);
+            data.Add("EETH", this.EthernetEnabled);
         }
 
         /// <summary>
