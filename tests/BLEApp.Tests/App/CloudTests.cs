@@ -47,15 +47,6 @@ namespace BLEApp.Tests.App
 
         private SimulatedS1000Device Controller => _host.BluetoothManager.Controllers[0];
 
-        private void Login()
-        {
-            _host.Raise(_host.Find<IProfileSelectionView>(), "OnBluetoothProfileButtonClicked");
-            Assert.True(_host.WaitUntil(() => _host.Find<IDeviceSelectionView>().Devices.Count == 2));
-            _host.Raise(_host.Find<IDeviceSelectionView>(), "OnDeviceConnectRequested", new DeviceConnectionProperties { MacAddress = Controller.Address });
-            _host.Raise(_host.Find<IDeviceLoginView>(), "OnLoginRequested", new DeviceConnectionProperties { UserId = "1", UserPassword = "1234" });
-            Assert.True(_host.WaitUntil(() => DeviceSessionInfo.IsDeviceUserLoggedIn));
-        }
-
         // A firmware file with the S1000 header of the processor (1 = F4 at 0x240, 2 = H7 at 0x298) and version
         private string FirmwareFile(string name, byte hardware, byte major, byte minor, byte build)
         {
@@ -97,7 +88,7 @@ namespace BLEApp.Tests.App
             _server.AddUser("installer", "secret");
             _server.AddSite(Controller.SubscriptionInfo.SerialNumber, "site-1");
             _server.AddEvent("site-1", ConfigUploadEventId, DateTime.UtcNow.AddMinutes(-1), "45%");
-            Login();
+            _host.Login();
             var home = _host.Find<IHomeView>();
             _host.Raise(home, "OnConnectToBrireliaRequested");
             var login = _host.Find<IBrireliaLoginView>();
@@ -125,7 +116,7 @@ namespace BLEApp.Tests.App
         {
             _server.AddFirmware("fw-6", "1.3.1", FirmwareFile("fw1.3.1_F4.bin", 1, 1, 3, 1), ReleaseNotes("notes-1.3.1.txt", "Firmware 1.3.1"));
             _server.AddFirmware("fw-7", "1.3.2", FirmwareFile("fw1.3.2_F4.bin", 1, 1, 3, 2), ReleaseNotes("notes-1.3.2.txt", "Firmware 1.3.2"));
-            Login();
+            _host.Login();
             var internet = (PlatformInternetChecker)_host.NativeComponents.InetChecker;
             internet.InternetReachable = false;
             int dialogs = _host.Dialog.Shown.Count;
@@ -153,7 +144,7 @@ namespace BLEApp.Tests.App
                 ["0"] = new Mobile.Common.Model.FirmwareUpdateInfo { Uri = new Uri(local).AbsoluteUri }
             };
             _server.AddFirmware("fw-7", "1.3.2", FirmwareFile("fw1.3.2_F4.bin", 1, 1, 3, 2), ReleaseNotes("notes-1.3.2.txt", "Firmware 1.3.2"));
-            Login();
+            _host.Login();
             _host.Raise(OpenFirmwareUpdate(), "OnManualFirmwareUpdateRequested");
             var manual = _host.Find<IManualFirmwareUpdateView>();
             _host.Raise(manual, "OnFirmwareSyncRequested");
@@ -177,7 +168,7 @@ namespace BLEApp.Tests.App
         public void ReleaseNotesShowTheServerAndBuiltInTexts()
         {
             _server.AddFirmware("fw-7", "1.3.2", FirmwareFile("fw1.3.2_F4.bin", 1, 1, 3, 2), ReleaseNotes("notes-1.3.2.txt", "Firmware 1.3.2"));
-            Login();
+            _host.Login();
             var update = OpenFirmwareUpdate();
             Assert.True(_host.WaitUntil(() => update.VersionFromWeb == "1.3.2"));
             _host.Raise(update, "OnWebReleaseNotesRequested");

@@ -46,15 +46,6 @@ namespace BLEApp.Tests.App
 
         private SimulatedS1000Device Controller => _host.BluetoothManager.Controllers[0];
 
-        private void Login()
-        {
-            _host.Raise(_host.Find<IProfileSelectionView>(), "OnBluetoothProfileButtonClicked");
-            Assert.True(_host.WaitUntil(() => _host.Find<IDeviceSelectionView>().Devices.Count == 2));
-            _host.Raise(_host.Find<IDeviceSelectionView>(), "OnDeviceConnectRequested", new DeviceConnectionProperties { MacAddress = Controller.Address });
-            _host.Raise(_host.Find<IDeviceLoginView>(), "OnLoginRequested", new DeviceConnectionProperties { UserId = "1", UserPassword = "1234" });
-            Assert.True(_host.WaitUntil(() => DeviceSessionInfo.IsDeviceUserLoggedIn));
-        }
-
         private IDeviceControlView OpenControl(DeviceNodeType type, int logicalId)
         {
             var home = _host.Find<IHomeView>();
@@ -85,7 +76,7 @@ namespace BLEApp.Tests.App
         [Fact]
         public void DeviceControlSwitchesOutputsInputsAreasAndDoorsOnTheController()
         {
-            Login();
+            _host.Login();
 
             var output = OpenControl(DeviceNodeType.Output, 1);
             _host.Raise(output, "OnOutputControlStateChangeRequested", new OutputControlViewItemParams { Activated = true });
@@ -112,7 +103,7 @@ namespace BLEApp.Tests.App
         [Fact]
         public void PanicAlarmActivatesAndDeactivatesTheChosenOutput()
         {
-            Login();
+            _host.Login();
             _host.Raise(_host.Find<IHomeView>(), "OnMenuPanicAlarmRequested");
             var panic = _host.Find<IPanicAlarmView>();
             _host.Raise(panic, "OnPanicOutputSelectionChanged", 3);
@@ -126,7 +117,7 @@ namespace BLEApp.Tests.App
         [Fact]
         public void PuttyLogStreamsFiltersStopsAndMailsTheControllerLines()
         {
-            Login();
+            _host.Login();
             _host.Raise(_host.Find<IHomeView>(), "OnPuttyLogsRequested", 3u);
             var log = _host.Find<IPuttyLogsView>();
 
@@ -150,7 +141,7 @@ namespace BLEApp.Tests.App
         [Fact]
         public async System.Threading.Tasks.Task FirmwareIsSentToTheControllerInChunksUpToCompletion()
         {
-            Login();
+            _host.Login();
             var cpuType = S1000Controller.Instance.GetDeviceInfoCPUType();
             var firmware = new FirmwareInfo(FirmwareResourceDataProvider.GetCurrentBinaryName(cpuType), FirmwareResourceDataProvider.GetCurrentBinary(cpuType));
             var progress = new System.Collections.Generic.List<int>();
@@ -166,7 +157,7 @@ namespace BLEApp.Tests.App
         [Fact]
         public void SystemConfigSavesSiteNameTimeZoneAndLocationToTheController()
         {
-            Login();
+            _host.Login();
             _host.Application.RunOnUIThread(() => ((Settings)_host.Find<IHomeView>().Settings).RaiseOnEditSystemConfigurationRequested());
             _host.WaitForUIThread();
             var system = _host.Find<ISystemConfigView>();
@@ -186,7 +177,7 @@ namespace BLEApp.Tests.App
         [Fact]
         public void HomeDashboardShowsBoardsAndEventsSyncsTogglesOutputsAndDisconnects()
         {
-            Login();
+            _host.Login();
             var home = _host.Find<IHomeView>();
             _host.Raise(home, "OnEventsFragmentShown");
             Assert.True(_host.WaitUntil(() => home.DeviceNodeEvents != null && home.DeviceNodeEvents.Count > 0));
@@ -212,13 +203,13 @@ namespace BLEApp.Tests.App
         [Fact]
         public void HomeRebootsABankAndDisconnectsAfterTheInactivityTimeoutInTheBackground()
         {
-            Login();
+            _host.Login();
             var shown = _host.Dialog.Shown.Count;
             _host.Application.RunOnUIThread(() => ((Settings)_host.Find<IHomeView>().Settings).RaiseOnRebootBank2Requested());
             Assert.True(_host.WaitUntil(() => Controller.SubscriptionInfo.CurrentBank == 2 && !DeviceSessionInfo.IsDeviceUserLoggedIn));
             Assert.Equal(DialogResult.Reboot, _host.Dialog.Shown[shown].PositiveButton);
 
-            Login();
+            _host.Login();
             ToBackgroundAndBack(TimeSpan.FromMinutes(MobileSettings.Instance.InactivityDisconnectTimeout));
             Assert.True(_host.WaitUntil(() => !DeviceSessionInfo.IsDeviceUserLoggedIn && _host.Find<IProfileSelectionView>() != null));
             Assert.Equal(ConnectionState.Disconnected, Controller.ConnectionState);
@@ -227,7 +218,7 @@ namespace BLEApp.Tests.App
         [Fact]
         public void ForegroundOrInactivityAsksForThePinAndARefusalResumesTheScreens()
         {
-            Login();
+            _host.Login();
             var touchAuth = (PlatformTouchAuthHelper)_host.NativeComponents.TouchAuth;
             var home = _host.Find<IHomeView>();
             var nodes = home.DeviceNodes;
@@ -255,7 +246,7 @@ namespace BLEApp.Tests.App
         public void SimulatedControllersDoTheirSimulatedWork()
         {
             // Device control: after its pending delay the node switches, the controller's output does not
-            Login();
+            _host.Login();
             var siren = HomeControl(DeviceNodeType.Output, 1);
             var control = new SimulateDeviceControlController(siren);
             var controlView = (IDeviceControlView)PlatformView.Create(typeof(IDeviceControlView));

@@ -27,15 +27,6 @@ namespace BLEApp.Tests.App
 
         private SimulatedS1000Device Controller => _host.BluetoothManager.Controllers[0];
 
-        private void Login()
-        {
-            _host.Raise(_host.Find<IProfileSelectionView>(), "OnBluetoothProfileButtonClicked");
-            Assert.True(_host.WaitUntil(() => _host.Find<IDeviceSelectionView>().Devices.Count == 2));
-            _host.Raise(_host.Find<IDeviceSelectionView>(), "OnDeviceConnectRequested", new DeviceConnectionProperties { MacAddress = Controller.Address });
-            _host.Raise(_host.Find<IDeviceLoginView>(), "OnLoginRequested", new DeviceConnectionProperties { UserId = "1", UserPassword = "1234" });
-            Assert.True(_host.WaitUntil(() => DeviceSessionInfo.IsDeviceUserLoggedIn));
-        }
-
         // Opens the network settings and shows each tab, as the user does; returns what the screen shows once every tab is loaded
         private INetworkConfigurations OpenNetworkConfig()
         {
@@ -74,7 +65,7 @@ namespace BLEApp.Tests.App
         [Fact]
         public void NetworkConfigSavesEthernetCellularWiFiAndBrireliaPathsToTheControllerAndReadsThemBack()
         {
-            Login();
+            _host.Login();
             var config = OpenNetworkConfig();
             Assert.Equal("192.168.1.50", config.EthernetConfiguration.ControllerIPAddress);
             Assert.Equal("internet", config.CellularConfiguration.AccessPointName);
@@ -125,7 +116,7 @@ namespace BLEApp.Tests.App
             _host.Raise(_host.Find<INetworkConfigView>(), "OnBackButtonClicked");
             _host.Raise(_host.Find<IHomeView>(), "OnDisconnectRequested");
             Assert.True(_host.WaitUntil(() => !DeviceSessionInfo.IsDeviceUserLoggedIn && _host.Find<IProfileSelectionView>() != null));
-            Login();
+            _host.Login();
             var readBack = OpenNetworkConfig();
             Assert.Equal(new[] { "10.0.0.20", "255.255.0.0", "10.0.0.1", "10.0.0.2" }, new[] { readBack.EthernetConfiguration.ControllerIPAddress,
                 readBack.EthernetConfiguration.ControllerSubnetMask, readBack.EthernetConfiguration.ControllerGatewayIPAddress, readBack.EthernetConfiguration.DNSServerIPAddress });
@@ -152,7 +143,7 @@ namespace BLEApp.Tests.App
             // the controller's modem has registered on the network with a good signal, but has no data connection yet
             Controller.GprsStatus.NetworkRegistration = GprsNetworkRegistration.Registered;
             Controller.GprsStatus.SignalStrength = GprsNetworkSignalStrength.Good;
-            Login();
+            _host.Login();
 
             var view = RunNetworkTest();
             Assert.All(view.EthernetTests, test => Assert.Equal(TestStatus.Passed, test.Status));
