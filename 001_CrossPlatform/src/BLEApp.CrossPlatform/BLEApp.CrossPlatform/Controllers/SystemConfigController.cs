@@ -101,8 +101,11 @@ namespace BLEApp.CrossPlatform.Controller
         public override void OnResume()
         {
             ControllerConfiguration config = S1000Controller.Instance.ControllerConfiguration;
-            _view.SetGPSLocation(new GPSLocation(config.Latitude, config.Longitude));
-            _view.SetTimeZone(new TimeZoneItem(null, config.UtcOffset));
+            if (config != null)
+            {
+                _view.SetGPSLocation(new GPSLocation(config.Latitude, config.Longitude));
+                _view.SetTimeZone(new TimeZoneItem(null, config.UtcOffset));
+            }
         }
 
         /// <summary>
