@@ -95,6 +95,7 @@ namespace BLEApp.CrossPlatform.Controller
             {
                 _deviceEventHandler?.Unsubscribe();
                 _deviceEventHandler = new CoreEventHandler<MessageDataEventBase>(handler => device.OnDeviceEventReceived += handler, OnDeviceEventReceived);
+                AddHandler(_deviceEventHandler);
             }
         }
 
