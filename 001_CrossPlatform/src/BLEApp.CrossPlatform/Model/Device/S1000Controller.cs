@@ -844,7 +844,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                 return false;
             }
             NetLogger.LogMessage("S1000Controller::FetchSingleConfiguration() -> EXIT");
-            return true;
+            return requestResult;
         }
 
         private void BuildNodes()
@@ -2907,22 +2907,22 @@ namespace BLEApp.CrossPlatform.Model.Device
         public ArcConfiguration GetArcPrimaryConfiguration()
         {
             ArcConfiguration result = null;
-            for (var cfgIdx = 0; cfgIdx < 10 ; ++cfgIdx)
+            for (var cfgIdx = 1; cfgIdx <= 10 ; ++cfgIdx)
             {
                 if (_arcConfig.TryGetValue(cfgIdx, out result) 
                     &&
                     result.Table == ArcTable.First)
                 {
-                    break;
+                    return result;
                 }
             }
-            return result;
+            return null;
         }
         public ArcConfiguration GetArcSecondaryConfiguration()
         {
             ArcConfiguration result = null;
             var primaryFound = false;
-            for (var cfgIdx = 0; cfgIdx < 10; ++cfgIdx)
+            for (var cfgIdx = 1; cfgIdx <= 10; ++cfgIdx)
             {
                 if (_arcConfig.TryGetValue(cfgIdx, out result)
                 &&
@@ -2942,7 +2942,7 @@ namespace BLEApp.CrossPlatform.Model.Device
         }
         public ArcConfiguration GetArcDualConfiguration()
         {
-            for (var cfgIdx = 0; cfgIdx < 10; ++cfgIdx)
+            for (var cfgIdx = 1; cfgIdx <= 10; ++cfgIdx)
             {
                 ArcConfiguration result = null;
                 if (_arcConfig.TryGetValue(cfgIdx, out result)
