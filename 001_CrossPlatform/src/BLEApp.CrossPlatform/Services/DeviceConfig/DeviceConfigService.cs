@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using BLEApp.CrossPlatform.Model.Device;
 using LORVEVIK.Embedded.Messaging.S1000;
 using LORVEVIK.Embedded.Messaging.S1000.Configuration;
@@ -77,11 +78,13 @@ namespace BLEApp.CrossPlatform.Services.DeviceConfig
 
         try
         {
-          S1000Controller.Instance.FetchSingleConfiguration(configType, id);
+          S1000Controller.Instance.FetchSingleConfiguration(configType, id)
+            .ContinueWith(fetch => _requests.Remove(pair), TaskContinuationOptions.OnlyOnFaulted);
         }
         catch
         {
           NetLogger.LogMessage($"DeviceConfigService::GetConfig() -> cannot fetch single config {configType}, id: {id}");
+          _requests.Remove(pair);
         }
       }
 
