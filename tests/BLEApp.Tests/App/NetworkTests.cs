@@ -99,6 +99,8 @@ namespace BLEApp.Tests.App
 
             var brirelia = (BrireliaConfiguration)config.BrireliaConfiguration;
             brirelia.PrimaryPath.Hostname = "primary.brirelia.example.org";
+            brirelia.PrimaryPath.PortNumber = -1;
+            Assert.True(Save(() => brirelia.RaiseOnSavePrimaryNetworkConfiguratonRequested(1), LocalizedStringKey.ERROR_INVALID_PORT_NUMBER));
             brirelia.PrimaryPath.PortNumber = 443;
             Assert.True(Save(() => brirelia.RaiseOnSavePrimaryNetworkConfiguratonRequested(1), LocalizedStringKey.SAVE_OK));
             brirelia.SecondaryPath.Hostname = "backup.brirelia.example.org";

@@ -412,7 +412,7 @@ namespace BLEApp.CrossPlatform.Controller
         private async System.Threading.Tasks.Task<bool> ValidatePort(int port)
         {
             bool bResult = true;
-            if (port > ushort.MaxValue)
+            if (port > ushort.MaxValue || port < 0)
             {
                 await ShowError(string.Format(_utils.GetLocalizedString(LocalizedStringKey.ERROR_INVALID_PORT_NUMBER), ushort.MaxValue));
                 bResult = false;
