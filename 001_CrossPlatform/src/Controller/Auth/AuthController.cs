@@ -30,7 +30,8 @@ namespace BLEApp.CrossPlatform.Controller.Auth
         {
             if (DeviceSessionInfo.IsDeviceUserLoggedIn)
             {
-                var response = await AppCore.Instance?.Services?.TouchAuth?.Authentication();
+                var authTask = AppCore.Instance?.Services?.TouchAuth?.Authentication();
+                var response = authTask != null ? await authTask : AuthorizedStatus.Unavailable;
                 switch (response)
                 {
                     case AuthorizedStatus.AuthenticationFailed:
