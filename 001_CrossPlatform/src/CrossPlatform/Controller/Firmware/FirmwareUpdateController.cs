@@ -281,15 +281,23 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
                 await DownloadFirmware(_latestFirmware);
 
                 await HideLoadingView();
-                var info =
-                    string.Format(_utils.GetLocalizedString(LocalizedStringKey.Settings_FirmwareVersionInfo), _latestFirmware.Version);
-                var result = await ShowDontAllowUploadDialog(info, _utils.GetLocalizedString(LocalizedStringKey.Dlg_TabletRestartTip));
-                if (result == DialogResult.OK)
+                string downloadedFileName = _latestFirmware.Filename + "_" + _latestFirmware.Id;
+                if (MobileSettings.Instance.FirmwareUpdates?.Any(x => x.Value.SystemFileName == downloadedFileName) != true)
                 {
-                    _view.ProgressVisible = true;
-                    _view.ProgressPercent = 0;
-                    await InstallFirmware();
-                    _view.ProgressVisible = false;
+                    await ShowError(_utils.GetLocalizedString(LocalizedStringKey.FirmwareInstallError_DownloadBinaryFailed));
+                }
+                else
+                {
+                    var info =
+                        string.Format(_utils.GetLocalizedString(LocalizedStringKey.Settings_FirmwareVersionInfo), _latestFirmware.Version);
+                    var result = await ShowDontAllowUploadDialog(info, _utils.GetLocalizedString(LocalizedStringKey.Dlg_TabletRestartTip));
+                    if (result == DialogResult.OK)
+                    {
+                        _view.ProgressVisible = true;
+                        _view.ProgressPercent = 0;
+                        await InstallFirmware();
+                        _view.ProgressVisible = false;
+                    }
                 }
             }
             _isUpdating = false;
