@@ -32,6 +32,17 @@ namespace BLEApp.Tests.CrossPlatform
             Assert.True(input.inputIsolated);
             Assert.Equal(DeviceEventSubtype.InputChanged, input.EventSubtype);
 
+            // every node hears every event: an access event keeps the controller's own id, a sensor or door event leaves the other nodes as they are
+            var controller = new DeviceNodeImpl(0, DeviceNodeType.Controller, 1);
+            controller.OnDeviceEventReceived(new AccessGrantedEvent { AreaLogicalId = 3 });
+            Assert.Equal(1, controller.LogicalId);
+            var cpu = new DeviceNodeImpl(2, DeviceNodeType.SensorOnCPU, 0) { Temperature = 41000 };
+            Assert.Equal(-1, cpu.OnDeviceEventReceived(new TemperatureChangedEvent { Location = TemperatureLocationType.OnBoard, TemperatureValue = 23000 }));
+            Assert.Equal(41000, cpu.Temperature);
+            var door = new DeviceNodeImpl(3, DeviceNodeType.Door, 1);
+            door.OnDeviceEventReceived(new DoorOpenEvent { LogicalId = 2, Restored = false });
+            Assert.False(door.DoorOpen);
+
             var domain = new ControllerDomainStatus();
             domain.Expansions.Clear();
             domain.Expansions.Add(new ExpansionPair { SlotNumber = 1, Type = ExpansionType.Unassigned });

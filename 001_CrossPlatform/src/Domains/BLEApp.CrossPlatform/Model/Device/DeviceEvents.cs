@@ -318,6 +318,15 @@ namespace BLEApp.CrossPlatform.Model.Device
             return 0;
         }
 
+        private bool _initFromEvent;
+
+        private bool IsSensorAt(TemperatureLocationType location)
+        {
+            return (NodeType == DeviceNodeType.SensorOnCPU && location == TemperatureLocationType.Cpu)
+                || (NodeType == DeviceNodeType.SensorOnBoard && location == TemperatureLocationType.OnBoard)
+                || (NodeType == DeviceNodeType.SensorExternal && location == TemperatureLocationType.External);
+        }
+
         private void UpdatePowerStatus(PowerSupplyReadingList powers)
         {
             foreach (var reading in powers)
@@ -406,8 +415,11 @@ namespace BLEApp.CrossPlatform.Model.Device
                     if (NodeType == DeviceNodeType.SensorOnCPU || NodeType == DeviceNodeType.SensorOnBoard || NodeType == DeviceNodeType.SensorExternal)
                     {
                         var temperature = eventMsg as TemperatureChangedEvent;
-                        Temperature = GetTemperatureFromEvent(temperature);
-                        returnVal = _nodeIndex;
+                        if (IsSensorAt(temperature.Location))
+                        {
+                            Temperature = GetTemperatureFromEvent(temperature);
+                            returnVal = _nodeIndex;
+                        }
                     }
                     break;
                 }
@@ -417,8 +429,11 @@ namespace BLEApp.CrossPlatform.Model.Device
                         NodeType == DeviceNodeType.SensorExternal)
                     {
                         var evt = eventMsg as TemperatureFailedEvent;
-                        Temperature = evt.TemperatureValue;
-                        TemperatureFailed = evt.TemperatureFailed;
+                        if (IsSensorAt(evt.Location))
+                        {
+                            Temperature = evt.TemperatureValue;
+                            TemperatureFailed = evt.TemperatureFailed;
+                        }
                     }
                     break;
                 }
@@ -475,7 +490,8 @@ namespace BLEApp.CrossPlatform.Model.Device
                         CardNumber = GetCardNumber(e);
                         DoorLogicalId = e.DoorLogicalId;
                         AreaLogicalId = e.AreaLogicalId;
-                        LogicalId = e.AreaLogicalId;
+                        if (_initFromEvent)
+                            LogicalId = e.AreaLogicalId;
 
                     }
                     break;
@@ -568,7 +584,8 @@ namespace BLEApp.CrossPlatform.Model.Device
                         DoorLogicalId = e.DoorLogicalId;
                         AreaLogicalId = e.AreaLogicalId;
                         KeypadLogicalId = e.KeypadId;
-                        LogicalId = e.AreaLogicalId;
+                        if (_initFromEvent)
+                            LogicalId = e.AreaLogicalId;
 
                         AccessType = e.AccessType;
                         OperatorAccessSource = e.Source;
@@ -680,21 +697,24 @@ namespace BLEApp.CrossPlatform.Model.Device
                 case SerializedDataType.DoorAjarEvent:
                 {
                     var evnt = eventMsg as DoorAjarEvent;
-                    RestoredDoorFlag = evnt.Restored;
+                    if (NodeType == DeviceNodeType.Door && LogicalId == evnt.LogicalId)
+                        RestoredDoorFlag = evnt.Restored;
                     break;
                 }
 
                 case SerializedDataType.DoorForcedEvent:
                 {
                     var evnt = eventMsg as DoorForcedEvent;
-                    RestoredDoorFlag = evnt.Restored;
+                    if (NodeType == DeviceNodeType.Door && LogicalId == evnt.LogicalId)
+                        RestoredDoorFlag = evnt.Restored;
                     break;
                 }
 
                 case SerializedDataType.DoorOpenEvent:
                 {
                     var evnt = eventMsg as DoorOpenEvent;
-                    DoorOpen = !evnt.Restored;
+                    if (NodeType == DeviceNodeType.Door && LogicalId == evnt.LogicalId)
+                        DoorOpen = !evnt.Restored;
                     break;
                 }
 
@@ -1445,7 +1465,9 @@ namespace BLEApp.CrossPlatform.Model.Device
                     }
             }
             //Init values
+            _initFromEvent = true;
             OnDeviceEventReceived(eventMsg);
+            _initFromEvent = false;
             
             return true;
         }
