@@ -199,6 +199,8 @@ namespace BLEApp.CrossPlatform.Controller
             catch (Exception ex)
             {
                 NetLogger.LogMessage($"DeviceLoginController::DoLogin: General EXCEPTION -> {ex.Message}");
+                dialog.DismissDialog(dialogParams);
+                completion.TrySetResult(Mobile.Common.Application.Interfaces.DialogResult.NONE);
                 ResetLoginData();
                 controller.Reset();
                 await ShowError(string.Format(_utils.GetLocalizedString(LocalizedStringKey.LAB_EXCEPTION), ex.Message));
@@ -338,6 +340,7 @@ namespace BLEApp.CrossPlatform.Controller
             DeviceSessionInfo.DeviceName = properties.Name;
             DeviceSessionInfo.DeviceId = "S1000 Controller";
             DeviceSessionInfo.IsDeviceUserLoggedIn = true;
+            LoginingNow = false;
         }
     }
 }
