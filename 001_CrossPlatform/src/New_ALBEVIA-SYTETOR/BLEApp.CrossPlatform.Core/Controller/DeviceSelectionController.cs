@@ -99,7 +99,7 @@ namespace BLEApp.CrossPlatform.Controller
         {
         }
 
-        protected virtual void StartDeviceScan()
+        protected virtual async void StartDeviceScan()
         {
             _view.Devices = new List<IDeviceViewItem>();
             _btManager.ClearDeviceList();
@@ -109,7 +109,7 @@ namespace BLEApp.CrossPlatform.Controller
             ScanningNow = true;
             _scanTimer.Start();
 
-            ShowLoadingView(_utils.GetLocalizedString(LocalizedStringKey.LAB_SCAN_BLUETOOTH)).Wait();
+            await ShowLoadingView(_utils.GetLocalizedString(LocalizedStringKey.LAB_SCAN_BLUETOOTH));
         }
 
         private void LoadDevices()
