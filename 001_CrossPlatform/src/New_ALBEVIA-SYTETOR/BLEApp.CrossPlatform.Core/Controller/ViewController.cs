@@ -62,7 +62,7 @@ namespace BLEApp.CrossPlatform.Controller
             var existing = _dialogs.Where(x => x is LoadingDialog).ToList();
             foreach (var dialog in existing)
             {
-                if (_currentLoadingViewId != i || existing.Count > 1)
+                if (_currentLoadingViewId == i || _currentLoadingViewId + 1 == i || existing.Count > 1)
                 {
                     Dismiss(dialog.DialogParams);
                 }
