@@ -1124,7 +1124,7 @@ namespace BLEApp.CrossPlatform.Controller
                 DeviceConfiguration deviceConfig = _controller.GetDeviceConfiguration(node.LogicalId);
                 if (deviceConfig != null)
                 {
-                    PortState status = deviceConfig.ConnectedOn.State == CommunicationInterfaceType.None ? PortState.Connected : PortState.Fail;
+                    PortState status = deviceConfig.ConnectedOn.State != CommunicationInterfaceType.None ? PortState.Connected : PortState.Fail;
                     viewItem.PortStatus = status;
                 }
             }
