@@ -10,6 +10,10 @@ namespace BLEApp.Droid.AppAdapter.Controllers.Fragments
     {
         private PanicAlarmActivity _parent;
 
+        public PanicAlarmOutputFragment()
+        {
+        }
+
         public PanicAlarmOutputFragment(PanicAlarmActivity parent)
         {
             _parent = parent;
@@ -18,6 +22,9 @@ namespace BLEApp.Droid.AppAdapter.Controllers.Fragments
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             var view = inflater.Inflate(Resource.Layout.fragment_panicalarm_output, container, false);
+
+            if (_parent == null)
+                _parent = Activity as PanicAlarmActivity;
 
             if (_parent != null)
                 _parent.InitOutputUI(view);
