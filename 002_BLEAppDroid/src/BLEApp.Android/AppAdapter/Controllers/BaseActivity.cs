@@ -64,7 +64,7 @@ namespace BLEApp.Droid.AppAdapter.Controllers
 			var editText = sender as EditText;
 			if (editText.Text.Contains(" "))
 			{
-				editText.Text = editText.Text.Trim();
+				editText.Text = editText.Text.Replace(" ", string.Empty);
 				editText.SetSelection(editText.Text.Length);
 			}
 		}
