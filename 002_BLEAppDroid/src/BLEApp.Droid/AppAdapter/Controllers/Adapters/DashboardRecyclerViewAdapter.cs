@@ -268,6 +268,8 @@ namespace BLEApp.Droid.AppAdapter.Controllers.Adapters
 			{
 				_deviceNode = node;
 				typeTextView.Text = _context.GetString(Resource.String.GPRS_Settings_Name);
+				_item3NameTextView.Visibility = ViewStates.Visible;
+				_item3ValueTextView.Visibility = ViewStates.Visible;
 				switch (node.GPRSSettingsType)
 				{
 					case GPRSSettignsType.SimInfo:
