@@ -122,6 +122,10 @@ namespace BLEApp.Droid.AppAdapter.Controllers.Fragments
 
         void _saveConfigurationButton_Click(object sender, EventArgs e)
         {
+            if (_configuration == null)
+            {
+                return;
+            }
             UpdateConfiguration();
             CellularConfiguration cellConfig = _configuration as CellularConfiguration;
             cellConfig.RaiseOnSaveNetworkConfiguratonRequested();
