@@ -170,16 +170,22 @@ namespace BLEApp.Droid.AppAdapter.Controllers.Fragments
 
         private void _savePrimaryConfigurationButton_Click(object sender, EventArgs e)
         {
+            if (_configuration == null)
+                return;
             UpdatePrimaryConfiguration();
             ((CrossPlatform.View.Models.BrireliaConfiguration)_configuration).RaiseOnSavePrimaryNetworkConfiguratonRequested(1);
         }
         private void _saveSecondaryConfigurationButton_Click(object sender, EventArgs e)
         {
+            if (_configuration == null)
+                return;
             UpdateSecondaryConfiguration();
             ((CrossPlatform.View.Models.BrireliaConfiguration)_configuration).RaiseOnSaveSecondaryNetworkConfiguratonRequested();
         }
         private void SavePrimary2ConfigurationButton_Click(object sender, EventArgs e)
         {
+            if (_configuration == null)
+                return;
             UpdatePrimary2Configuration();
             ((CrossPlatform.View.Models.BrireliaConfiguration)_configuration).RaiseOnSavePrimaryNetworkConfiguratonRequested(2/* PRIMARY 2  */);
         }
