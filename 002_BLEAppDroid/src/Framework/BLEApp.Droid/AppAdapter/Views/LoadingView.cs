@@ -56,6 +56,16 @@ namespace BLEApp.Droid.AppAdapter.Views
             var inflater = (LayoutInflater)Context.GetSystemService(Context.LayoutInflaterService);
             var view = inflater.Inflate(Resource.Layout.textview_loading, this, true);
             loadingTextView = view.FindViewById<TextView>(Resource.Id.loading_text_view);
+        }
+
+        private bool didLoad;
+
+        protected override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+            if (didLoad)
+                return;
+            didLoad = true;
             OnDidLoad?.Invoke(this, new EventArgs());
         }
     }
