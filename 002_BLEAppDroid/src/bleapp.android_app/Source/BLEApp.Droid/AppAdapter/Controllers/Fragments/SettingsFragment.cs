@@ -199,7 +199,8 @@ namespace BLEApp.Droid.AppAdapter.Controllers.Fragments
                 }
                 else
                 {
-                    _settings.LogCategoriesFlags = _puttyLogCategoriesFlags;
+                    if (_settings != null)
+                        _settings.LogCategoriesFlags = _puttyLogCategoriesFlags;
 
                     OnPuttyLogsRequested?.Invoke(this, _puttyLogCategoriesFlags);
                 }
