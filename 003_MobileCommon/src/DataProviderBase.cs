@@ -75,7 +75,7 @@ namespace Mobile.Common.Data
                         {
                             var body = await response.Content.ReadAsByteArrayAsync();
 
-                            if (body == null || body.Length == 0)
+                            if ((body == null || body.Length == 0) && (response.StatusCode == HttpStatusCode.OK || response.StatusCode == HttpStatusCode.Created))
                                 throw new BackendException(LocalizationHelper.Network.FailedDownloadData, 0);
 
                             if (response.StatusCode == HttpStatusCode.OK || response.StatusCode == HttpStatusCode.Created)
@@ -138,7 +138,7 @@ namespace Mobile.Common.Data
                         {
                             var body = await response.Content.ReadAsStringAsync();
 
-                            if (body == null || body.Length == 0)
+                            if ((body == null || body.Length == 0) && (response.StatusCode == HttpStatusCode.OK || response.StatusCode == HttpStatusCode.Created))
                                 throw new BackendException(LocalizationHelper.Network.FailedDownloadData, 0);
 
                             if (response.StatusCode == HttpStatusCode.OK || response.StatusCode == HttpStatusCode.Created)
