@@ -143,7 +143,7 @@ namespace Mobile.Common.Services.Database
             }
 
             var selectFunc = GetSelectFunc<T>();
-            if (SelectEnabled && selectFunc != null)
+            if (SelectEnabled && selectFunc != null && result != null)
             {
                 result = result.Where(selectFunc);
             }
@@ -199,7 +199,7 @@ namespace Mobile.Common.Services.Database
                 {
                     result = await query.ToListAsync();
 
-                    UpdatePosition(result.Count);
+                    _bufferPos = Math.Max(_bufferPos, result.Count);
                 }
             }
             catch (SQLiteException ex)
