@@ -40,7 +40,7 @@ namespace Mobile.Common.Data
                     RequestUri = request.RequestUri
                 };
 
-                if (request.HttpMethod == HttpMethod.Post)
+                if (request.HttpMethod == HttpMethod.Post || request.HttpMethod == HttpMethod.Put || request.HttpMethod == new HttpMethod("PATCH"))
                 {
                     if (request.Content != null)
                     {
