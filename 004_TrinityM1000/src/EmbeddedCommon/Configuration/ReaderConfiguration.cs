@@ -60,6 +60,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Configuration
 		public ReaderConfiguration(MsgPack.MessagePackObjectDictionary map) : base(map)
 		{
 			Flags = new FlagsKeeper<ReaderFlags>();
+			Name = "Reader";
 			
 			foreach (var fieldName in map.Keys)
 			{
