@@ -93,6 +93,6 @@ namespace LORVEVIK.Embedded.Messaging.S1000
         None = 0x00,
         ReportEvents = 0x01,
         HighLowEventPriority = 0x02,
-        AutoArm = 0x03,
+        AutoArm = 0x04,
     }
 }
