@@ -59,7 +59,7 @@ namespace MsgPack
         {
             if (value == null)
             {
-                return PackNil();
+                return PackNull();
             }
             var bytes = Encoding.UTF8.GetBytes(value);
             if (bytes.Length < 32)
@@ -78,7 +78,7 @@ namespace MsgPack
         {
             if (value == null)
             {
-                return PackNil();
+                return PackNull();
             }
             WriteLengthHeader(value.Length, 0xc4, 0xc5, 0xc6);
             stream.Write(value, 0, value.Length);
@@ -111,7 +111,7 @@ namespace MsgPack
             return this;
         }
 
-        internal Packer PackNil()
+        public Packer PackNull()
         {
             stream.WriteByte(0xc0);
             return this;
@@ -225,7 +225,7 @@ namespace MsgPack
             object item = value;
             if (item == null)
             {
-                return packer.PackNil();
+                return packer.PackNull();
             }
             if (item is IPackable)
             {
@@ -269,7 +269,7 @@ namespace MsgPack
         {
             if (items == null)
             {
-                return packer.PackNil();
+                return packer.PackNull();
             }
             var list = items as ICollection<T> ?? items.ToList();
             packer.PackArrayHeader(list.Count);

@@ -10,6 +10,11 @@ namespace LORVEVIK.Embedded.Messaging
         public static void PackPair<T1, T2>(this Packer packer, T1 value1, T2 value2)
         {
             packer.Pack<T1>(value1);
+            if (value2 == null)
+            {
+                packer.PackNull();
+                return;
+            }
             var objectType = value2.GetType();
             if (objectType == typeof(byte[]))
             {
