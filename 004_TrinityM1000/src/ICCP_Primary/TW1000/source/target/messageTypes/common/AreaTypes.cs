@@ -14,9 +14,9 @@ namespace LORVEVIK.Embedded.Messaging.S1000
 
         public static AreaMask GetAreaMask(byte area)
         {
-            if (area <= 8)
+            if (area >= 1 && area <= 8)
             {
-                return (AreaMask)area;
+                return (AreaMask)(byte)(1 << (area - 1));
             }
             return (AreaMask)(0);
         }
@@ -35,9 +35,9 @@ namespace LORVEVIK.Embedded.Messaging.S1000
             byte areaMask = 0;
             foreach (var area in areaList)
             {
-                if (area <= 8)
+                if (area >= 1 && area <= 8)
                 {
-                    areaMask |= (byte)(1 << area);
+                    areaMask |= (byte)(1 << (area - 1));
                 }
             }
 
