@@ -71,6 +71,31 @@ namespace MsgPack
             }
         }
 
+        /// <summary>
+        /// Whether the value reads as T: an integer when it fits T's range, anything else when it has that type; null for nil.
+        /// </summary>
+        public bool? IsTypeOf<T>()
+        {
+            if (value == null)
+            {
+                return null;
+            }
+            var code = Type.GetTypeCode(typeof(T));
+            if (IsInteger && code >= TypeCode.SByte && code <= TypeCode.UInt64)
+            {
+                try
+                {
+                    Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
+                    return true;
+                }
+                catch (OverflowException)
+                {
+                    return false;
+                }
+            }
+            return value is T;
+        }
+
         public bool AsBoolean()
         {
             if (!(value is bool))

@@ -78,7 +78,9 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Events
                         break;
 
                     case "STT":
-                        TemperatureValue = map["STT"].AsInt32();
+                        TemperatureValue = map["STT"].IsTypeOf<uint>() == true
+                            ? unchecked((int)map["STT"].AsUInt32())
+                            : map["STT"].AsInt32();
                         break;
 
                     case "LTH":
