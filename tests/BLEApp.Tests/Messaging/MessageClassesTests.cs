@@ -127,5 +127,18 @@ namespace BLEApp.Tests.Messaging
             Assert.Equal("1.1.300", subscriptionBack.GetBankVersion(1));
             Assert.Equal(string.Empty, subscriptionBack.GetBankVersion(3));
         }
+
+        [Fact]
+        public void SubZeroTemperatureEventsComeBackFromTheirFrames()
+        {
+            var collection = S1000MessageCollection.Construct();
+            collection.Add(new TemperatureChangedEvent { Location = TemperatureLocationType.External, TemperatureValue = -5250 });
+            collection.Add(new TemperatureFailedEvent { Location = TemperatureLocationType.External, TemperatureValue = -5250, TemperatureFailed = true });
+            collection.AddLastMessage();
+            var received = S1000MessageCollection.Parse(collection.ToArray()).GetMessages().ToList();
+
+            Assert.Equal(-5250, Assert.IsType<TemperatureChangedEvent>(received[0]).TemperatureValue);
+            Assert.Equal(-5250, Assert.IsType<TemperatureFailedEvent>(received[1]).TemperatureValue);
+        }
     }
 }

@@ -491,6 +491,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Events
             base.GetObjectData(ref data);
             data.Add("AT", (byte)AccessType);
             data.Add("SRC", (byte)Source);
+            data.Add("VID", KeypadId);
         }
 
         public OperatorAccessEvent(MessagePackObjectDictionary map)
@@ -717,7 +718,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Events
                 {
                     case "ID": { LogicalId = map["ID"].AsUInt16(); break; };
                     case "L": { Location = (TemperatureLocationType)map["L"].AsByte(); break; };
-                    case "STT": { TemperatureValue = map["STT"].AsInt32(); break; };
+                    case "STT": { TemperatureValue = map["STT"].IsTypeOf<uint>() == true ? unchecked((int)map["STT"].AsUInt32()) : map["STT"].AsInt32(); break; };
                 }
             }
         }
