@@ -149,6 +149,9 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Configuration
                     case "APT":
                         this.Protocol = (ArcProtocolType)map["APT"].AsByte();
                         break;
+                    case "APP":
+                        this.IsPrimary = map["APP"].AsBoolean();
+                        break;
                 }
             }
         }
