@@ -384,7 +384,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Configuration
             {
                 description.AddDescription("UserId", UserId.ToString());
             }
-            description.AddDescription("Pin", Pin.ToString());
+            description.AddDescription("Pin", "****");
             description.AddDescription("ValidFrom", ValidFromDate.ToString("dd/MM/yyyy hh:mm:ss"));
             description.AddDescription("ValidTo", ValidToDate.ToString("dd/MM/yyyy hh:mm:ss"));
             return String.Format("{0} {1}", base.ToString(), description.ToString());
