@@ -104,38 +104,38 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Configuration
                         break;
                     case "APN":
                         // Trim the string from any trailing null terminations
-                        Apn = map["APN"].AsString().Replace("\0", String.Empty);
+                        Apn = (map["APN"].AsString() ?? String.Empty).Replace("\0", String.Empty);
                         break;
                     case "UN":
                         // Trim the string from any trailing null terminations
-                        UserName = map["UN"].AsString().Replace("\0", String.Empty);
+                        UserName = (map["UN"].AsString() ?? String.Empty).Replace("\0", String.Empty);
                         break;
                     case "PW":
                         // Trim the string from any trailing null terminations
-                        Password = map["PW"].AsString().Replace("\0", String.Empty);
+                        Password = (map["PW"].AsString() ?? String.Empty).Replace("\0", String.Empty);
                         break;
                     case "PP":
                         // Trim the string from any trailing null terminations
-                        SimPin = map["PP"].AsString().Replace("\0", String.Empty);
+                        SimPin = (map["PP"].AsString() ?? String.Empty).Replace("\0", String.Empty);
                         break;
                     case "BANT":
                         BackupPdpAuthentication = (GprsPdpAuthenticationType)map["BANT"].AsByte();
                         break;
                     case "BPN":
                         // Trim the string from any trailing null terminations
-                        BackupApn = map["BPN"].AsString().Replace("\0", String.Empty);
+                        BackupApn = (map["BPN"].AsString() ?? String.Empty).Replace("\0", String.Empty);
                         break;
                     case "BUN":
                         // Trim the string from any trailing null terminations
-                        BackupUserName = map["BUN"].AsString().Replace("\0", String.Empty);
+                        BackupUserName = (map["BUN"].AsString() ?? String.Empty).Replace("\0", String.Empty);
                         break;
                     case "BPW":
                         // Trim the string from any trailing null terminations
-                        BackupPassword = map["BPW"].AsString().Replace("\0", String.Empty);
+                        BackupPassword = (map["BPW"].AsString() ?? String.Empty).Replace("\0", String.Empty);
                         break;
                     case "BPP":
                         // Trim the string from any trailing null terminations
-                        BackupSimPin = map["BPP"].AsString().Replace("\0", String.Empty);
+                        BackupSimPin = (map["BPP"].AsString() ?? String.Empty).Replace("\0", String.Empty);
                         break;
                     case "BSE":
                         BackupSimEnabled = map["BSE"].AsBoolean();
