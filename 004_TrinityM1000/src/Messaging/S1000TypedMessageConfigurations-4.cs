@@ -86,7 +86,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Configuration
                         String ssidName = String.Empty;
                         try
                         {
-                            ssidName = map["SSID"].AsString();
+                            ssidName = map["SSID"].AsString() ?? String.Empty;
                         }
                         catch(Exception)
                         {
