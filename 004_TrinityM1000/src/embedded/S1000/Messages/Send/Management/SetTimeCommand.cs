@@ -41,7 +41,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Commands
 		{
 			// time zone data      
 			DateTime utc = Timestamp.ToUniversalTime();        
-			timeZone = (short)(Timestamp - utc).TotalMinutes;        
+			TimeZone = (short)(Timestamp - utc).TotalMinutes;        
 			bool isDst = Timestamp.IsDaylightSavingTime();        
 			if (isDst)
 				TimeZone -= 60;    
