@@ -155,6 +155,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Status
             data.Add("PXR", this.PowerSupplyReadings);
             data.Add("EXR", this.Expansions);
             data.Add("SAC", this.ArcConnections);
+            data.Add("BT", this.BatteryType);
             data.Add("CLTH", this.ChargerLatchStatus);
             data.Add("BCF", this.ChargerFailedStatus);
             data.Add("BFS", this.BatteryFailedStatus);
