@@ -96,6 +96,9 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Status
             data.Add("BT", this.BatteryType);
             data.Add("BVT", this.BatteryVoltage);
             data.Add("BCT", this.BatteryCurrent);
+            data.Add("BC", this.BatteryCapacity);
+            data.Add("BLV", this.BatteryLevel);
+            data.Add("BCHG", this.BatteryCharging);
             data.Add("BLTH", this.BatteryFailLatchStatus);
             data.Add("CLTH", this.BatteryChargerFailLatchStatus);
             data.Add("ALTH", this.ACPowerFailLatchStatus);
