@@ -42,7 +42,8 @@ namespace BLEApp.CrossPlatform.Controller
 			_view = view as IGPSLocationView;
 			GPSLocation location = null;
             LORVEVIK.Embedded.Messaging.S1000.Configuration.ControllerConfiguration configuration = S1000Controller.Instance.ControllerConfiguration;
-            location = new GPSLocation(configuration.Latitude, configuration.Longitude);
+            if (configuration != null)
+                location = new GPSLocation(configuration.Latitude, configuration.Longitude);
 			_view.Location = location;
 
             AddHandler(new CoreEventHandler<GPSLocation>(
