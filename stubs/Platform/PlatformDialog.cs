@@ -22,7 +22,7 @@ namespace BLEApp.Platform
         }
 
         // The button the user clicks on a dialog as it is shown; null leaves the dialog open
-        public Func<DialogParams, DialogResult?> Answer { get; set; } = dialogParams => dialogParams.ShowLoading ? (DialogResult?)null : dialogParams.PositiveButton;
+        public Func<DialogParams, DialogResult?> Answer { get; set; } = dialogParams => dialogParams.ShowLoading ? null : dialogParams.PositiveButton;
 
         // For the program and the tests: a dialog was shown, or its message changed
         public event EventHandler<DialogParams> OnDialogShown;

@@ -670,7 +670,7 @@ namespace BLEApp.Platform
 
         private void ApplyEthernetToStatus()
         {
-            foreach (var pair in new[] { Tuple.Create((object)Ethernet, (EthernetPortStatus)EthernetStatus), Tuple.Create((object)Ethernet2, (EthernetPortStatus)Ethernet2Status) })
+            foreach (var pair in new[] { Tuple.Create((object)Ethernet, EthernetStatus), Tuple.Create((object)Ethernet2, (EthernetPortStatus)Ethernet2Status) })
             {
                 dynamic port = pair.Item1;
                 var status = pair.Item2;

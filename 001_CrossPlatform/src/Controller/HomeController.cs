@@ -859,12 +859,12 @@ namespace BLEApp.CrossPlatform.Controller
                 }
                 else
                 {
-                    startId = (lastId > nextId) ? ((ulong)(lastId - nextId)) : 0;
+                    startId = (lastId > nextId) ? lastId - nextId : 0;
                     endId = lastId;
                 }
 
                 Log.LogMessage(String.Format("HomeController::LoadNextDeviceNodeEvents() : requesting Events: start Id=[{0}], finish id=[{1}]  ({2})", startId, endId, (_database.OrderAscending == true) ? "Ascending" : "Descending" ));
-                await _controller.FetchEventsRangeAsync((ulong)startId, (ulong)endId);
+                await _controller.FetchEventsRangeAsync(startId, endId);
 
                 Log.LogMessage("HomeController::LoadNextDeviceNodeEvents()-> Updating controller events...");
                 await UpdateCurrentDeviceNodeEvents();
@@ -1992,7 +1992,7 @@ namespace BLEApp.CrossPlatform.Controller
                 {
                     if (node.Type != ExpansionType.Unassigned)
                     {
-                        var blockConfigured = _controller.getConfiguredCardInExpansionSlot((int)node.SlotNumber);
+                        var blockConfigured = _controller.getConfiguredCardInExpansionSlot(node.SlotNumber);
                         ExpansionType type = node.Type;
 
                         if (blockConfigured == ExpansionType.Unassigned)
@@ -2002,18 +2002,18 @@ namespace BLEApp.CrossPlatform.Controller
                             types.Add(S1000DeviceType.Extension2);
                             types.Add(S1000DeviceType.Extension3);
 
-                            var deviceType = types[(int)node.SlotNumber - 1];
+                            var deviceType = types[node.SlotNumber - 1];
 
                             S1000ExptensionCard extensionCard = new S1000ExptensionCard
                                 {
                                 s1000DeviceType = deviceType,
-                                    AssignedSlot = (int) node.SlotNumber,
+                                    AssignedSlot = node.SlotNumber,
                                     DeviceType = DeviceType.Unknown,
                                     ExpansionCardType = type,
                                     Configuration = null
                                 };
 
-                            int cardIndex = FindExtensionCardIndex(_extensionCards, (int)node.SlotNumber);
+                            int cardIndex = FindExtensionCardIndex(_extensionCards, node.SlotNumber);
                             _extensionCards.Insert(cardIndex, extensionCard);
 
                             BoardParams boardParam = GetBoardParams(deviceType, node.Type);
@@ -2052,7 +2052,7 @@ namespace BLEApp.CrossPlatform.Controller
                 return;
             }
 
-            if (_currentDeviceSlot != -1 && _controller.getConfiguredCardInExpansionSlot((int)_currentDeviceSlot) == ExpansionType.Unassigned)
+            if (_currentDeviceSlot != -1 && _controller.getConfiguredCardInExpansionSlot(_currentDeviceSlot) == ExpansionType.Unassigned)
             {
                 var actualExtType = _controller.getActualCardInExpansionSlot(_currentDeviceSlot);
                 _homeView.DeviceId = _controller.GetNameForDevice(actualExtType);

@@ -533,7 +533,7 @@ namespace BLEApp.CrossPlatform.Controller
             if (arcPathPrimaryConfiguration != null)
             {
                 brireliaConfiguration.PrimaryPath.Hostname = arcPathPrimaryConfiguration.Address;
-                brireliaConfiguration.PrimaryPath.PortNumber = (int)arcPathPrimaryConfiguration.PortNumber;
+                brireliaConfiguration.PrimaryPath.PortNumber = arcPathPrimaryConfiguration.PortNumber;
                 brireliaConfiguration.PrimaryPath.Table = arcPathPrimaryConfiguration.Table;
                 brireliaConfiguration.PrimaryPath.TransportLayer = arcPathPrimaryConfiguration.TransportLayer;
                 brireliaConfiguration.PrimaryPath.Protocol = arcPathPrimaryConfiguration.Protocol;
@@ -551,7 +551,7 @@ namespace BLEApp.CrossPlatform.Controller
             if (arcPathSecondaryConfiguration != null)
             {
                 brireliaConfiguration.SecondaryPath.Hostname = arcPathSecondaryConfiguration.Address;
-                brireliaConfiguration.SecondaryPath.PortNumber = (int)arcPathSecondaryConfiguration.PortNumber;
+                brireliaConfiguration.SecondaryPath.PortNumber = arcPathSecondaryConfiguration.PortNumber;
                 brireliaConfiguration.SecondaryPath.Table = arcPathSecondaryConfiguration.Table;
                 brireliaConfiguration.SecondaryPath.TransportLayer = arcPathSecondaryConfiguration.TransportLayer;
                 brireliaConfiguration.SecondaryPath.Protocol = arcPathSecondaryConfiguration.Protocol;
@@ -569,7 +569,7 @@ namespace BLEApp.CrossPlatform.Controller
             if (arcPathDualConfiguration != null)
             {
                 brireliaConfiguration.Primary2Path.Hostname = arcPathDualConfiguration.Address;
-                brireliaConfiguration.Primary2Path.PortNumber = (int)arcPathDualConfiguration.PortNumber;
+                brireliaConfiguration.Primary2Path.PortNumber = arcPathDualConfiguration.PortNumber;
                 brireliaConfiguration.Primary2Path.Table = arcPathDualConfiguration.Table;
                 brireliaConfiguration.Primary2Path.TransportLayer = arcPathDualConfiguration.TransportLayer;
                 brireliaConfiguration.Primary2Path.Protocol = arcPathDualConfiguration.Protocol;

@@ -167,8 +167,8 @@ namespace Mobile.Common.Settings
         // All log categories, as IBTDevice.TurnPuttyLog logs by default
         public uint PuttyLogsFlags
         {
-            get { return (uint)_settings.GetValue(PuttyLogsFlagsKey, (long)uint.MaxValue); }
-            set { _settings.AddValue(PuttyLogsFlagsKey, (long)value); }
+            get { return (uint)_settings.GetValue(PuttyLogsFlagsKey, uint.MaxValue); }
+            set { _settings.AddValue(PuttyLogsFlagsKey, value); }
         }
 
         public String DevelopmentSettingsIPAddress
@@ -246,7 +246,7 @@ namespace Mobile.Common.Settings
         public uint PuttyLogDuration
         {
             get { return (uint)_settings.GetValue(PuttyLogDurationKey, 0L); }
-            set { _settings.AddValue(PuttyLogDurationKey, (long)value); }
+            set { _settings.AddValue(PuttyLogDurationKey, value); }
         }
     }
 }

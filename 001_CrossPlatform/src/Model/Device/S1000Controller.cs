@@ -312,7 +312,7 @@ namespace BLEApp.CrossPlatform.Model.Device
         }
         public int CurrentBankNumber
         {
-            get { return (int)(_deviceInfo != null ? _deviceInfo.CurrentBank : 0); }
+            get { return _deviceInfo != null ? _deviceInfo.CurrentBank : 0; }
         }
         public string BLEModuleVersion
         {
@@ -643,7 +643,7 @@ namespace BLEApp.CrossPlatform.Model.Device
             if (!_cancelCurrentOperation)
             {
                 _userConfig.Clear();
-                await _device?.GetConfiguration((ushort)0, RequestConfigurationNodeType.UserConfiguration, false);
+                await _device?.GetConfiguration(0, RequestConfigurationNodeType.UserConfiguration, false);
             }
 
             if (!_cancelCurrentOperation)
@@ -1662,12 +1662,12 @@ namespace BLEApp.CrossPlatform.Model.Device
 
                 case SerializedDataType.ArcConfiguration:
                     var arcCfg = configMsg as ArcConfiguration;
-                    _arcConfig [(int)arcCfg.LogicalId] = arcCfg;
+                    _arcConfig [arcCfg.LogicalId] = arcCfg;
                     break;
 
                 case SerializedDataType.AreaConfiguration:
                     var areaCfg = configMsg as AreaConfiguration;
-                    _areaConfig [(int)areaCfg.LogicalId] = areaCfg;
+                    _areaConfig [areaCfg.LogicalId] = areaCfg;
                     break;
 
                 case SerializedDataType.CalendarConfiguration:
@@ -1701,19 +1701,19 @@ namespace BLEApp.CrossPlatform.Model.Device
                     break;
                 case SerializedDataType.DeviceConfiguration:
                     var devCfg = configMsg as DeviceConfiguration;
-                    _deviceConfig [(int)devCfg.LogicalId ] = devCfg;
+                    _deviceConfig [devCfg.LogicalId] = devCfg;
 
                     DeviceConfigService.Instance.OnConfigReceived(devCfg);
                     break;
 
                 case SerializedDataType.DoorConfiguration:
                     var doorCfg = configMsg as DoorConfiguration;
-                    _doorConfig [(int)doorCfg.LogicalId] = doorCfg;
+                    _doorConfig [doorCfg.LogicalId] = doorCfg;
                     break;
 
                 case SerializedDataType.InputConfiguration:
                     var inputCfg = configMsg as InputConfiguration;
-                    _inputConfig [(int)inputCfg.LogicalId] = inputCfg;
+                    _inputConfig [inputCfg.LogicalId] = inputCfg;
 
                     DeviceConfigService.Instance.OnConfigReceived(inputCfg);
                     break;
@@ -1724,14 +1724,14 @@ namespace BLEApp.CrossPlatform.Model.Device
 
                 case SerializedDataType.OutputConfiguration:
                     var outputCfg = configMsg as OutputConfiguration;
-                    _outputConfig [(int)outputCfg.LogicalId] = outputCfg;
+                    _outputConfig [outputCfg.LogicalId] = outputCfg;
 
                     DeviceConfigService.Instance.OnConfigReceived(outputCfg);
                     break;
 
                 case SerializedDataType.ReaderConfiguration:
                     var readerCfg = configMsg as ReaderConfiguration;
-                    _readerConfig [(int)readerCfg.LogicalId] = readerCfg;
+                    _readerConfig [readerCfg.LogicalId] = readerCfg;
                     break;
 
                 case SerializedDataType.TimeScheduleConfiguration:
@@ -2328,7 +2328,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                     _device != null &&
                     !_cancelCurrentOperation) // while no response and haven't exhausted retries
             {
-                success = await _device?.GetConfiguration((ushort)0, type, false);
+                success = await _device?.GetConfiguration(0, type, false);
                 if (!success)
                 {
                     if (retryCount != 0)
@@ -2437,7 +2437,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                 {
                     if (boardSlot == expPair.SlotNumber)
                     {
-                        cardType = (ExpansionType)expPair.Type;
+                        cardType = expPair.Type;
                         break;
                     }
                 }
@@ -2452,7 +2452,7 @@ namespace BLEApp.CrossPlatform.Model.Device
                 var foundExtensionCard = FindExtensionCard(_slotNumberToExpansionTypeDictionary[boardSlot]);
                 if (foundExtensionCard == null)
                     return (ExpansionType.Unassigned);
-                return ((ExpansionType)foundExtensionCard.ExpansionCardType);
+                return foundExtensionCard.ExpansionCardType;
             }
             return ExpansionType.Unassigned;
         }

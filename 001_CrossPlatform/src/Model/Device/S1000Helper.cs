@@ -478,7 +478,7 @@ namespace BLEApp.CrossPlatform.Model.Device
 
                 if (MacAddressValid == TestStatus.Failed)
                 {
-                    FailedMACAddress = (status as EthernetPortStatus).MACAddress;
+                    FailedMACAddress = status.MACAddress;
                 }
                 else
                 {

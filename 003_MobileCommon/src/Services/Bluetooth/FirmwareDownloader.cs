@@ -58,7 +58,7 @@ namespace Mobile.Common.Services.Bluetooth
             // FIRST check if MARKER = 0xAA55 exists at 0x240 - with TYPE = 1 (which means this version is S1000_F407VGT6)
             if (binData[addressOffset1] == this._S1000_FW_Signature[0] &&
                 binData[addressOffset1 + 1] == this._S1000_FW_Signature[1] &&
-                binData[addressOffset1 + 2] == (byte)1)
+                binData[addressOffset1 + 2] == 1)
             {
                 _hardwareType = ApplicationHardware.S1000Controller_F4;
                 applicationHeaderSize = 0x240; // -- Vector-Table Header Size on the S1000_F407 starts at offset 0x240
@@ -75,7 +75,7 @@ namespace Mobile.Common.Services.Bluetooth
                 //Check at the 0x298
                 if (binData[addressOffset2] == this._S1000_FW_Signature[0] &&
                     binData[addressOffset2 + 1] == this._S1000_FW_Signature[1] &&
-                    binData[addressOffset2 + 2] == (byte)2)
+                    binData[addressOffset2 + 2] == 2)
                 {
                     _hardwareType = ApplicationHardware.S1000Controller_H7;
                     applicationHeaderSize = 0x298; // -- Vector-Table Header Size on the S1000_H743 starts at offset 0x298

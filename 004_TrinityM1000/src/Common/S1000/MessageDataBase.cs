@@ -205,7 +205,7 @@ namespace LORVEVIK.Embedded.Common.S1000
                 {
                     throw new SerializedDataNotRecognizedException("Unexpected configuration message.");
                 }
-                ((MessageDataConfigurationBase)configurationMessage).ConfigurationId = extendedId;
+                configurationMessage.ConfigurationId = extendedId;
             }
 
             else if (messageDataType.IsCommand() || messageDataType.IsCommandResponse())
@@ -215,7 +215,7 @@ namespace LORVEVIK.Embedded.Common.S1000
                 {
                     throw new SerializedDataNotRecognizedException("Unexpected command message.");
                 }
-                ((MessageDataCommandBase)commandMessage).CommandId = extendedId;
+                commandMessage.CommandId = extendedId;
             }
 
             else if (messageDataType.IsStatus())
@@ -225,7 +225,7 @@ namespace LORVEVIK.Embedded.Common.S1000
                 {
                     throw new SerializedDataNotRecognizedException("Unexpected status message.");
                 }
-                ((MessageDataStatusBase)statusMessage).EventId = extendedId;
+                statusMessage.EventId = extendedId;
             }
 
             else if (messageDataType.IsEvent())
@@ -235,7 +235,7 @@ namespace LORVEVIK.Embedded.Common.S1000
                 {
                     throw new SerializedDataNotRecognizedException("Unexpected event message.");
                 }
-                ((MessageDataEventBase)eventMessage).EventId = extendedId;
+                eventMessage.EventId = extendedId;
             }
             else
             {
@@ -344,7 +344,7 @@ namespace LORVEVIK.Embedded.Common.S1000
                     throw new DataPackingException("Invalid MessageId. Expected configuration object.");
                 }
                 packer.Pack((UInt16)this.DataType);
-                packer.Pack((UInt64)configurationMessage.ConfigurationId);
+                packer.Pack(configurationMessage.ConfigurationId);
                 this.packAuditInformation(ref packer);
                 this.packMessageData(ref packer);
             }
@@ -358,7 +358,7 @@ namespace LORVEVIK.Embedded.Common.S1000
                 }
 
                 packer.Pack((UInt16)this.DataType);
-                packer.Pack((UInt64)commandMessage.CommandId);
+                packer.Pack(commandMessage.CommandId);
                 this.packAuditInformation(ref packer);
                 this.packMessageData(ref packer);
             }
@@ -372,7 +372,7 @@ namespace LORVEVIK.Embedded.Common.S1000
                 }
 
                 packer.Pack((UInt16)this.DataType);
-                packer.Pack((UInt64)statusMessage.EventId);
+                packer.Pack(statusMessage.EventId);
                 this.packAuditInformation(ref packer);
                 this.packMessageData(ref packer);
             }
@@ -386,7 +386,7 @@ namespace LORVEVIK.Embedded.Common.S1000
                 }
 
                 packer.Pack((UInt16)this.DataType);
-                packer.Pack((UInt64)eventMessage.EventId);
+                packer.Pack(eventMessage.EventId);
                 this.packAuditInformation(ref packer);
                 this.packMessageData(ref packer);
             }

@@ -18,7 +18,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000
             {
                 return (AreaMask)(byte)(1 << (area - 1));
             }
-            return (AreaMask)(0);
+            return 0;
         }
 
         public static AreaMask GetAreaMask(int area)
@@ -30,7 +30,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000
         public static AreaMask GetAreaMask(List<byte> areaList)
         {
             if (areaList == null)
-                return (AreaMask)(0);
+                return 0;
 
             byte areaMask = 0;
             foreach (var area in areaList)

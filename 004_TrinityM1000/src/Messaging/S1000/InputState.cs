@@ -61,7 +61,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000
 
         public static bool Has(this InputState type, InputState value)
         {
-            return (((InputState)type & value) == value);
+            return ((type & value) == value);
         }
     }
 }

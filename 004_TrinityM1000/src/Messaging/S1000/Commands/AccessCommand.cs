@@ -14,7 +14,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Commands
 
         public DateTime Timestamp = DateTime.Now;
         public ushort LogicalId = 0;
-        public ushort Duration = (int)10;
+        public ushort Duration = 10;
 
         public AccessCommand() { }
 

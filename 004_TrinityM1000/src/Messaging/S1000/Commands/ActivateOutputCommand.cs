@@ -14,7 +14,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Commands
         public DateTime Timestamp = DateTime.Now;
         public ushort LogicalId = 0;
         public bool Active = false;
-        public ushort Duration = (int)60;
+        public ushort Duration = 60;
 
         public ActivateOutputCommand() { }
 

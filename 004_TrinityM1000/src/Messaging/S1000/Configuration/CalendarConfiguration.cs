@@ -88,9 +88,9 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Configuration
             {
                 data.Add("DR", (Byte)Recurrence);                                   //Day Type Recurrence
                 data.Add("DT", (Byte)DayType);                                      //DayType
-                data.Add("Y", (Byte)Year);                                          //Year
-                data.Add("M", (Byte)Month);                                         //Month
-                data.Add("D", (Byte)Day);                                           //Day
+                data.Add("Y", Year);                                          //Year
+                data.Add("M", Month);                                         //Month
+                data.Add("D", Day);                                           //Day
             }
         }
 

@@ -269,7 +269,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Configuration
                             if (interval.IsLast)
                                 break;
 
-                            if ((Byte)interval.Status != 0)
+                            if (interval.Status != 0)
                                 count++;
                         }
 

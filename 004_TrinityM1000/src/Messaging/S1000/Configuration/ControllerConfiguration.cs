@@ -100,7 +100,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Configuration
 				data.Add("TUB", new int[] { Math.Min(TemperatureUpperBound[0], CommonConsts.MaxTemperature), Math.Min(TemperatureUpperBound[1], CommonConsts.MaxTemperature), Math.Min(TemperatureUpperBound[2], CommonConsts.MaxTemperature)});
 			if (modificationFlags.IsSet(ModificationFlag.CustomAreaModeDuration))
 				// Clamp between min and max
-				data.Add("CAD", new byte[] { (byte)Math.Max(CommonConsts.MinCustomAreaModeDuration, Math.Min(CustomAreaModeDuration[0], CommonConsts.MaxCustomAreaModeDuration)), (byte)Math.Max(CommonConsts.MinCustomAreaModeDuration, Math.Min(CustomAreaModeDuration[1], CommonConsts.MaxCustomAreaModeDuration))});
+				data.Add("CAD", new byte[] { Math.Max(CommonConsts.MinCustomAreaModeDuration, Math.Min(CustomAreaModeDuration[0], CommonConsts.MaxCustomAreaModeDuration)), Math.Max(CommonConsts.MinCustomAreaModeDuration, Math.Min(CustomAreaModeDuration[1], CommonConsts.MaxCustomAreaModeDuration)) });
 		}
 
 		public ControllerConfiguration(MessagePackObjectDictionary map)

@@ -114,7 +114,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Configuration
         public override String ToString()
         {
             return String.Format("{0} LogicalId={1} Function={2} SSID=[{3}] Hidden=[{4}] Security=[{5}]",
-                 base.ToString(), LogicalId, Function.ToString(), SSIDName, (byte)Hidden == 0 ? "Visible" : "Hidden", Security.ToString());
+                 base.ToString(), LogicalId, Function.ToString(), SSIDName, Hidden == 0 ? "Visible" : "Hidden", Security.ToString());
         }
     }
 }

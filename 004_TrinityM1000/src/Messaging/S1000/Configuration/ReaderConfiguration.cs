@@ -34,7 +34,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Configuration
         /// </summary>
         public ReaderConfiguration()
         {
-			LogicalId = (ushort)0;
+			LogicalId = 0;
 			Enabled = false;
 			Name = "Reader";
 			Flags = new FlagsKeeper<ReaderFlags>();

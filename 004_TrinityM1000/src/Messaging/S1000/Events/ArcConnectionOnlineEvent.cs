@@ -48,7 +48,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Events
         {
             base.GetObjectData(ref data);
 
-            data.Add("ACID", (ushort)LogicalId);
+            data.Add("ACID", LogicalId);
             data.Add("O", Online);
             data.Add("LTH", LatchStatus);
             data.Add("APP", OnPrimary);

@@ -45,7 +45,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Events
         {
             base.GetObjectData(ref data);
 
-            data.Add("ID", (ushort)LogicalId);
+            data.Add("ID", LogicalId);
             data.Add("MOD", (byte)Mode);
             data.Add("ST", (byte)State);
             data.Add("EXIT", Exit);

@@ -726,7 +726,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Events
         public override ushort InformativeLogicalId { get { return LogicalId; } }
         public override string ToString()
         {
-            return string.Format("{0} LogicalId={1} Location={2} Value={3}C", base.ToString(), LogicalId, Location.ToString(), (((double)TemperatureValue) / 1000.0d).ToString());
+            return string.Format("{0} LogicalId={1} Location={2} Value={3}C", base.ToString(), LogicalId, Location.ToString(), (TemperatureValue / 1000.0d).ToString());
         }
     }
 }

@@ -33,7 +33,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Events
         {
             base.GetObjectData(ref data);
 
-            data.Add("ID", (ushort)LogicalId);
+            data.Add("ID", LogicalId);
             data.Add("MOD", (byte)SubMode);
         }
 
