@@ -278,11 +278,10 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
 
             if (_latestFirmware != null)
             {
-                await DownloadFirmware(_latestFirmware);
+                bool downloaded = await DownloadFirmware(_latestFirmware);
 
                 await HideLoadingView();
-                string downloadedFileName = _latestFirmware.Filename + "_" + _latestFirmware.Id;
-                if (MobileSettings.Instance.FirmwareUpdates?.Any(x => x.Value.SystemFileName == downloadedFileName) != true)
+                if (!downloaded)
                 {
                     await ShowError(_utils.GetLocalizedString(LocalizedStringKey.FirmwareInstallError_DownloadBinaryFailed));
                 }
@@ -403,17 +402,20 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
             }
         }
 
-        private async Task DownloadFirmware(FirmwareInfoResponse firmwareInfo)
+        /// <summary>
+        /// Downloads the firmware unless it is already in the list; true when it is in the list afterwards.
+        /// </summary>
+        private async Task<bool> DownloadFirmware(FirmwareInfoResponse firmwareInfo)
         {
             if (firmwareInfo == null)
             {
-                return;
+                return false;
             }
 
             if (!FirmwareHelper.ValidateBinaryFilename(firmwareInfo.Filename))
             {
                 NetLogger.LogMessage("FirmwareUpdateController::DownloadFirmware -> Firmware file name validation failed: " + firmwareInfo.Filename);
-                return;
+                return false;
             }
 
             string systemFileName = firmwareInfo.Filename + "_" + firmwareInfo.Id;
@@ -441,7 +443,12 @@ namespace BLEApp.CrossPlatform.Controller.Firmware
                     });
                     MobileSettings.Instance.FirmwareUpdates = firmwareList;
                 }
+                else
+                {
+                    return false;
+                }
             }
+            return true;
         }
 
 
