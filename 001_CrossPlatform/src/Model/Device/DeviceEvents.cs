@@ -303,19 +303,7 @@ namespace BLEApp.CrossPlatform.Model.Device
 
         private int GetTemperatureFromEvent(TemperatureChangedEvent temperatureChangedEvent)
         {
-            if (NodeType == DeviceNodeType.SensorOnCPU && temperatureChangedEvent.Location == TemperatureLocationType.Cpu)
-            {
-                return temperatureChangedEvent.TemperatureValue;
-            }
-            if (NodeType == DeviceNodeType.SensorOnBoard && temperatureChangedEvent.Location == TemperatureLocationType.OnBoard)
-            {
-                return temperatureChangedEvent.TemperatureValue;
-            }
-            if (NodeType == DeviceNodeType.SensorExternal && temperatureChangedEvent.Location == TemperatureLocationType.External)
-            {
-                return temperatureChangedEvent.TemperatureValue;
-            }
-            return 0;
+            return IsSensorAt(temperatureChangedEvent.Location) ? temperatureChangedEvent.TemperatureValue : 0;
         }
 
         private bool _initFromEvent;
