@@ -67,6 +67,20 @@ namespace BLEApp.Tests.Messaging
         }
 
         [Fact]
+        public void UnknownMacroActionsAndConditionsKeepTheirTypesWhenSentOnAgain()
+        {
+            var macro = new MacroConfiguration { LogicalId = 8 };
+            macro.ConditionList.Add(new ConditionUnknown(0xB001));
+            macro.ActionList.Add(new ActionUnknown(0x2001));
+
+            var received = (MacroConfiguration)S1000MessageCollection.Parse(Frame(macro)).GetMessages().Single();
+            var sentOn = (MacroConfiguration)S1000MessageCollection.Parse(Frame(received)).GetMessages().Single();
+
+            Assert.Equal((MacroConditionType)0xB001, Assert.IsType<ConditionUnknown>(Assert.Single(sentOn.ConditionList)).Type);
+            Assert.Equal((MacroActionType)0x2001, Assert.IsType<ActionUnknown>(Assert.Single(sentOn.ActionList)).Type);
+        }
+
+        [Fact]
         public void SerialDataParserPutsAStreamCutIntoPiecesBackTogether()
         {
             var (arm, macro) = Sample();

@@ -15,6 +15,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Configuration.Macro
 		
         public ActionUnknown(UInt16 actionType)
         {
+            Reset((MacroActionType)actionType);
             this.actionType = actionType;
         }
 

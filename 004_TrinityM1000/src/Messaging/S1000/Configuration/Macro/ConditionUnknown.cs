@@ -14,6 +14,7 @@ namespace LORVEVIK.Embedded.Messaging.S1000.Configuration.Macro
 
         public ConditionUnknown(ushort conditionType)
         {
+            Reset((MacroConditionType)conditionType);
             this.conditionType = conditionType;
         }
 
