@@ -65,6 +65,13 @@ namespace BLEApp.CrossPlatform.Controller
             await HideLoadingView();
         }
 
+        public override void OnStop()
+        {
+            _controller.OnNewPuttyLogEvent -= Controller_OnNewPuttyLogEvent;
+            _controller.OnPuttyLogTurned -= Controller_OnPuttyLogStarted;
+            base.OnStop();
+        }
+
         private void BindView()
         {
             if (_logsView != null)

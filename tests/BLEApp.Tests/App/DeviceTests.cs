@@ -136,6 +136,16 @@ namespace BLEApp.Tests.App
 
             _host.Raise(log, "OnRunPutty", new PuttyRun { Start = false, DurationMinutes = 5 });
             Assert.True(_host.WaitUntil(() => !S1000Controller.Instance.IsPuttyLogOn));
+
+            // A closed log screen gets no more lines once the screen is opened again
+            _host.Raise(log, "OnLogsViewBack");
+            var linesShown = PlatformView.Of(log).CallsOf("AddLogEvent").Count;
+            _host.Raise(_host.Find<IHomeView>(), "OnPuttyLogsRequested", 3u);
+            var reopened = _host.Find<IPuttyLogsView>();
+            Assert.NotSame(log, reopened);
+            _host.Utils.AdvanceTime(TimeSpan.FromSeconds(1));
+            Assert.True(_host.WaitUntil(() => PlatformView.Of(reopened).CallsOf("AddLogEvent").Count >= 2));
+            Assert.Equal(linesShown, PlatformView.Of(log).CallsOf("AddLogEvent").Count);
         }
 
         [Fact]
