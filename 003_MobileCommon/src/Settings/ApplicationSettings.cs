@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using Microsoft.AspNetCore.DataProtection;
 using Mobile.Common.Core;
 using Mobile.Common.Utils;
 using Newtonsoft.Json;
@@ -9,7 +10,8 @@ namespace Mobile.Common.Settings
 {
     /// <summary>
     /// Settings kept in one JSON file in the platform's file folder (IUtils files); every read loads the file and
-    /// every change writes it. Secure values are kept apart from the plain ones.
+    /// every change writes it. Secure values are kept apart from the plain ones, encrypted by ASP.NET Core data protection
+    /// (its keys lie in the user's profile, not beside the file).
     /// </summary>
     internal class ApplicationSettings : IApplicationSettings
     {
@@ -17,6 +19,8 @@ namespace Mobile.Common.Settings
         private const string SettingsFileName = "settings.json";
 
         private readonly object _lock = new object();
+
+        private readonly IDataProtector _protector = DataProtectionProvider.Create("Mobile.Common").CreateProtector("Mobile.Common.Settings");
 
         private class SettingsData
         {
@@ -68,7 +72,7 @@ namespace Mobile.Common.Settings
 
         #region IApplicationSettings
 
-        public void AddSecureValue(string key, string value) => Change(data => data.SecureValues[key] = value);
+        public void AddSecureValue(string key, string value) => Change(data => data.SecureValues[key] = _protector.Protect(value));
         public void AddValue(string key, bool value) => SetValue(key, value.ToString(CultureInfo.InvariantCulture));
         public void AddValue(string key, decimal value) => SetValue(key, value.ToString(CultureInfo.InvariantCulture));
         public void AddValue(string key, long value) => SetValue(key, value.ToString(CultureInfo.InvariantCulture));
@@ -87,7 +91,7 @@ namespace Mobile.Common.Settings
         {
             lock (_lock)
             {
-                return Load().SecureValues.TryGetValue(key, out var value) ? value : defaultValue;
+                return Load().SecureValues.TryGetValue(key, out var value) ? _protector.Unprotect(value) : defaultValue;
             }
         }
 

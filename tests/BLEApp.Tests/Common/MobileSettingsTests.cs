@@ -32,6 +32,7 @@ namespace BLEApp.Tests.Common
 
             string file = Path.Combine(_fixture.RootFolder, "settings.json");
             string saved = File.ReadAllText(file);
+            Assert.DoesNotContain("secret", saved);
             File.Delete(file);
 
             Assert.Equal(string.Empty, settings.DeviceMacAddress);
